@@ -967,7 +967,7 @@ public static void sauverPatch()
 public void afficherSliderQualite(bool visible)
 {
 	// Hiding the slider forces level 1 and turns shadows and HD off, locking both toggles.
-	panelForQualite.SetActive(false);
+	panelForQualite.SetActive(visible);
 if(!visible)
 {
 	qualite=1;

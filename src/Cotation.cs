@@ -49,28 +49,28 @@ public class Cotation : Outils2D
         // example, -1.237 becomes 123.
         int value = (int)(Mathf.Abs(size) * 100);
         // Below 200 cm the length shows in centimetres, and from 200 cm up in metres. For example,
-        // 250 shows as "2.5 m". The feet branches always receive centimetres.
+        // 250 shows as "2.5 m". The feet branches convert the length from metres.
         if (value < 200)
         {
-            if (ConvertisseurManager.unitee == ConvertisseurManager.Unitee.metres)
+            if (ConvertisseurManager.unitee == ConvertisseurManager.TypeUnitee._Metrique)
             {
                 valeurText.text = value + " cm ";
             }
             else
             {
-                valeurText.text = ConvertisseurManager.Convert(value) + " pieds ";
+                valeurText.text = ConvertisseurManager.DeConvert(value * 0.01f) + " pieds ";
             }
         }
         else
         {
-            if (ConvertisseurManager.unitee == ConvertisseurManager.Unitee.metres)
+            if (ConvertisseurManager.unitee == ConvertisseurManager.TypeUnitee._Metrique)
             {
                 float value2 = (float)value * 0.01f;
                 valeurText.text = value2 + " m ";
             }
             else
             {
-                valeurText.text = ConvertisseurManager.Convert(value) + " pieds ";
+                valeurText.text = ConvertisseurManager.DeConvert(value * 0.01f) + " pieds ";
             }
         }
         
@@ -142,8 +142,8 @@ public class Cotation : Outils2D
     public void AjouterActions()
     {
         Actions myAction = new Actions();
-        // Unlike a comment, this action records the GameObject instead of the component.
         myAction.listeObjet.Add(myCotation);
+        myAction.comp = this;
         myAction.typeAction = Actions.TypeAction._SupprOutils;
         ActionManager.Actionner(myAction);
     }

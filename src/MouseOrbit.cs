@@ -32,9 +32,6 @@ public class MouseOrbit : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        Vector3 angles = transform.eulerAngles;
-        x = angles.y;
-        y = angles.x;
         mVitesse = moveSpeed;
     }
 
@@ -190,8 +187,8 @@ public class MouseOrbit : MonoBehaviour {
     {
         if (Camera.main.orthographic)
         {
-            Camera.main.orthographicSize += val;
-            cameraForFilaire.orthographicSize += val;
+            Camera.main.orthographicSize -= val;
+            cameraForFilaire.orthographicSize -= val;
 
         }
         else

@@ -8,10 +8,7 @@ public class MouvementTilt : Effets
     public float angleAAtteindre;
     PresetData mPreset;
     private int valeurDmx;
-    /// <summary>
-    /// Starts at 0, so a first value of 0 starts no move.
-    /// </summary>
-    private int lastValeurDmx;
+    private int lastValeurDmx = -1;
     public float angleCourant;
     public bool mouvPlus;
     public bool mouvMoins;

@@ -387,7 +387,7 @@ public class MultibeamLyre : MonoBehaviour
         fusionner(gaobras, meshFiltersBras);
 
         MeshRenderer render = gaobras.AddComponent<MeshRenderer>();
-        render.materials = new Material[1];
+        render.materials = new Material[] { new Material(mat) };
         render.materials[0].shader = mat.shader;
         render.materials[0].CopyPropertiesFromMaterial(mat);
 
@@ -405,7 +405,7 @@ public class MultibeamLyre : MonoBehaviour
         fusionner(gaoTete, meshFilters);
 
         render = gaoTete.AddComponent<MeshRenderer>();
-        render.materials = new Material[1];
+        render.materials = new Material[] { new Material(mat) };
         render.materials[0].shader = mat.shader;
         render.materials[0].CopyPropertiesFromMaterial(mat);
 
@@ -460,7 +460,7 @@ public class MultibeamLyre : MonoBehaviour
 
         MeshRenderer render = gaobras.AddComponent<MeshRenderer>();
 
-        render.materials[0] = new Material(mat);
+        render.materials = new Material[] { new Material(mat) };
         render.materials[0].shader = mat.shader;
         render.materials[0].CopyPropertiesFromMaterial(mat);
 
@@ -490,7 +490,7 @@ public class MultibeamLyre : MonoBehaviour
 
         MeshRenderer render = gaoTete.AddComponent<MeshRenderer>();
 
-        render.materials[0] = new Material(mat);
+        render.materials = new Material[] { new Material(mat) };
         
         render.materials[0].shader = mat.shader;
         render.materials[0].CopyPropertiesFromMaterial(mat);
@@ -510,7 +510,7 @@ public class MultibeamLyre : MonoBehaviour
         fusionner(gaoLentille, meshFilters);
 
         MeshRenderer render = gaoLentille.AddComponent<MeshRenderer>();
-        render.materials = new Material[1];
+        render.materials = new Material[] { new Material(mat) };
         render.materials[0].CopyPropertiesFromMaterial(mat);
     }
 }

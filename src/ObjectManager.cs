@@ -2016,13 +2016,12 @@ public class ObjectManager : MonoBehaviour
                 }
                 if (matriceProj[x, y] != null)
                 {
+                    list.Add(matriceProj[x, y].transform.position);
                     matriceProj[x, y].transform.position = centrePos + new Vector3(px, py, 0.0f);
                     if (resetRotation == true)
                     {
                         matriceProj[x, y].transform.localRotation = Quaternion.identity;
                     }
-
-                    list.Add(matriceProj[x, y].transform.position);
                 }
                 px += val1;
                 index++;
@@ -2280,11 +2279,11 @@ public class ObjectManager : MonoBehaviour
         g.SetActive(true);
         if (g.tag == "OBJET")
         {
-            windowTree.AjouterElement(true, g);
+            g.GetComponent<GizmoSelect>().targetUI = windowTree.AjouterElement(true, g);
         }
         else if (g.tag == "LIGHT")
         {
-            windowTree.AjouterElement(false, g);
+            g.GetComponent<GizmoSelect>().targetUI = windowTree.AjouterElement(false, g);
         }
         else
         {
@@ -2534,9 +2533,9 @@ public class ObjectManager : MonoBehaviour
         if (nb == 0)
         {
             panel1x.SetActive(false);
-            panel2x.SetActive(false);
             panelAdecaler.anchoredPosition3D = Vector3.zero;
         }
+        panel2x.SetActive(false);
         if (nb >= 1)
         {
             isVisibleRotX1();
@@ -2590,12 +2589,12 @@ public class ObjectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings input into 0..360 by one wrap. -30 becomes 330 and 400 becomes 40; -400 stays out of
-    /// range.
+    /// Brings input plus the slider's offset of 90 into 0..360 by one wrap. -120 becomes 330 and
+    /// 310 becomes 40; -490 stays out of range.
     /// </summary>
     public void RotationXViaInput(int alpha)
     {
-        int inpuXmod = alpha;
+        int inpuXmod = alpha + 90;
         if (inpuXmod < 0)
         {
             inpuXmod = 360 + inpuXmod;
@@ -2616,7 +2615,7 @@ public class ObjectManager : MonoBehaviour
 
     public void RotationXViaInput2(int alpha)
     {
-        int inpuXmod = alpha;
+        int inpuXmod = alpha + 90;
         if (inpuXmod < 0)
         {
             inpuXmod = 360 + inpuXmod;
@@ -2727,6 +2726,9 @@ public class ObjectManager : MonoBehaviour
             return;
         }
 
+        // Typed values are in display units and converted to scene units before use.
+        ret = ConvertisseurManager.Convert(ret);
+
         if (listeObjetSelected.Count > 0)
         {
             List<Vector3> listeoldPos = new List<Vector3>();
@@ -2745,8 +2747,6 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                // Typed values are in display units and converted to scene units before use.
-                ret = ConvertisseurManager.Convert(ret);
                 Vector3 pos = new Vector3(ret, g.transform.position.y, g.transform.position.z);
                 
                 g.transform.position = pos;
@@ -2785,6 +2785,8 @@ public class ObjectManager : MonoBehaviour
             return;
         }
 
+        ret = ConvertisseurManager.Convert(ret);
+
         if (listeObjetSelected.Count > 0)
         {
             List<Vector3> listeoldPos = new List<Vector3>();
@@ -2803,7 +2805,6 @@ public class ObjectManager : MonoBehaviour
                     ok = true;
                 }
 
-                ret = ConvertisseurManager.Convert(ret);
                 Vector3 pos = new Vector3(g.transform.position.x, ret, g.transform.position.z);
                 g.transform.position = pos;
                 
@@ -2841,6 +2842,8 @@ public class ObjectManager : MonoBehaviour
             return;
         }
 
+        ret = ConvertisseurManager.Convert(ret);
+
         if (listeObjetSelected.Count > 0)
         {
             List<Vector3> listeoldPos = new List<Vector3>();
@@ -2858,7 +2861,6 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                ret = ConvertisseurManager.Convert(ret);
                 Vector3 pos = new Vector3(g.transform.position.x, g.transform.position.y, ret);
                 g.transform.position = pos;
                 index++;
@@ -3146,7 +3148,7 @@ public class ObjectManager : MonoBehaviour
                 {
                     float scale = g.transform.localScale.x * dim;
                     g.transform.localScale = new Vector3(scale, g.transform.localScale.y, g.transform.localScale.z);
-                    gs2.dimActuel.x = ret;
+                    gs2.dimActuel.x = gs2.dimDepart.x * scale;
                  
                     bool pere = bScaleProportion;
                     

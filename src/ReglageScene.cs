@@ -97,7 +97,7 @@ public class ReglageScene : MonoBehaviour
     }
     void Start()
     {
-        dimension = gaoEnv.transform.localScale;
+        dimension = gaoEnv.transform.localScale * coef;
     }
 	/// <summary>
 	/// changeDim2 must run first: it sets dimension and repositions using the old scale, and only
@@ -171,7 +171,7 @@ public class ReglageScene : MonoBehaviour
         }
 
 
-        dimension = gaoEnv.transform.localScale;
+        dimension = gaoEnv.transform.localScale * coef;
 
         
         sol.SetTexture("_MainTex", null);

@@ -331,7 +331,7 @@ public class TreeViewManager : MonoBehaviour
     {
         for (int i = 0; i < node.Nodes.Count; i++)
         {
-            AddNode(node.Nodes[i].Item.Name, node.Nodes[i].Item.Icon);
+            AddNode(node.Nodes[i].Item.Name, node.Nodes[i].Item.Icon, node.Nodes[i].Item.Target);
         }
         RemoveNode(node);
     }
@@ -401,6 +401,7 @@ public class TreeViewManager : MonoBehaviour
         AddNode(grp.gameObject.name, tabSprite[0], grp.gameObject);
         int max = nodes.Count - 1;
         var group = nodes[max];
+        grp.targetUI = group;
         if (group.Nodes == null)
             group.Nodes = new ObservableList<TreeNode<TreeViewItem>>();
 

@@ -74,7 +74,7 @@ public class effect : MonoBehaviour {
                 Gobos2 = new Texture2D(nbLightX, nbLightY);
                 Gobos2.filterMode = FilterMode.Point;
                     genererTexMultiBeam(nbLightX, nbLightY);
-                    mat.SetTexture("_MainTex", tex);
+                    mat.SetTexture("_MainTex", texture);
                     mat.SetTexture("_MainTex2", Gobos2);
                     if (prefabLyre && prefabLyre.Quad)
                 {

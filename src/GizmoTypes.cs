@@ -1,0 +1,6 @@
+public enum GizmoTypes
+{
+    Position,
+    Rotation,
+    Scale
+}

@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// A gobo wheel channel: a preset with an icone puts that gobo in the light's cookie, a preset
+/// without one turns the wheel.
+/// </summary>
+public class RoueGobos : Effets
+{
+    /// <summary>
+    /// The wheel (0 or 1).
+    /// </summary>
+    public int numRoue;
+    effect effetForLight;
+    Dictionary<string, Texture2D> gobos = new Dictionary<string, Texture2D>();
+
+    /// <summary>
+    /// The shader parameter that shakes this wheel's gobo.
+    /// </summary>
+    public string nomParamShake
+    {
+        get { return numRoue == 1 ? "_Shake2" : "_Shake"; }
+    }
+
+    public override void Awake()
+    {
+        base.Awake();
+        nameEffets = "RoueGobos";
+    }
+
+    void Start()
+    {
+        initEffet();
+    }
+
+    void initEffet()
+    {
+        if (effetForLight == null)
+        {
+            effetForLight = GetComponent<effect>();
+            if (effetForLight == null)
+            {
+                effetForLight = gameObject.AddComponent<effect>();
+                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1);
+            }
+        }
+    }
+
+    public override void Modifier(PresetData preset, int adresse)
+    {
+        if (effetForLight == null)
+        {
+            initEffet();
+        }
+        if (adresse == -1)
+        {
+            effetForLight.RotationRoue(numRoue, 0);
+            return;
+        }
+        if (!string.IsNullOrEmpty(preset.icone))
+        {
+            Texture2D tex = getGobo(preset.icone);
+            if (tex != null)
+            {
+                effetForLight.ModifierGobos(numRoue, tex);
+            }
+            return;
+        }
+        // The rotation speed in tenths: ParamMin..ParamMax x 0.1, reversed when nType is 1.
+        float vitesse = ((adresse - preset.valeurMin) / (float)(preset.valeurMax - preset.valeurMin)) * (preset.ParamMax - preset.ParamMin) + preset.ParamMin;
+        vitesse *= 0.1f;
+        if (preset.nType == 1)
+        {
+            vitesse = -vitesse;
+        }
+        effetForLight.RotationRoue(numRoue, vitesse);
+    }
+
+    /// <summary>
+    /// The image app/icone, read once; null when the file is missing.
+    /// </summary>
+    Texture2D getGobo(string icone)
+    {
+        Texture2D tex;
+        if (!gobos.TryGetValue(icone, out tex))
+        {
+            string chemin = Application.dataPath + "/../" + icone;
+            if (File.Exists(chemin))
+            {
+                tex = new Texture2D(2, 2);
+                tex.LoadImage(File.ReadAllBytes(chemin));
+            }
+            gobos[icone] = tex;
+        }
+        return tex;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TextureDrop : MonoBehaviour
+{
+    public Material mat;
+}

@@ -1,0 +1,51 @@
+// Stand-in of Unity's RenderTexture: a render target whose pixels are what Camera.Render (background colour) or Graphics.Blit left.
+namespace UnityEngine
+{
+    public class RenderTexture : Texture
+    {
+        Color[] m_Pixels;
+        bool m_Created;
+
+        /// <summary>Target of ReadPixels; null means the screen.</summary>
+        public static RenderTexture active;
+
+        static RenderTexture() { EngineLoop.OnReset += () => active = null; }
+
+        public int depth;
+
+        public RenderTexture(int width, int height, int depth)
+        {
+            m_Width = width;
+            m_Height = height;
+            this.depth = depth;
+        }
+
+        public bool Create() { m_Created = true; return true; }
+        public bool IsCreated() => m_Created;
+
+        /// <summary>Frees the pixels (they read as transparent black afterwards).</summary>
+        public void Release()
+        {
+            m_Created = false;
+            m_Pixels = null;
+        }
+
+        internal Color[] Pixels
+        {
+            get
+            {
+                if (m_Pixels == null || m_Pixels.Length != m_Width * m_Height) m_Pixels = new Color[m_Width * m_Height];
+                m_Created = true;
+                return m_Pixels;
+            }
+        }
+
+        internal override Color[] PixelData => Pixels;
+
+        internal void Fill(Color c)
+        {
+            Color[] p = Pixels;
+            for (int i = 0; i < p.Length; i++) p[i] = c;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in of Unity's Skybox component: the sky material a camera uses.
+namespace UnityEngine
+{
+    public class Skybox : Behaviour
+    {
+        public Material material;
+    }
+}

@@ -1,0 +1,177 @@
+// Stand-in of Unity's Texture2D: a real pixel array (row 0 at the bottom) with Get/SetPixel(s), Resize and ReadPixels.
+using System;
+
+namespace UnityEngine
+{
+    public class Texture2D : Texture
+    {
+        Color[] m_Pixels;
+
+        public TextureFormat format { get; private set; }
+        public int mipmapCount { get; private set; }
+        public bool isReadable => true;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            Init(width, height, textureFormat, mipChain);
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
+
+        /// <summary>Copy (Object.Instantiate).</summary>
+        Texture2D(Texture2D source)
+        {
+            Init(source.width, source.height, source.format, source.mipmapCount > 1);
+            m_Pixels = (Color[])source.m_Pixels.Clone();
+            filterMode = source.filterMode;
+            wrapMode = source.wrapMode;
+            anisoLevel = source.anisoLevel;
+        }
+
+        void Init(int w, int h, TextureFormat f, bool mipChain)
+        {
+            m_Width = Math.Max(0, w);
+            m_Height = Math.Max(0, h);
+            format = f;
+            int levels = 1;
+            for (int s = Math.Max(m_Width, m_Height); mipChain && s > 1; s /= 2) levels++;
+            mipmapCount = levels;
+            m_Pixels = new Color[m_Width * m_Height];
+        }
+
+        internal override Color[] PixelData => m_Pixels;
+
+        // What the format can hold: 8 bits per channel, no alpha for RGB24 (reads 1), alpha only for Alpha8.
+        Color Store(Color c)
+        {
+            switch (format)
+            {
+                case TextureFormat.Alpha8: return new Color(1f, 1f, 1f, Q(c.a));
+                case TextureFormat.RGB24: return new Color(Q(c.r), Q(c.g), Q(c.b), 1f);
+                case TextureFormat.ARGB32:
+                case TextureFormat.RGBA32:
+                case TextureFormat.BGRA32: return new Color(Q(c.r), Q(c.g), Q(c.b), Q(c.a));
+                default: return c;
+            }
+        }
+
+        static float Q(float v) => (float)Math.Round(Mathf.Clamp01(v) * 255f) / 255f;
+
+        int Wrap(int v, int size)
+        {
+            if (wrapMode == TextureWrapMode.Clamp) return Math.Min(Math.Max(v, 0), size - 1);
+            v %= size;
+            return v < 0 ? v + size : v;
+        }
+
+        /// <summary>Pixel (x, y), y from the bottom; out-of-range coordinates wrap or clamp by wrapMode.</summary>
+        public Color GetPixel(int x, int y)
+        {
+            if (m_Width == 0 || m_Height == 0) return Color.clear;
+            return m_Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)];
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
+            m_Pixels[y * m_Width + x] = Store(color);
+        }
+
+        /// <summary>All pixels, row by row from the bottom.</summary>
+        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
+        public Color[] GetPixels(int miplevel) => GetPixels();
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) => GetPixels(x, y, blockWidth, blockHeight, 0);
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel)
+        {
+            CheckBlock(x, y, blockWidth, blockHeight);
+            var result = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                Array.Copy(m_Pixels, (y + j) * m_Width + x, result, j * blockWidth, blockWidth);
+            return result;
+        }
+
+        public void SetPixels(Color[] colors) => SetPixels(0, 0, m_Width, m_Height, colors, 0);
+        public void SetPixels(Color[] colors, int miplevel) => SetPixels(0, 0, m_Width, m_Height, colors, miplevel);
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) => SetPixels(x, y, blockWidth, blockHeight, colors, 0);
+
+        /// <summary>Writes a block (colors row by row from the block's bottom); mip levels other than 0 are not kept.</summary>
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel)
+        {
+            if (colors == null) throw new ArgumentNullException(nameof(colors));
+            CheckBlock(x, y, blockWidth, blockHeight);
+            if (colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
+            if (miplevel != 0) return;
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
+        }
+
+        void CheckBlock(int x, int y, int w, int h)
+        {
+            if (x < 0 || y < 0 || w < 0 || h < 0 || x + w > m_Width || y + h > m_Height)
+                throw new ArgumentException("Texture rectangle is out of bounds (" + x + " + " + w + " > " + m_Width + " or " + y + " + " + h + " > " + m_Height + ")");
+        }
+
+        public Color32[] GetPixels32() => Array.ConvertAll(m_Pixels, c => (Color32)c);
+        public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
+
+        /// <summary>Unity uploads the pixels to the GPU here; this stand-in keeps them in memory only, so there is nothing to send.</summary>
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
+        /// <summary>New size; the content is cleared (Unity leaves it undefined).</summary>
+        public bool Resize(int width, int height)
+        {
+            Init(width, height, format, mipmapCount > 1);
+            return true;
+        }
+
+        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
+        {
+            Init(width, height, format, hasMipMap);
+            return true;
+        }
+
+        public bool Reinitialize(int width, int height) => Resize(width, height);
+
+        /// <summary>Copies the source rect of RenderTexture.active (of the screen when null: the main camera's background) to (destX, destY).</summary>
+        public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
+
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            RenderTexture rt = RenderTexture.active;
+            Color[] src = rt != null ? rt.Pixels : null;
+            int sw = rt != null ? rt.width : Screen.width, sh = rt != null ? rt.height : Screen.height;
+            Color screen = Color.black;
+            if (rt == null)
+            {
+                Camera cam = Camera.main;
+                if (cam != null && cam.targetTexture == null) screen = cam.backgroundColor;
+                screen.a = 1f;
+            }
+            int sx0 = (int)source.x, sy0 = (int)source.y, w = (int)source.width, h = (int)source.height;
+            for (int j = 0; j < h; j++)
+            {
+                int sy = sy0 + j, dy = destY + j;
+                if (sy < 0 || sy >= sh || dy < 0 || dy >= m_Height) continue;
+                for (int i = 0; i < w; i++)
+                {
+                    int sx = sx0 + i, dx = destX + i;
+                    if (sx < 0 || sx >= sw || dx < 0 || dx >= m_Width) continue;
+                    m_Pixels[dy * m_Width + dx] = Store(src != null ? src[sy * sw + sx] : screen);
+                }
+            }
+        }
+
+        /// <summary>Replaces size, format and pixels by a decoded image (rows already bottom first).</summary>
+        internal void SetDecoded(int width, int height, TextureFormat decodedFormat, Color[] pixels)
+        {
+            Init(width, height, decodedFormat, mipmapCount > 1);
+            m_Pixels = pixels;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in of Unity's UnityEngine.WWW: reads a local file (file:// URL or plain path) at once; other hosts are not reached.
+using System;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private MovieTexture m_Movie;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            bytes = Array.Empty<byte>();
+            if (url.Contains("://") && !url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                error = "Only local files can be read here: " + url;
+                return;
+            }
+            string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
+            try
+            {
+                bytes = File.ReadAllBytes(path);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+        }
+
+        public string url { get; }
+        public bool isDone { get { return true; } }
+        public float progress { get { return 1f; } }
+        public byte[] bytes { get; }
+        public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+        /// <summary>null on success, else the reason the file couldn't be read.</summary>
+        public string error { get; }
+
+        public Texture2D texture
+        {
+            get
+            {
+                var tex = new Texture2D(2, 2);
+                if (bytes.Length > 0) tex.LoadImage(bytes);
+                return tex;
+            }
+        }
+
+        /// <summary>The video as a MovieTexture (its frames are not decoded).</summary>
+        public MovieTexture movie { get { return m_Movie ?? (m_Movie = new MovieTexture { name = Path.GetFileName(url) }); } }
+
+        public override bool keepWaiting { get { return false; } }
+
+        public void Dispose() { }
+    }
+}

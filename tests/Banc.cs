@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The test bench: a copy of app/ per scene, the scene the start builds, frames, keys and typing as a user does them.</summary>
+public static class Banc
+{
+    static string source;
+
+    /// <summary>A fresh copy of the repository's app/ folder (without 3D.ini), so a test writes only there.</summary>
+    public static string CopieApp()
+    {
+        if (source == null)
+        {
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null && source == null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "app", "System"))) source = Path.Combine(d.FullName, "app");
+        }
+        string dest = Path.Combine(Path.GetTempPath(), "simu-tests", Guid.NewGuid().ToString("N"));
+        foreach (string f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            string rel = Path.GetRelativePath(source, f);
+            if (rel == "3D.ini") continue;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dest, rel)));
+            File.Copy(f, Path.Combine(dest, rel));
+        }
+        return dest;
+    }
+
+    /// <summary>Starts the program on a folder (a fresh copy by default) and lets it run its start-up.</summary>
+    public static Scene Demarrer(string app = null, int frames = 90)
+    {
+        Scene s = SceneBuilder.Construire(app ?? CopieApp());
+        Frames(frames);
+        return s;
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+            EngineLoop.Step();
+    }
+
+    /// <summary>One key press (down for one frame), with modifier keys held.</summary>
+    public static void Touche(KeyCode k, params KeyCode[] modificateurs)
+    {
+        foreach (KeyCode m in modificateurs) Input.SetKey(m, true);
+        Input.SetKey(k, true);
+        EngineLoop.Step();
+        Input.SetKey(k, false);
+        foreach (KeyCode m in modificateurs) Input.SetKey(m, false);
+        EngineLoop.Step();
+    }
+
+    /// <summary>Types a text in a field and presses Enter.</summary>
+    public static void Saisir(InputField champ, string texte)
+    {
+        EventSystem.current.SetSelectedGameObject(champ.gameObject);
+        champ.text = texte;
+        champ.OnSubmit(null);
+        EventSystem.current.SetSelectedGameObject(null);
+    }
+}
