@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -96,6 +95,7 @@ public static class SceneBuilder
             foreach (var c in s.composants.ToList()) Relier(c);
             Libelles();
             Evenements();
+            Masquer();
         }
         finally
         {
@@ -307,6 +307,7 @@ public static class SceneBuilder
         s.treeViewLumieres = Add<TreeViewManager>(Go("TreeLumieres", fenetre));
         s.modeManager = Add<ModeManager>(Go("PanelMode", s.canvas));
         s.options = Add<OptionsManager>(Go("PanelOptions", s.canvas));
+        Add<ComBoBoxAction>(Go("ChoixUnivers", s.options.gameObject));
         s.outils = Add<outilManager>(Go("PanelOutils2D", s.canvas));
         s.fenetreTexture = Add<PanelWindowTextureScript>(Go("PanelTexture", s.canvas));
 
@@ -383,7 +384,7 @@ public static class SceneBuilder
     static void Prefabs()
     {
         estPrefab = true;
-        foreach (string n in new[] { "Cube", "Sphere", "Cylinder", "Cone", "Pyramide", "Plan" })
+        foreach (string n in new[] { "Cube", "Sphere", "Cylinder", "Cone", "pyramide", "Plan" })
             s.prefabsPrimitives.Add(Prefab(n));
         foreach (string n in new[] { "Truss1m", "Truss2m", "Truss3m", "TrussAngle" })
             s.prefabsTruss.Add(Truss(n));
@@ -391,6 +392,9 @@ public static class SceneBuilder
         s.prefabsFixtures.Add(Lyre("MH1"));
         s.prefabsFixtures.Add(Laser("LASER1"));
         s.prefabsFixtures.Add(Multibeam("MH7"));
+        s.prefabsFixtures.Add(Multibeam("MH8", MultibeamLyre.TypeProj._Barre));
+        s.prefabsFixtures.Add(Multibeam("MH9", MultibeamLyre.TypeProj._Other));
+        s.prefabsFixtures.Add(Glow("LED1"));
 
         // prefabs of the 2D tools and of the material swatches
         GameObject com = Prefab("Commentaire", false);
@@ -445,6 +449,7 @@ public static class SceneBuilder
             ga.transform.localPosition = new Vector3(a == 0 ? -0.5f : 0.5f, 0, 0);
             var at = ga.AddComponent<TrussAttach>();
             at.ListeOrientation = new List<TrussOrientation>();
+            ta.ListeAttach.Add(at);
             for (int o = 0; o < 4; o++)
             {
                 GameObject go = Go("Orientation" + o, ga);
@@ -456,8 +461,6 @@ public static class SceneBuilder
         }
         return p;
     }
-
-    static GameObject Vide(string nom, GameObject parent) { return Go(nom, parent); }
 
     static Light Spot(GameObject parent, string nom = "light")
     {
@@ -518,8 +521,8 @@ public static class SceneBuilder
         GameObject p = Prefab(nom);
         var pr = Fixture(p, Projecteur.TypeProjecteur._Beam, new Vector3(0.4f, 0.4f, 0.4f));
         p.AddComponent<Shutter>().Visible = true;
-        pr.pivotPan = Vide("pivotPan", p);
-        pr.pivotTilt = Vide("pivotTilt", pr.pivotPan);
+        pr.pivotPan = Go("pivotPan", p);
+        pr.pivotTilt = Go("pivotTilt", pr.pivotPan);
         pr.mLight = Spot(pr.pivotTilt);
         GameObject l2 = Go("light2", pr.pivotTilt);
         var point = l2.AddComponent<Light>();
@@ -536,27 +539,37 @@ public static class SceneBuilder
     {
         GameObject p = Prefab(nom);
         var pr = Fixture(p, Projecteur.TypeProjecteur._Beam, new Vector3(0.4f, 0.4f, 0.4f));
-        pr.pivotPan = Vide("pivotPan", p);
+        pr.pivotPan = Go("pivotPan", p);
         pr.laserRenderer = pr.pivotPan.AddComponent<LaserRenderer>();
-        pr.pivotTilt = Vide("pivotTilt", pr.pivotPan);
+        pr.pivotTilt = Go("pivotTilt", pr.pivotPan);
         Cone(pr, pr.pivotTilt);
         Projector(pr, pr.pivotTilt);
         return p;
     }
 
-    static GameObject Multibeam(string nom)
+    /// <summary>A glow fixture (LED surface): its dimmer drives the glow material.</summary>
+    static GameObject Glow(string nom)
+    {
+        GameObject p = Prefab(nom);
+        var pr = Fixture(p, Projecteur.TypeProjecteur._Glow, new Vector3(0.4f, 0.4f, 0.1f));
+        pr.matForGlow = p.GetComponent<MeshRenderer>().sharedMaterial;
+        p.AddComponent<SurfaceLed>();
+        return p;
+    }
+
+    static GameObject Multibeam(string nom, MultibeamLyre.TypeProj type = MultibeamLyre.TypeProj._Matrix)
     {
         GameObject p = Prefab(nom);
         var pr = Fixture(p, Projecteur.TypeProjecteur._MultiBeam, new Vector3(0.1f, 0.09f, 0.1f));
         var mb = p.AddComponent<MultibeamLyre>();
-        mb.type = MultibeamLyre.TypeProj._Matrix;
+        mb.type = type;
         mb.size = MultibeamLyre.SizeSpot._Grand;
         mb.Fussionner = false;
         mb.mat = Mat();
-        pr.pivotPan = Vide("pivotPan", p);
-        mb.gaobras = Vide("bras", pr.pivotPan);
-        pr.pivotTilt = Vide("pivotTilt", pr.pivotPan);
-        mb.gaoTete = Vide("tete", pr.pivotTilt);
+        pr.pivotPan = Go("pivotPan", p);
+        mb.gaobras = Go("bras", pr.pivotPan);
+        pr.pivotTilt = Go("pivotTilt", pr.pivotPan);
+        mb.gaoTete = Go("tete", pr.pivotTilt);
         mb.spot = Go("spot", mb.gaoTete);
         Piece(mb.spot, Mat(), Mat());
         foreach (FieldInfo f in typeof(MultibeamLyre).GetFields())
@@ -592,6 +605,15 @@ public static class SceneBuilder
         r.infosSol = Swatch(swatches, "Sol"); r.infosPlafond = Swatch(swatches, "Plafond"); r.infosDroit = Swatch(swatches, "MurDroit");
         r.infosGauche = Swatch(swatches, "MurGauche"); r.infosFond = Swatch(swatches, "Fond"); r.infosFace = Swatch(swatches, "Face");
         r.interieurEnv = true;
+        r.shaderDiffuse = Shader.Find("Diffuse");
+        r.shaderTransparent = Shader.Find("Transparent/Diffuse");
+        // each surface's texture button: afficherImporter reads the surface index (getMaterial order) from the name's last character
+        materialInfos[] parIndice = { r.infosPlafond, r.infosSol, r.infosGauche, r.infosDroit, r.infosFond, r.infosFace };
+        for (int i = 0; i < 6; i++)
+        {
+            Button b = Ui<Button>(parIndice[i].gameObject, "BoutonTexture" + i);
+            b.onClick.AddListener(() => r.afficherImporter(b.gameObject));
+        }
 
         s.objectManager.colorPicker = s.colorPicker;
         r.colorPicker = s.colorPicker;
@@ -607,6 +629,14 @@ public static class SceneBuilder
         s.menuBar.shaderFor3D = Shader.Find("Diffuse");
         s.menuBar.shaderFor2D = Shader.Find("Unlit/Texture");
         s.menuBar.environement = r;
+        // the held camera buttons (pan, zoom) and the preview cameras' turn buttons
+        s.menuBar.panelButtonCam = Go("panelButtonCam", s.canvas);
+        foreach (ButtonEventUpDown.DirectionCam d in Enum.GetValues(typeof(ButtonEventUpDown.DirectionCam)))
+            Ui<ButtonEventUpDown>(s.menuBar.panelButtonCam, "BoutonCam" + d).axeRotation = d;
+        foreach (ButtonUpDown2.Direction d in Enum.GetValues(typeof(ButtonUpDown2.Direction)))
+            Ui<ButtonUpDown2>(s.objetSimple.gameObject, "BoutonPreview" + d).axeRotation = d;
+        foreach (ButtonDownUp.Direction d in Enum.GetValues(typeof(ButtonDownUp.Direction)))
+            Ui<ButtonDownUp>(s.importGeneric.gameObject, "BoutonPreview" + d).axeRotation = d;
         s.menuBar.panelObjetSimple = s.objetSimple.gameObject;
         s.menuBar.toggleUniteMetre = Ui<Toggle>(s.menuBar.gameObject, "toggleUniteMetre");
         s.menuBar.toggleUniteMetre.isOn = true;
@@ -615,6 +645,10 @@ public static class SceneBuilder
         s.menuBar.panelNouvelScene = Go("panelNouvelScene", s.canvas);
         s.menuBar.panelNouvelScene.SetActive(false);
         s.Get<initNewScene>().toggleMetre = s.menuBar.toggleUniteMetre;
+        // the partner skin recolours the menu bar
+        s.menuBar.panelMenuBar = Go("panelMenuBar", s.menuBar.gameObject);
+        s.Get<SkinManager>().listeImages.Add(s.menuBar.panelMenuBar.AddComponent<Image>());
+        s.Get<SkinManager>().couleurSkin = new Color(0.2f, 0.2f, 0.25f);
 
         s.objetSimple.cameraPreview = s.cameraPreviewObjet;
         s.objetSimple.listePrefab = s.prefabsPrimitives.ToList();
@@ -624,11 +658,25 @@ public static class SceneBuilder
         s.windowManager.treeViewObject = s.treeViewObjets;
         s.windowManager.treeViewLight = s.treeViewLumieres;
         s.Get<WindowScene>().contenu = Go("contenu", s.windowManager.gameObject).GetComponent<RectTransform>();
+        // the row icons (0 group, 1 object, then one per fixture type) and the two lists' panels, shared by both trees
+        var icones = Enumerable.Range(0, 27).Select(i => Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f))).ToArray();
         foreach (var t in new[] { s.treeViewObjets, s.treeViewLumieres })
         {
-            t.tabSprite = new Sprite[27];
+            t.tabSprite = icones;
             t.Tree = Ui<TreeView>(t.gameObject, "Tree");
         }
+        foreach (var t in new[] { s.treeViewObjets, s.treeViewLumieres })
+        {
+            t.panelObjet = s.treeViewObjets.Tree.gameObject;
+            t.panelLight = s.treeViewLumieres.Tree.gameObject;
+        }
+        foreach (var t in new[] { s.treeViewObjets, s.treeViewLumieres })
+        {
+            t.panelObjet = s.treeViewObjets.Tree.gameObject;
+            t.panelLight = s.treeViewLumieres.Tree.gameObject;
+        }
+        s.treeViewObjets.type = "OBJET";
+        s.treeViewLumieres.type = "LIGHT";
 
         ConfigManager c = s.config;
         c.imageColor = Enumerable.Range(0, 5).Select(i => Ui<Image>(Panneau(c), "imageColor" + i)).ToArray();
@@ -683,6 +731,20 @@ public static class SceneBuilder
             }
     }
 
+    /// <summary>The windows and popups the scene keeps hidden until the user opens them.</summary>
+    static void Masquer()
+    {
+        var caches = new (Component, string)[]
+        {
+            (s.menuBar, "panelFichier panelPatch panelScene panelCamera panelOutils panelAide panelOutil panelLangue panelAbout panelAbout2 gaoManuelFr gaoManuelEn"),
+            (s.objectManager, "fenetreDemo"), (s.oemManager, "panelAbout panelAboutSeltator"), (s.windowManager, "panelInfoLight panelInfoObjets"),
+            (s.trussManager, "panelTruss"), (s.sceneManager, "panelRaccourci"), (s.config, "panelForQualite"),
+        };
+        foreach (var (c, noms) in caches)
+            foreach (string n in noms.Split(' '))
+                ((GameObject)c.GetType().GetField(n).GetValue(c)).SetActive(false);
+    }
+
     /// <summary>The inspector's persistent listeners whose target is plain from the names: fields, sliders, tree selection.</summary>
     static void Evenements()
     {
@@ -695,13 +757,36 @@ public static class SceneBuilder
         };
         foreach (var (champ, action) in champs)
         {
-            Add<InputFieldEvent>(champ.gameObject).necessiteFocus = true;
+            var ev = Add<InputFieldEvent>(champ.gameObject);
+            ev.necessiteFocus = true;
             champ.onEndEdit.AddListener(v => action());
+            // the +/- buttons beside the field, stepping it while held
+            foreach (bool plus in new[] { true, false })
+            {
+                var b = Add<ButtonEvent>(Go(champ.name + (plus ? "Plus" : "Moins"), champ.transform.parent.gameObject, true));
+                b.inputEvent = ev;
+                b.boutonPlus = plus;
+            }
         }
         om.inputRotX1.onEndEdit.AddListener(om.RotationXVia1);
         om.inputRotX2.onEndEdit.AddListener(om.RotationXVia2);
         om.sliderRotX1.onValueChanged.AddListener(om.RotationneXViaSlider);
         om.sliderRotX2.onValueChanged.AddListener(om.RotationneXViaSlider2);
+        foreach (Slider sl in new[] { om.sliderRotX1, om.sliderRotX2 })
+        {
+            // a sub-part angle + 90 (RotationXViaInput): 0..360, the part at 0 to start
+            sl.maxValue = 360;
+            sl.SetValueWithoutNotify(90);
+        }
+        // the transform panel's flags and the scene-wide ones (on as a new object's flags, wireframe off)
+        foreach (Toggle t in new[] { om.checkBoxSelect, om.checkBoxEclairage, om.checkBoxBeam, om.checkBoxSelectScene, om.checkBoxLightableScene })
+            t.SetIsOnWithoutNotify(true);
+        om.checkBoxSelect.onValueChanged.AddListener(b => om.changeSelectionnable());
+        om.checkBoxEclairage.onValueChanged.AddListener(b => om.changeAffecterByLight());
+        om.checkBoxBeam.onValueChanged.AddListener(b => om.changeBeamVisible());
+        om.checkBoxFilaire.onValueChanged.AddListener(om.changerRenduFilaire);
+        om.checkBoxSelectScene.onValueChanged.AddListener(b => om.changerSelection());
+        om.checkBoxLightableScene.onValueChanged.AddListener(b => om.changerAffecterLightScene());
 
         ReglageScene r = s.reglage;
         r.inputX.onEndEdit.AddListener(v => r.changeDimX());
@@ -721,6 +806,7 @@ public static class SceneBuilder
             slider.minValue = 1;
             slider.maxValue = 20;
             slider.SetValueWithoutNotify(1);
+            Add<blockCam>(slider.gameObject);
             slider.onValueChanged.AddListener(x => uv());
             infos.inputU.onEndEdit.AddListener(x => u(x));
             infos.inputV.onEndEdit.AddListener(x => v(x));
@@ -813,10 +899,12 @@ public static class SceneBuilder
                 var uniques = s.composants.Where(x => t.IsInstanceOfType(x)).ToList();
                 if (uniques.Count == 1) f.SetValue(c, uniques[0]);
             }
-            else if (t == typeof(Material) && !estPrefab)
-                f.SetValue(c, Mat());
-            else if (t == typeof(Shader) && !estPrefab)
-                f.SetValue(c, Shader.Find("Standard"));
+            else if (t == typeof(Sprite) && !estPrefab)
+            {
+                Sprite sp = Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f));
+                sp.name = f.Name;
+                f.SetValue(c, sp);
+            }
         }
     }
 }

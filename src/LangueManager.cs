@@ -66,9 +66,16 @@ public class LangueManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The menu's choice: the shown labels take the new texts at once; hidden ones do on their next OnEnable.
+    /// </summary>
     public void ChangeCurrentLangue(TypeLangue t)
     {
         ChangeLangue(t);
+        foreach (MyLocalization l in FindObjectsOfType<MyLocalization>())
+        {
+            l.ReInit();
+        }
     }
 
     /// <summary>

@@ -61,11 +61,23 @@ public class PatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 1 low, 2 high.
+    /// 1 low, 2 high: the "_Qualite" of every fixture's volumetric materials, now and for fixtures made later.
     /// </summary>
     public void ModifierQualiteVolumetric(int q)
     {
         qualiteVolumetric = q;
+        foreach (Projecteur p in listeProjecteur)
+        {
+            appliquerQualite(p);
+        }
+    }
+
+    void appliquerQualite(Projecteur p)
+    {
+        foreach (Material m in p.listeMatVolumetric)
+        {
+            m.SetFloat("_Qualite", qualiteVolumetric);
+        }
     }
 
     /// <summary>
@@ -174,6 +186,8 @@ public class PatchManager : MonoBehaviour
         if (lyre)
         {
             lyre.Init(int.Parse(racine.GetAttribute("nbx")), int.Parse(racine.GetAttribute("nby")), int.Parse(racine.GetAttribute("taille")));
+            // The light's cookie: one cell per lamp (the effects find this effect and use it).
+            go.AddComponent<effect>().Init(proj.mLight, proj.typeproj, lyre.nbColonne, lyre.nbLigne);
         }
 
         ObjectManager managerObjet = GameObject.Find("Managers").GetComponent<ObjectManager>();
@@ -184,6 +198,7 @@ public class PatchManager : MonoBehaviour
             return null;
         }
         listeProjecteur.Add(proj);
+        appliquerQualite(proj);
         return proj;
     }
 

@@ -466,7 +466,9 @@ public class SceneManager : MonoBehaviour
 
     void chargerObjet(ObjetScene o)
     {
-        GameObject prefab = prefabs.Find(p => p != null && p.name == o.nomObjet);
+        // A primitive imported from the preview keeps the copy's name, "Cube(Clone)" for example.
+        string nom = o.nomObjet.Replace("(Clone)", "");
+        GameObject prefab = prefabs.Find(p => p != null && p.name == nom);
         if (prefab == null)
         {
             Debug.Log("Objet inconnu : " + o.nomObjet);

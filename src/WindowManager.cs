@@ -127,11 +127,9 @@ public class WindowManager : MonoBehaviour
     }
 
     public void Supprimer(TreeNode<TreeViewItem> noeud) {
-        if (ObjectsVisible) {
-            treeViewObject.Supprimer(noeud);
-        } else {
-            treeViewLight.Supprimer(noeud);
-        }
+        // The row is in the tree it was added to, whichever list is shown.
+        treeViewObject.Supprimer(noeud);
+        treeViewLight.Supprimer(noeud);
     }
 
     public void Supprimer() {

@@ -12,6 +12,8 @@ public class tmpEcartMat {
 	public int nbY;
 	public int id;
 
+	public tmpEcartMat(){}
+
 	public tmpEcartMat(int identif, float x, float y, int nx, int ny){
 		id = identif;
 		xx = x;

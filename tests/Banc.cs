@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -13,13 +14,10 @@ public static class Banc
     static string source;
 
     /// <summary>A fresh copy of the repository's app/ folder (without 3D.ini), so a test writes only there.</summary>
-    public static string CopieApp()
+    public static string CopieApp([CallerFilePath] string fichier = "")
     {
-        if (source == null)
-        {
-            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null && source == null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "app", "System"))) source = Path.Combine(d.FullName, "app");
-        }
+        // app/ sits beside tests/ in the repository
+        source ??= Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(fichier)), "app");
         string dest = Path.Combine(Path.GetTempPath(), "simu-tests", Guid.NewGuid().ToString("N"));
         foreach (string f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
         {
