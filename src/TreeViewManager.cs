@@ -344,7 +344,8 @@ public class TreeViewManager : MonoBehaviour
         foreach (TreeNode<TreeViewItem> item in Tree.SelectedNodes)
         {
         
-            for (int i = 0; i < item.Nodes.Count; i++)
+            // A plain row has no child list (Nodes is null).
+            for (int i = 0; item.Nodes != null && i < item.Nodes.Count; i++)
             {
             }
         }

@@ -200,7 +200,7 @@ public class EnvironnementTests
         Assert.Equal("Transparent/Diffuse", r.sol.shader.name);
         Assert.Equal(new Color(1, 0, 0, 0.5f), r.sol.color);
         Assert.Equal(new Color(1, 0, 0, 0.5f), r.infosSol.couleur.GetComponent<Image>().color);
-        s.picker.onValueChanged.Invoke(new Color(0, 1, 0, 1));
+        s.picker.onValueChanged.Invoke(new Color(0, 1, 0, 0.97f));
         Assert.Equal("Diffuse", r.sol.shader.name);
         Assert.Equal(new Color(0, 1, 0, 0), r.sol.color);
         Assert.Equal(new Color(0.38f, 0.38f, 0.38f, 0), r.plafond.color);

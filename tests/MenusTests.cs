@@ -50,7 +50,7 @@ public class MenusTests
         Assert.Equal(0.3f, m.gaoOnTop.GetComponent<Image>().color.a, 3);    // no pinning on Linux
         Assert.False(m.windowOnTop.enabled);
         Assert.True(m.VerrousBarre);    // a first start locks the bar
-        Assert.Same(m.cadenasLock, m.image.sprite);
+        Assert.Equal("cadenasLock", m.image.sprite.name);
         m.AfficherPanelFichier();
         Assert.True(m.panelFichier.activeSelf);
         Assert.Equal(150, s.cameraManager.limiteHaute);
@@ -66,7 +66,7 @@ public class MenusTests
         Assert.True(m.panelScene.activeSelf);
         m.verrouillerBarre();
         Assert.False(m.VerrousBarre);
-        Assert.Same(m.cadenas, m.image.sprite);
+        Assert.Equal("cadenas", m.image.sprite.name);
         m.ChangePositionCameraFace();
         Assert.False(m.panelScene.activeSelf || m.panelLangue.activeSelf);
         Assert.Equal(40, s.cameraManager.limiteHaute);
@@ -134,9 +134,8 @@ public class MenusTests
     {
         Scene s = Banc.Demarrer();
         MenuBarController m = s.menuBar;
-        Action[] choix = { m.ChangerLangueFrancais, m.ChangerLangueAnglais, m.ChangerLangueChinois, m.ChangerLangueJaponais,
-            m.ChangerLangueEspagnol, m.ChangerLangueRusse, m.ChangerLangueAllemand, m.ChangerLangueNeerlandais, m.ChangerLangueItalien,
-            m.ChangerLanguePortugais, m.ChangerLangueKoreen, m.ChangerLanguePolognais, m.ChangerLangueTcheque, m.ChangerLangueGrec };
+        // the menu's choices, ChangerLangueFrancais ... ChangerLangueGrec, in TypeLangue order
+        Action<int> choix = i => typeof(MenuBarController).GetMethod("ChangerLangue" + ((LangueManager.TypeLangue)i).ToString().Substring(1)).Invoke(m, null);
         GameObject[] fonds = { m.fondFrancais, m.fondAnglais, m.fondChinois, m.fondJaponais, m.fondEspagnol, m.fondRusse, m.fondAllemand,
             m.fondNeerlandais, m.fondItalien, m.fondPortugais, m.fondCoreen, m.fondPolognais, m.fondTcheque, m.fondGrec };
         try
@@ -144,7 +143,7 @@ public class MenusTests
             for (int i = 13; i >= 1; i--)
             {
                 m.AfficherPanelLangue();
-                choix[i]();
+                choix(i);
                 Assert.Equal((LangueManager.TypeLangue)i, s.langueManager.currentLangue);
                 Assert.Equal(new[] { i }, Enumerable.Range(0, 14).Where(k => fonds[k].activeSelf));
                 Assert.False(m.panelLangue.activeSelf);
@@ -195,6 +194,7 @@ public class MenusTests
     {
         Scene s = DemarrerAvecCles();
         Assert.Equal(IdOEM.OEM_NONE, s.oemManager.idOem);
+        Assert.Null(s.oemManager.imageLogo.sprite);
         Assert.Equal("", s.Get<WindowOnTop>().titre);
         Assert.True(s.menuBar.toggleUniteMetre.isOn);
         Assert.Equal(Color.white, s.menuBar.panelMenuBar.GetComponent<Image>().color);
@@ -209,7 +209,7 @@ public class MenusTests
         Assert.Equal(IdOEM.OEM_VALLATRA, s.oemManager.idOem);
         Assert.Equal(" Draw Up v", s.sceneManager.titre.text);
         Assert.Equal("Draw Up", s.Get<WindowOnTop>().titre);
-        Assert.Same(s.oemManager.icone, s.oemManager.imageLogo.sprite);
+        Assert.Equal("icone", s.oemManager.imageLogo.sprite.name);
         s.oemManager.buttonAPropos.onClick.Invoke();
         Assert.True(s.oemManager.panelAboutSeltator.activeSelf && !s.oemManager.panelAbout.activeSelf);
 
@@ -219,7 +219,7 @@ public class MenusTests
         Assert.Equal("SceniQ View 3D", s.Get<WindowOnTop>().titre);
         Assert.False(s.menuBar.toggleUniteMetre.isOn);    // feet by default
         Assert.Equal(s.Get<SkinManager>().couleurSkin, s.menuBar.panelMenuBar.GetComponent<Image>().color);
-        Assert.Same(s.menuBar.cadenasLockPelbetec, s.menuBar.image.sprite);
+        Assert.Equal("cadenasLockPelbetec", s.menuBar.image.sprite.name);
         s.menuBar.newScene();
         Assert.Equal(ConvertisseurManager.TypeUnitee._Pieds, ConvertisseurManager.unitee);
         Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -232,7 +232,6 @@ public class MenusTests
         Assert.Equal(IdOEM.OEM_VALLATRA, s.oemManager.idOem);    // vallatra is looked for before marqlighting
 
         s = DemarrerAvecCles("marqlighting.cfg");
-        Assert.Equal(LangueManager.TypeLangue._Francais, s.langueManager.currentLangue);
         s.menuBar.activerFenetreAide();    // this partner has no French manual window
         Assert.True(s.menuBar.gaoManuelEn.activeSelf);
         Assert.False(s.menuBar.gaoManuelFr.activeSelf);

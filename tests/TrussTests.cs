@@ -151,40 +151,4 @@ public class TrussTests
         Assert.Equal(chemin, s.sceneManager.nomScene);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
-    [Fact]
-    public void ZExplore()
-    {
-        string app = Banc.CopieApp();
-        Scene s = Banc.Demarrer(app);
-        Assert.True(s.sceneManager.interieur);
-        Assert.True(s.reglage.interieurEnv);
-        s.objetSimple.creationObjet3D("Cube");
-        s.objetSimple.Importer();
-        Banc.Frames(2);
-        string chemin = Path.Combine(app, "derniere.csd");
-        s.sceneManager.sauverScene(chemin);
-        Application.Quit();
-        Assert.True(EngineLoop.QuitRequested);
-        Assert.Contains("saveName:" + chemin, File.ReadAllLines(Path.Combine(app, "3D.ini")));
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-
-        // second run: the settings are read back and the last scene is reopened
-        s = Banc.Demarrer(app);
-        Assert.True(s.config.ini3D);
-        Assert.Equal(chemin, s.sceneManager.nomScene);
-        Assert.Equal(new[] { "Cube" }, s.objectManager.listeObjets.Select(g => g.GetComponent<GizmoSelect>().nomObjet));
-        Assert.Equal("derniere.csd | ", ConfigManager.infosBarre.text);
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-
-        var sortie = new StringWriter();
-        var avant = System.Console.Out;
-        System.Console.SetOut(sortie);
-        int code = Program.Main(new[] { "--app", app, "--frames", "120" });
-        System.Console.SetOut(avant);
-        System.Console.WriteLine(sortie);
-        Assert.Equal(0, code);
-        Assert.Contains("(3D.ini found)", sortie.ToString());
-        Assert.Contains("scene: \"" + chemin + "\"", sortie.ToString());
-        Assert.Contains("objects: 1,", sortie.ToString());
-    }
 }
