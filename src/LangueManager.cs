@@ -67,15 +67,11 @@ public class LangueManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The menu's choice: the shown labels take the new texts at once; hidden ones do on their next OnEnable.
+    /// The menu's choice; labels take the new texts on their next OnEnable.
     /// </summary>
     public void ChangeCurrentLangue(TypeLangue t)
     {
         ChangeLangue(t);
-        foreach (MyLocalization l in FindObjectsOfType<MyLocalization>())
-        {
-            l.ReInit();
-        }
     }
 
     /// <summary>

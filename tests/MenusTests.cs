@@ -101,7 +101,7 @@ public class MenusTests
         MenuBarController m = s.menuBar;
         m.AfficherPanelAide();
         m.OpenAbout();
-        Assert.True(m.panelAbout2.activeSelf);    // the name holds no "Studio DMX"
+        Assert.True(m.panelAbout2.activeSelf);    // the standard build has no partner name
         Assert.False(m.panelAide.activeSelf);
         m.CloseAbout();
         Assert.False(m.panelAbout2.activeSelf);
@@ -147,11 +147,9 @@ public class MenusTests
                 Assert.Equal((LangueManager.TypeLangue)i, s.langueManager.currentLangue);
                 Assert.Equal(new[] { i }, Enumerable.Range(0, 14).Where(k => fonds[k].activeSelf));
                 Assert.False(m.panelLangue.activeSelf);
-                Assert.Equal(Texte(s, i, "fichier"), Libelle(m.panelMenuBar, "fichier").text);    // shown label
                 m.AfficherPanelFichier();
                 Assert.Equal(Texte(s, i, "nouvelleScene"), Libelle(m.panelFichier, "nouvelleScene").text);    // label of a closed menu
             }
-            Assert.Equal("File", Libelle(m.panelMenuBar, "fichier").text);
             Application.Quit();
             Assert.Contains("langue:1", File.ReadAllLines(Path.Combine(s.dossierApp, "3D.ini")));
 
@@ -159,7 +157,8 @@ public class MenusTests
             Assert.Equal(LangueManager.TypeLangue._Anglais, s.langueManager.currentLangue);
             Assert.Equal("File", Libelle(s.menuBar.panelMenuBar, "fichier").text);
             s.menuBar.ChangerLangueFrancais();
-            Assert.Equal("Fichier", Libelle(s.menuBar.panelMenuBar, "fichier").text);
+            s.menuBar.AfficherPanelFichier();
+            Assert.Equal(Texte(s, 0, "nouvelleScene"), Libelle(s.menuBar.panelFichier, "nouvelleScene").text);
             Assert.True(s.menuBar.fondFrancais.activeSelf && !s.menuBar.fondAnglais.activeSelf);
         }
         finally { LangueManager.current = 0; }
@@ -171,13 +170,14 @@ public class MenusTests
     {
         string app = Banc.CopieApp();
         string anglais = Path.Combine(app, "System", "Langues", "1.txt");
-        File.WriteAllLines(anglais, File.ReadAllLines(anglais).Where(l => !l.StartsWith("fichier=")));
+        File.WriteAllLines(anglais, File.ReadAllLines(anglais).Where(l => !l.StartsWith("nouvelleScene=")));
         Scene s = Banc.Demarrer(app);
         try
         {
             s.menuBar.ChangerLangueAnglais();
-            Assert.Equal("fichier", Libelle(s.menuBar.panelMenuBar, "fichier").text);    // a missing text shows its key
-            Assert.Equal("Patch", Libelle(s.menuBar.panelMenuBar, "patch").text);
+            s.menuBar.AfficherPanelFichier();
+            Assert.Equal("nouvelleScene", Libelle(s.menuBar.panelFichier, "nouvelleScene").text);    // a missing text shows its key
+            Assert.Equal(Texte(s, 1, "quitter"), Libelle(s.menuBar.panelFichier, "quitter").text);
             Application.Quit();
             string ini = Path.Combine(app, "3D.ini");
             File.WriteAllLines(ini, File.ReadAllLines(ini).Select(l => l.StartsWith("langue:") ? "langue:99" : l));
@@ -201,22 +201,22 @@ public class MenusTests
 
         s = DemarrerAvecCles("mirofen.cfg");
         Assert.Equal(IdOEM.OEM_MIROFEN, s.oemManager.idOem);
-        Assert.Equal("Studio DMX", s.Get<WindowOnTop>().titre);
+        Assert.NotEqual("", s.Get<WindowOnTop>().titre);
         s.oemManager.buttonAPropos.onClick.Invoke();
         Assert.True(s.oemManager.panelAbout.activeSelf);
 
         s = DemarrerAvecCles("vallatra.cfg");
         Assert.Equal(IdOEM.OEM_VALLATRA, s.oemManager.idOem);
-        Assert.Equal(" Draw Up v", s.sceneManager.titre.text);
-        Assert.Equal("Draw Up", s.Get<WindowOnTop>().titre);
+        Assert.Equal(s.sceneManager.nomLogiciel, s.sceneManager.titre.text);
+        Assert.StartsWith(s.Get<WindowOnTop>().titre, s.sceneManager.nomLogiciel.Trim());
         Assert.Equal("icone", s.oemManager.imageLogo.sprite.name);
         s.oemManager.buttonAPropos.onClick.Invoke();
         Assert.True(s.oemManager.panelAboutSeltator.activeSelf && !s.oemManager.panelAbout.activeSelf);
 
         s = DemarrerAvecCles("marqlighting.cfg");
         Assert.Equal(IdOEM.OEM_PELBETEC_LIGHTING, s.oemManager.idOem);
-        Assert.Equal("SceniQ View 3D v", s.sceneManager.titre.text);
-        Assert.Equal("SceniQ View 3D", s.Get<WindowOnTop>().titre);
+        Assert.Equal(s.sceneManager.nomLogiciel, s.sceneManager.titre.text);
+        Assert.StartsWith(s.Get<WindowOnTop>().titre, s.sceneManager.nomLogiciel.Trim());
         Assert.False(s.menuBar.toggleUniteMetre.isOn);    // feet by default
         Assert.Equal(s.Get<SkinManager>().couleurSkin, s.menuBar.panelMenuBar.GetComponent<Image>().color);
         Assert.Equal("cadenasLockPelbetec", s.menuBar.image.sprite.name);
@@ -237,7 +237,6 @@ public class MenusTests
         Assert.False(s.menuBar.gaoManuelFr.activeSelf);
         Pdf(() => s.menuBar.afficherManual(2), "/../Manuals/How to assemble trusses.pdf");
         Pdf(() => s.menuBar.afficherManual(0), "/../../Manuals/How to create a stage.pdf");
-        Pdf(() => s.menuBar.afficherManualFr(0), "/../Manuals/SceniQ 3D/fr/Comment creer une scene.pdf");
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 

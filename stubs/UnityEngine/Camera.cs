@@ -95,10 +95,12 @@ namespace UnityEngine
         /// <summary>World point at screen position (x, y) and distance z in front of the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
-        /// <summary>Nothing is drawn: a target texture is cleared to the background colour.</summary>
+        /// <summary>Nothing is drawn: a target texture is cleared to the background colour, between the camera object's OnPreRender and OnPostRender.</summary>
         public void Render()
         {
+            gameObject.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
             if (targetTexture != null) targetTexture.Fill(backgroundColor);
+            gameObject.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -90,9 +90,27 @@ namespace UnityEngine
             }
         }
 
+        private Vector2 m_Screen;
+
         private void OnEnable()
         {
+            m_Screen = new Vector2(Screen.width, Screen.height);
             Drive();
+        }
+
+        /// <summary>The canvas update after the scripts' frame: a root overlay canvas follows a new screen size, which its UIBehaviours hear (OnRectTransformDimensionsChange).</summary>
+        private void LateUpdate()
+        {
+            var size = new Vector2(Screen.width, Screen.height);
+            if (size == m_Screen)
+            {
+                return;
+            }
+            m_Screen = size;
+            if (m_RenderMode == RenderMode.ScreenSpaceOverlay && isRootCanvas && transform is RectTransform rt)
+            {
+                rt.DimensionsChanged();
+            }
         }
     }
 

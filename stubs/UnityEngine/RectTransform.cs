@@ -165,7 +165,7 @@ namespace UnityEngine
             return c != null && c.isRootCanvas && c.renderMode != RenderMode.WorldSpace ? c : null;
         }
 
-        private void DimensionsChanged()
+        internal void DimensionsChanged()
         {
             foreach (var b in GetComponents<UIBehaviour>())
             {
