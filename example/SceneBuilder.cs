@@ -687,6 +687,8 @@ public static class SceneBuilder
         c.shaderForFullRendu = Shader.Find("Standard");
         c.shaderForMultiBeam = Shader.Find("Standard");
         c.fenetreTexture = s.fenetreTexture.gameObject;
+        // the window backgrounds that the transparent-panels option fades
+        c.listeBackground = new Component[] { s.windowManager, s.reglage, s.fenetreTexture }.Select(x => Add<Image>(x.gameObject)).ToList();
 
         s.modeManager.lightCam = lumiereCam;
         s.confirmation.panelSauvegarde = s.dialogueFichier.gameObject;

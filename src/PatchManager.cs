@@ -61,23 +61,11 @@ public class PatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 1 low, 2 high: the "_Qualite" of every fixture's volumetric materials, now and for fixtures made later.
+    /// 1 low, 2 high.
     /// </summary>
     public void ModifierQualiteVolumetric(int q)
     {
         qualiteVolumetric = q;
-        foreach (Projecteur p in listeProjecteur)
-        {
-            appliquerQualite(p);
-        }
-    }
-
-    void appliquerQualite(Projecteur p)
-    {
-        foreach (Material m in p.listeMatVolumetric)
-        {
-            m.SetFloat("_Qualite", qualiteVolumetric);
-        }
     }
 
     /// <summary>
@@ -198,7 +186,6 @@ public class PatchManager : MonoBehaviour
             return null;
         }
         listeProjecteur.Add(proj);
-        appliquerQualite(proj);
         return proj;
     }
 

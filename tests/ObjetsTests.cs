@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Objects in the scene: add, select, transform, group, duplicate, delete, undo, layouts, flags, colours, sub-parts.</summary>
@@ -19,17 +18,14 @@ public class ObjetsTests
     }
 
     /// <summary>A fixture from the patch, as SceneManager.chargerPatch makes it.</summary>
-    static Projecteur Fixture(Scene s, string profil, string nom, float x = 0)
+    static Projecteur Fixture(Scene s, string profil, string nom)
     {
-        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { nomProfile = profil, name = nom, adresse = 1, univers = 1, indiceXmat = -1, indiceYmat = -1 });
-        p.transform.position = new Vector3(x, 3, 0);
+        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { nomProfile = profil, name = nom, adresse = 1, univers = 1 });
+        p.transform.position = new Vector3(0, 3, 0);
         return p;
     }
 
-    static void Cliquer(params GameObject[] gs)
-    {
-        foreach (GameObject g in gs) g.GetComponent<GizmoSelect>().Select();
-    }
+    static void Cliquer(GameObject g) { g.GetComponent<GizmoSelect>().Select(); }
 
     static void CliquerCtrl(GameObject g)
     {
@@ -149,11 +145,18 @@ public class ObjetsTests
         Banc.Saisir(om.scaleX, "3");
         Assert.Equal(3f, a.transform.localScale.x, 3);
         Assert.Equal(3f, a.GetComponent<GizmoSelect>().dimActuel.x, 3);
+        // several picks: all take the first one's factor, each shows its own size
+        GameObject b = Ajouter(s, "Cube", 2);
+        Cliquer(a);
+        CliquerCtrl(b);
+        Banc.Saisir(om.scaleX, "6");
+        Assert.Equal(2f, b.GetComponent<GizmoSelect>().dimActuel.x, 3);
         // proportional: the other two axes follow
+        Cliquer(a);
         om.proportionScale();
         Banc.Saisir(om.scaleY, "2");
-        Proche(new Vector3(6f, 2f, 2f), a.transform.localScale);
-        Assert.Equal("6.00", om.scaleX.text);
+        Proche(new Vector3(12f, 2f, 2f), a.transform.localScale);
+        Assert.Equal("12.00", om.scaleX.text);
         // the + button held: one step each time the hold passes speed
         ButtonEvent plus = GameObject.Find("positionYPlus").GetComponent<ButtonEvent>();
         plus.OnPointerDown(null);
@@ -319,8 +322,10 @@ public class ObjetsTests
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
         Assert.False(b.activeSelf);
         Assert.Equal(new[] { a }, om.listeObjets);
+        Assert.Single(s.treeViewObjets.Tree.Nodes);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
+
     [Fact]
     public void DisposerEnLigneCercleMatrice()
     {

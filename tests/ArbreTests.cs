@@ -1,0 +1,243 @@
+using System.Linq;
+using UIWidgets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The scene tree window: object and light lists, selection from the rows, the info panel and its edits.</summary>
+public class ArbreTests
+{
+    static GameObject Objet(Scene s, string forme)
+    {
+        s.objetSimple.creationObjet3D(forme);
+        s.objetSimple.Importer();
+        EngineLoop.Step();
+        return s.objectManager.listeObjets.Last();
+    }
+
+    static Projecteur Lumiere(Scene s, string profil, string nom, int adresse = 0, int univers = 0)
+    {
+        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { name = nom, nomProfile = profil, adresse = adresse, univers = univers });
+        EngineLoop.Step();
+        return p;
+    }
+
+    static TreeNode<TreeViewItem> Ligne(TreeViewManager t, GameObject g) => t.Tree.Nodes.First(n => n.Item.Target == g);
+
+    /// <summary>The objects of the rows, cube first.</summary>
+    static GameObject[] Cibles(ObservableList<TreeNode<TreeViewItem>> lignes) => lignes.Select(n => n.Item.Target).OrderBy(g => g.name).ToArray();
+
+    /// <summary>Selects a row with Control held (Control pressed during a frame turns the tree's multiple mode on).</summary>
+    static void SelectionCtrl(TreeViewManager t, TreeNode<TreeViewItem> n)
+    {
+        Input.SetKey(KeyCode.LeftControl, true);
+        EngineLoop.Step();
+        t.Tree.Select(n);
+        Input.SetKey(KeyCode.LeftControl, false);
+        EngineLoop.Step();
+    }
+
+    /// <summary>Ctrl+click on objects in 3D: they join the selection.</summary>
+    static void Choisir(params GameObject[] objets)
+    {
+        Input.SetKey(KeyCode.LeftControl, true);
+        foreach (GameObject g in objets) g.GetComponent<GizmoSelect>().Select2();
+        Input.SetKey(KeyCode.LeftControl, false);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void ListesDesObjetsEtDesLumieres()
+    {
+        Scene s = Banc.Demarrer();
+        TreeViewManager to = s.treeViewObjets, tl = s.treeViewLumieres;
+        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        Projecteur d = Lumiere(s, "Dimmer", "Face 1"), l = Lumiere(s, "Lyre", "Lyre 1");
+        Assert.Equal(new[] { a, b }, to.Tree.Nodes.Select(n => n.Item.Target));
+        Assert.All(to.Tree.Nodes, n => Assert.Same(to.tabSprite[1], n.Item.Icon));
+        Assert.Equal(new[] { "Face 1", "Lyre 1" }, tl.Tree.Nodes.Select(n => n.Item.Name));
+        Assert.Same(tl.tabSprite[23], Ligne(tl, d.gameObject).Item.Icon);   // TRAD/TRAD1.png
+        Assert.Same(tl.tabSprite[12], Ligne(tl, l.gameObject).Item.Icon);   // MH/MH1.png
+
+        // grouping puts the members' rows under the group's row
+        Choisir(a, b);
+        s.objectManager.Grouper();
+        GroupeManager g = s.objectManager.listeObjets.Last().GetComponent<GroupeManager>();
+        TreeNode<TreeViewItem> ng = Assert.Single(to.Tree.Nodes);
+        Assert.Equal((g.gameObject, to.tabSprite[0]), (ng.Item.Target, ng.Item.Icon));
+        Assert.Equal(new[] { a, b }, Cibles(ng.Nodes));
+
+        // ungrouped, the rows come back to the top
+        Choisir(a);
+        s.objectManager.DeGrouper();
+        Assert.Equal(new[] { a, b }, Cibles(to.Tree.Nodes));
+        // a delete removes the row, from whichever list
+        Choisir(a);
+        s.objectManager.supprimer();
+        Assert.Equal(new[] { b }, to.Tree.Nodes.Select(n => n.Item.Target));
+        l.GetComponent<GizmoSelect>().Select2();
+        s.objectManager.supprimer();
+        Assert.Equal(new[] { "Face 1" }, tl.Tree.Nodes.Select(n => n.Item.Name));
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void BasculerListesOuvrirFermerFenetre()
+    {
+        Scene s = Banc.Demarrer();
+        WindowManager w = s.windowManager;
+        w.cacherFenetre();
+        Assert.False(w.windowSceneDialog.activeSelf);
+        w.afficherFenetre(false);
+        Assert.True(w.windowSceneDialog.activeSelf && !w.ObjectsVisible);
+        Assert.True(s.treeViewLumieres.Tree.gameObject.activeSelf && !s.treeViewObjets.Tree.gameObject.activeSelf);
+        w.AfficherListeObjet();
+        Assert.True(w.ObjectsVisible && s.treeViewObjets.Tree.gameObject.activeSelf && !s.treeViewLumieres.Tree.gameObject.activeSelf);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void SelectionDesLignesEtPanneauInfos()
+    {
+        Scene s = Banc.Demarrer();
+        WindowManager w = s.windowManager;
+        TreeViewManager tl = s.treeViewLumieres;
+        Projecteur l1 = Lumiere(s, "Lyre", "Lyre 1", 4, 1), l2 = Lumiere(s, "Lyre", "Lyre 2", 20, 1), d = Lumiere(s, "Dimmer", "Face 1", 511, 2);
+        w.afficherFenetre(false);
+        tl.Tree.Select(Ligne(tl, l1.gameObject));
+        SelectionCtrl(tl, Ligne(tl, l2.gameObject));
+        Assert.Equal(new[] { l1.gameObject, l2.gameObject }, s.objectManager.listeObjetSelected);
+        Assert.Equal(new[] { l1, l2 }, w.listProjCurrent);
+        Assert.True(w.panelInfoLight.activeSelf);
+        Assert.Equal(("21 (2)", 16f, 575f), (tl.textAdresseDMX.text, tl.spinnerAngle.Value, tl.spinnerIntensite.Value));
+        Assert.Equal((540, 2.5f), (tl.spinnerAmpliPan.Value, tl.spinnerTimePan.Value));   // time: ms in the profile, s shown
+        Assert.True(tl.toggleFaisceau.isOn && tl.toggleShadowLight.isOn && tl.toggleSelectionLight.isOn);
+        Assert.Equal(0, tl.comboLayer.value);   // no layer
+        Assert.True(tl.gaoTextPanAmpli.activeSelf && !tl.imbuttonColor.gameObject.activeSelf);
+
+        // a single dimmer: no pan/tilt, the colour button shows the dimmer's colour
+        tl.Tree.Select(Ligne(tl, d.gameObject));
+        Assert.Equal(new[] { d }, w.listProjCurrent);
+        Assert.Equal("512 (3)", tl.textAdresseDMX.text);
+        Assert.True(!tl.gaoTextPanAmpli.activeSelf && tl.imbuttonColor.gameObject.activeSelf);
+        Color c = d.GetComponent<Dimmer>().couleur;
+        Assert.Equal(new Color(c.r, c.g, c.b, 1f), tl.imbuttonColor.color);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void ModifierLaSelectionDepuisLePanneau()
+    {
+        Scene s = Banc.Demarrer();
+        WindowManager w = s.windowManager;
+        TreeViewManager tl = s.treeViewLumieres;
+        Projecteur l1 = Lumiere(s, "Lyre", "Lyre 1"), l2 = Lumiere(s, "Lyre", "Lyre 2"), d = Lumiere(s, "Dimmer", "Face 1");
+        w.afficherFenetre(false);
+        tl.Tree.Select(Ligne(tl, l1.gameObject));
+        SelectionCtrl(tl, Ligne(tl, l2.gameObject));
+        tl.toggleSelectionLight.isOn = false;
+        tl.toggleFaisceau.isOn = false;
+        tl.toggleShadowLight.isOn = false;
+        tl.spinnerAngle.Value = 25f; w.ModifierAngle();
+        tl.spinnerIntensite.Value = 700.9f; w.ModifierIntensite();
+        tl.spinnerAmpliPan.Value = 360; w.ModifierAmplitudePan();
+        tl.spinnerAmpliTilt.Value = 180; w.ModifierAmplitudeTilt();
+        tl.spinnerTimePan.Value = 1.2345f; w.ModifierVitessePan();
+        tl.spinnerTimeTilt.Value = 3f; w.ModifierVitesseTilt();
+        foreach (Projecteur p in new[] { l1, l2 })
+        {
+            Assert.False(p.GetComponent<GizmoSelect>().Selectionnable || p.GetComponent<GizmoSelect>().BeamVisible || p.cone.activeSelf);
+            Assert.Equal((25f, 700), (p.mLight.spotAngle, p.prof3D.puissanceLampe));
+            Assert.Equal((360, 180, 1234, 3000), (p.prof3D.GetAmpliPan(), p.prof3D.GetAmpliTilt(), p.prof3D.TimePan, p.prof3D.TimeTilt));
+        }
+
+        // the gel colour goes to a single-dimmer fixture only
+        Color avant = l1.GetComponent<Dimmer>().couleur;
+        w.ModifierGelatine(Color.red);
+        Assert.Equal(avant, l1.GetComponent<Dimmer>().couleur);
+        tl.Tree.Select(Ligne(tl, d.gameObject));
+        w.ModifierGelatine(Color.blue);
+        Assert.Equal(Color.blue, d.GetComponent<Dimmer>().couleur);
+        Assert.Equal(Color.blue, tl.imbuttonColor.color);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void RenommerDepuisArbre()
+    {
+        Scene s = Banc.Demarrer();
+        GameObject a = Objet(s, "Cube");
+        Projecteur p = Lumiere(s, "Dimmer", "Face 1");
+        s.treeViewObjets.Tree.Select(Ligne(s.treeViewObjets, a));
+        s.treeViewObjets.renommer("Table");
+        Assert.Equal(("Table", "Table"), (a.name, Ligne(s.treeViewObjets, a).Item.Name));
+        s.windowManager.afficherFenetre(false);
+        s.treeViewLumieres.Tree.Select(Ligne(s.treeViewLumieres, p.gameObject));
+        s.treeViewLumieres.renommer("Contre 1");
+        Assert.Equal("Contre 1", p.nomProj);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void GrouperDegrouperDeselectionnerViderDepuisArbre()
+    {
+        Scene s = Banc.Demarrer();
+        WindowManager w = s.windowManager;
+        TreeViewManager to = s.treeViewObjets;
+        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        Choisir(a, b);
+        s.objectManager.Grouper();
+
+        // the toolbar's ungroup on a group row puts its members' rows back at the top
+        to.Tree.Select(to.Tree.Nodes[0]);
+        w.GrouperDegouper();
+        Assert.Equal(new[] { a, b }, Cibles(to.Tree.Nodes));
+
+        // on top-level rows it adds a new group row
+        to.Tree.Select(to.Tree.Nodes[0]);
+        SelectionCtrl(to, to.Tree.Nodes[1]);
+        w.GrouperDegouper();
+        Assert.Equal(3, to.Tree.Nodes.Count);
+        Assert.Same(to.tabSprite[0], to.Tree.Nodes[2].Item.Icon);
+
+        // deselecting a row unselects the objects picked from the tree
+        to.Tree.Deselect(to.Tree.Nodes[1]);
+        Assert.Empty(w.listSelCurrent);
+
+        // refresh notifies the lists; clearing empties both
+        int changes = 0;
+        to.Tree.Nodes.OnChange += () => changes++;
+        w.refresh();
+        Assert.Equal(1, changes);
+        Lumiere(s, "Dimmer", "Face 1");
+        w.ClearAll();
+        Assert.Empty(to.Tree.Nodes.Concat(s.treeViewLumieres.Tree.Nodes));
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void ObjetsDepuisLePanneauEtObjetNonSelectionnable()
+    {
+        Scene s = Banc.Demarrer();
+        TreeViewManager to = s.treeViewObjets;
+        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        s.objectManager.DeSelectionner();
+        to.Tree.Select(Ligne(to, a));
+        SelectionCtrl(to, Ligne(to, b));
+        Assert.True(s.windowManager.panelInfoObjets.activeSelf && to.toggleShadow.isOn && to.toggleSelection.isOn);
+        Assert.Equal(new[] { a, b }, s.objectManager.listeObjetSelected.OrderBy(g => g.name));
+        to.toggleShadow.isOn = false;
+        to.toggleSelection.isOn = false;
+        foreach (GameObject g in new[] { a, b })
+        {
+            Assert.False(g.GetComponent<GizmoSelect>().CastShadow || g.GetComponent<GizmoSelect>().Selectionnable);
+            Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.Off, g.GetComponent<MeshRenderer>().shadowCastingMode);
+        }
+
+        // a row whose object is not selectable shows its info but does not select it in 3D
+        s.objectManager.DeSelectionner();
+        to.Tree.Select(Ligne(to, a));
+        Assert.Empty(s.objectManager.listeObjetSelected);
+        Assert.False(to.toggleSelection.isOn);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+}

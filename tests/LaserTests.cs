@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 12: lasers and multi-beam fixtures.</summary>
+public class LaserTests
+{
+    // The shipped laser profile, from its start address: 0 dimmer, 1 colour, 2 ILDA pattern, 3 logo, 4 zoom,
+    // 5/6/7 X/Y/Z rotation, 8 render type, 9 speed (target: the X rotation).
+    [Fact]
+    public void EffetsDuLaser()
+    {
+        Scene s = Banc.Demarrer();
+        DmxTests.Console c = DmxTests.Relier(s);
+        Projecteur laser = DmxTests.Patcher(s, DmxTests.Fx("Laser", 0))[0];
+        LaserRenderer r = laser.laserRenderer;
+        // half colour red/green, ILDA square, no logo, zoom 40 of 10..40, X/Y/Z indexed at 64/127 of 360 degrees
+        c.Envoyer(0, (0, 255), (1, 200), (3, 0), (4, 127), (5, 64), (6, 64), (7, 64), (9, 255));
+        var ilda = new GameObject("ilda").AddComponent<LaserRenderer>();
+        ilda.chargerIlda("carre");
+        Assert.NotEmpty(ilda.listePoints);
+        Assert.Equal(ilda.listePoints.Select(p => (p.position, p.couleur)), r.listePoints.Select(p => (p.position, p.couleur)));
+        Assert.Equal((Color.red, Color.green), (r.couleur1, r.couleur2));
+        Assert.Equal(Color.green, laser.listeMatVolumetric[0].GetColor("_Color2"));
+        Assert.Equal(4f, r.echelle, 3);
+        float index = 64f / 127f * 360f;
+        Assert.Equal(index, r.angleX, 2);
+        Assert.Equal(index, r.angleY, 2);
+        Assert.Equal(index, r.transform.localEulerAngles.z, 2);
+        Assert.Equal(1f, laser.listeMatVolumetric[0].GetFloat("_Intensite"), 3);
+
+        // one colour, the "triangle" logo of logos.xml, zoom pulse, X rolling at the speed channel's 1000, Y/Z back to 0
+        c.Envoyer(0, (0, 255), (1, 70), (3, 200), (4, 200), (5, 150), (9, 255));
+        LogoLaser triangle = PatternManager.listePattern.Single(p => p.name == "triangle");
+        Assert.Equal(triangle.listePoints, r.listePoints);
+        Assert.Equal((Color.green, Color.green), (r.couleur1, r.couleur2));
+        Assert.Equal(0f, r.angleY, 2);
+        Assert.Equal(0f, r.transform.localEulerAngles.z, 2);
+        Assert.Equal(1000f, laser.GetComponent<RotationX>().vitesseEffets);
+        float x = r.angleX, echelle = r.echelle;
+        Banc.Frames(12);
+        Assert.Equal((x + 2 * 1000f / 60f) % 360f, r.angleX, 2);   // one step of 1000/60 degrees every 0.1 s
+        Assert.NotEqual(echelle, r.echelle);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void LogoOuMotifInconnuSansEffet()
+    {
+        Scene s = Banc.Demarrer();
+        DmxTests.Console c = DmxTests.Relier(s);
+        DmxTests.Profil(s, "Laser2", "typeObjet3D=\"LASER/LASER1.png\" puissanceLampe=\"100\" BeamOpening=\"30\"",
+            "<Channel nameChannel=\"Pattern\" effet=\"Pattern\"><Preset valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Ilda/absent.png\" /></Channel>"
+            + "<Channel nameChannel=\"Logo\" effet=\"PatternLogo\"><Preset type=\"LP_PR_PATTERN\" valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Patterns/absent.png\" /></Channel>");
+        Projecteur laser = DmxTests.Patcher(s, DmxTests.Fx("Laser2", 0))[0];
+        var avant = laser.laserRenderer.listePoints;
+        c.Envoyer(0, (0, 10), (1, 10));
+        Assert.Same(avant, laser.laserRenderer.listePoints);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void RenduHDSurLeCookie()
+    {
+        Scene s = Banc.Demarrer();
+        Projecteur laser = DmxTests.Patcher(s, DmxTests.Fx("Laser", 0))[0];
+        // as a prefab would carry it: a light with the HD renderer on the laser's tilt pivot
+        GameObject tete = laser.pivotTilt;
+        Light l = tete.AddComponent<Light>();
+        LaserRendererHD hd = tete.AddComponent<LaserRendererHD>();
+        hd.mLight = l;
+        hd.mShader = Shader.Find("Standard");
+        EngineLoop.Step();
+        RenderTexture cookie = Assert.IsType<RenderTexture>(l.cookie);
+        Assert.Equal((128, 128, "RT_pivotTilt"), (cookie.width, cookie.height, cookie.name));
+        Material mat = (Material)typeof(LaserRendererHD).GetField("mat", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hd);
+
+        var logo = new Texture2D(8, 8);
+        hd.ChargerLogo(logo);
+        Assert.Same(logo, mat.GetTexture("_MainTex"));
+        Assert.Same(logo, mat.GetTexture("_MainTex2"));
+        hd.ChangeColor(Color.blue);
+        hd.ChangeColor2(Color.red);
+        Assert.Equal((Color.blue, Color.red), (mat.GetColor("_Color"), mat.GetColor("_Color2")));
+        hd.transformationX(3);
+        hd.transformationY(0);
+        Assert.Equal(new Vector4(3, -1, 0, 0.5f), mat.GetVector("_Param"));
+        hd.Zoom(1);
+        Assert.Equal(new Vector4(4, -1.5f, 1, 0), mat.GetVector("_Param"));
+        hd.transformationZ(30);
+        Assert.Equal(30f, tete.transform.localEulerAngles.z, 2);
+
+        // the sequence drives Y once played, and stops when paused
+        hd.speed();
+        Banc.Frames(60);
+        float y = mat.GetVector("_Param").z;
+        Assert.NotEqual(0f, y);
+        hd.pause();
+        Banc.Frames(10);
+        Assert.Equal(y, mat.GetVector("_Param").z);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void MultiFaisceauxMatriceBarreEtAutre()
+    {
+        Scene s = Banc.Demarrer();
+        foreach (var (nom, prefab, nb) in new[] { ("Barre", "MH8", "nbx=\"6\" nby=\"1\" taille=\"1\""), ("Autre", "MH9", "nbx=\"3\" nby=\"1\" taille=\"0\"") })
+            DmxTests.Profil(s, nom, "typeObjet3D=\"MH/" + prefab + ".png\" puissanceLampe=\"400\" BeamOpening=\"8\" " + nb,
+                "<Channel nameChannel=\"Dimmer\" effet=\"Dimmer\"><Preset type=\"LP_PR_DIMMER\" valeurMin=\"0\" valeurMax=\"255\" ParamMax=\"100\" /></Channel>");
+        List<Projecteur> l = DmxTests.Patcher(s, DmxTests.Fx("Multibeam", 0), DmxTests.Fx("Barre", 10), DmxTests.Fx("Autre", 20));
+        Projecteur matrice = l[0], barre = l[1], autre = l[2];
+
+        // 4 x 3 large spots: the head's 8 frame pieces and 12 spots in one mesh, the 7 arm pieces in another
+        MultibeamLyre mb = matrice.GetComponent<MultibeamLyre>();
+        Assert.Equal(12, mb.listeSpot.Count);
+        Assert.All(mb.listeSpot, g => Assert.True(g == null));
+        Assert.Equal(20 * 8, mb.gaoTete.GetComponent<MeshFilter>().mesh.vertexCount);
+        Assert.Equal(7 * 8, mb.gaobras.GetComponent<MeshFilter>().mesh.vertexCount);
+        Vector3 taille = matrice.GetComponent<BoxCollider>().size;
+        Assert.Equal(0.4f, taille.x, 3);
+        Assert.Equal(0.27f, taille.y, 3);
+        Assert.Equal(0.4f, matrice.diametreSortie, 3);
+        Assert.Equal(-0.2f / Mathf.Tan(4f * Mathf.Deg2Rad), matrice.mLight.transform.localPosition.z, 3);
+        // the cookie: one texel per lamp, a 64-pixel cell per lamp, shown on the quad
+        effect e = matrice.GetComponent<effect>();
+        Assert.Same(e.rt, matrice.mLight.cookie);
+        Assert.Equal((4, 3), (e.Gobos2.width, e.Gobos2.height));
+        Assert.Equal(256, e.mat.GetTexture("_MainTex").width);
+        Assert.Same(e.Gobos2, mb.Quad.GetComponent<Renderer>().materials[0].GetTexture("_MainTex"));
+
+        // a bar of 6 medium lamps in a row, 23 % apart: 2 frame pieces and 6 lamps merged
+        MultibeamLyre mbBarre = barre.GetComponent<MultibeamLyre>();
+        Assert.Equal(8 * 8, mbBarre.gaoTete.GetComponent<MeshFilter>().mesh.vertexCount);
+        Assert.Equal(0.1f + 5 * 0.08f * 1.23f, barre.GetComponent<BoxCollider>().size.x, 3);
+        Assert.Equal(0.48f, barre.diametreSortie, 3);
+        Assert.Equal((6, 1), (barre.GetComponent<effect>().Gobos2.width, barre.GetComponent<effect>().Gobos2.height));
+
+        // another shape: the spot moves forward, nothing merged
+        MultibeamLyre mbAutre = autre.GetComponent<MultibeamLyre>();
+        Assert.Equal(3 * 0.038f, mbAutre.spot.transform.localPosition.z, 4);
+        Assert.Null(mbAutre.gaoTete.GetComponent<MeshFilter>());
+        Assert.Equal(0.18f, autre.diametreSortie, 3);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+}
