@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>The scene tree window: object and light lists, selection from the rows, the info panel and its edits.</summary>
 public class ArbreTests
 {
-    static GameObject Objet(Scene s, string forme)
-    {
-        s.objetSimple.creationObjet3D(forme);
-        s.objetSimple.Importer();
-        EngineLoop.Step();
-        return s.objectManager.listeObjets.Last();
-    }
-
     static Projecteur Lumiere(Scene s, string profil, string nom, int adresse = 0, int univers = 0)
     {
         Projecteur p = s.patchManager.CreerProjecteur(new Fixture { name = nom, nomProfile = profil, adresse = adresse, univers = univers });
@@ -50,7 +42,7 @@ public class ArbreTests
     {
         Scene s = Banc.Demarrer();
         TreeViewManager to = s.treeViewObjets, tl = s.treeViewLumieres;
-        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
         Projecteur d = Lumiere(s, "Dimmer", "Face 1"), l = Lumiere(s, "Lyre", "Lyre 1");
         Assert.Equal(new[] { a, b }, to.Tree.Nodes.Select(n => n.Item.Target));
         Assert.All(to.Tree.Nodes, n => Assert.Same(to.tabSprite[1], n.Item.Icon));
@@ -165,7 +157,7 @@ public class ArbreTests
     public void RenommerDepuisArbre()
     {
         Scene s = Banc.Demarrer();
-        GameObject a = Objet(s, "Cube");
+        GameObject a = Banc.Importer(s, "Cube");
         Projecteur p = Lumiere(s, "Dimmer", "Face 1");
         s.treeViewObjets.Tree.Select(Ligne(s.treeViewObjets, a));
         s.treeViewObjets.renommer("Table");
@@ -183,7 +175,7 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         WindowManager w = s.windowManager;
         TreeViewManager to = s.treeViewObjets;
-        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
         Choisir(a, b);
         s.objectManager.Grouper();
 
@@ -219,7 +211,7 @@ public class ArbreTests
     {
         Scene s = Banc.Demarrer();
         TreeViewManager to = s.treeViewObjets;
-        GameObject a = Objet(s, "Cube"), b = Objet(s, "Sphere");
+        GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
         s.objectManager.DeSelectionner();
         to.Tree.Select(Ligne(to, a));
         SelectionCtrl(to, Ligne(to, b));

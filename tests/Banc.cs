@@ -54,6 +54,25 @@ public static class Banc
         EngineLoop.Step();
     }
 
+    /// <summary>A primitive added from the preview panel, as its Import button does.</summary>
+    public static GameObject Importer(Scene s, string forme = "Cube")
+    {
+        s.objetSimple.creationObjet3D(forme);
+        s.objetSimple.Importer();
+        EngineLoop.Step();
+        return s.objectManager.listeObjets[s.objectManager.listeObjets.Count - 1];
+    }
+
+    public static void Proche(Vector3 attendu, Vector3 reel)
+    {
+        Assert.True(Vector3.Distance(attendu, reel) < 1e-3f, attendu + " != " + reel);
+    }
+
+    public static PointerEventData Pointeur(float x, float y, PointerEventData.InputButton b = PointerEventData.InputButton.Left)
+    {
+        return new PointerEventData(EventSystem.current) { position = new Vector2(x, y), button = b };
+    }
+
     /// <summary>Types a text in a field and presses Enter.</summary>
     public static void Saisir(InputField champ, string texte)
     {

@@ -7,7 +7,6 @@ using Xunit;
 /// <summary>The main camera: orbit, zoom, pan, buttons, preset views, modes, screenshots, path points.</summary>
 public class CameraTests
 {
-    static void Proche(Vector3 attendu, Vector3 v) { Assert.True((attendu - v).magnitude < 1e-3f, attendu + " / " + v); }
 
     static PointerEventData Pointeur() { return new PointerEventData(EventSystem.current); }
 
@@ -30,7 +29,7 @@ public class CameraTests
         // right button held, mouse still: no jump; then the mouse moves right
         Input.SetMouseButton(1, true);
         EngineLoop.Step();
-        Proche(p, cam.position);
+        Banc.Proche(p, cam.position);
         Input.SetAxis("Mouse X", 1);
         EngineLoop.Step();
         Input.SetAxis("Mouse X", 0);
@@ -42,17 +41,17 @@ public class CameraTests
 
         p = cam.position;
         Molette(0.1f);
-        Proche(p + cam.forward, cam.position);
+        Banc.Proche(p + cam.forward, cam.position);
         p = cam.position;
         Banc.Touche(KeyCode.KeypadPlus);
-        Proche(p + cam.forward * 0.1f, cam.position);
+        Banc.Proche(p + cam.forward * 0.1f, cam.position);
 
         p = cam.position;
         Banc.Touche(KeyCode.UpArrow);
-        Proche(p + cam.up * (5f / 60), cam.position);
+        Banc.Proche(p + cam.up * (5f / 60), cam.position);
         p = cam.position;
         Banc.Touche(KeyCode.RightArrow, KeyCode.LeftShift);
-        Proche(p + cam.right * (20f / 60), cam.position);
+        Banc.Proche(p + cam.right * (20f / 60), cam.position);
 
         // orthographic: the wheel and the keys change the size of both cameras, "+" zooms in
         s.cameraManager.ChangeModeCamera();
@@ -80,14 +79,14 @@ public class CameraTests
         EventSystem.current.SetSelectedGameObject(s.reglage.UVSol.gameObject);
         Molette(0.1f);
         Banc.Touche(KeyCode.UpArrow);
-        Proche(p, cam.position);
+        Banc.Proche(p, cam.position);
         EventSystem.current.SetSelectedGameObject(s.reglage.inputX.gameObject);
         Banc.Touche(KeyCode.KeypadPlus);
         Banc.Touche(KeyCode.Minus);
-        Proche(p, cam.position);
+        Banc.Proche(p, cam.position);
         EventSystem.current.SetSelectedGameObject(null);
         Molette(0.1f);
-        Proche(p + cam.forward, cam.position);
+        Banc.Proche(p + cam.forward, cam.position);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
@@ -104,13 +103,13 @@ public class CameraTests
         Banc.Frames(10);
         haut.OnPointerUp(Pointeur());
         Banc.Frames(5);
-        Proche(p + cam.up * (10 * 5f / 60), cam.position);
+        Banc.Proche(p + cam.up * (10 * 5f / 60), cam.position);
         p = cam.position;
         plus.OnPointerDown(Pointeur());
         Banc.Frames(5);
         plus.OnPointerUp(Pointeur());
         Banc.Frames(5);
-        Proche(p + cam.forward * 1f, cam.position);
+        Banc.Proche(p + cam.forward * 1f, cam.position);
 
         // the preview cameras turn about the preview point, 0.05 degree a frame
         Transform apercu = s.cameraPreviewObjet.transform;
@@ -154,8 +153,8 @@ public class CameraTests
         foreach (var (clic, regard) in vues)
         {
             clic();
-            Proche(regard, cam.forward);
-            Proche(cible - regard * d, cam.position);
+            Banc.Proche(regard, cam.forward);
+            Banc.Proche(cible - regard * d, cam.position);
         }
         // the bar is locked (first start): the menu stayed open; unlocked, a view closes it
         Assert.True(m.panelCamera.activeSelf);
@@ -257,7 +256,7 @@ public class CameraTests
         Assert.Equal(1, anim.indiceSelected);
         Assert.Equal("3", anim.inputDuree.text);
         Assert.Equal("0.5", anim.inputAttente.text);
-        Proche(new Vector3(6, 4, -6), s.mainCamera.transform.position);
+        Banc.Proche(new Vector3(6, 4, -6), s.mainCamera.transform.position);
         Assert.True(Quaternion.Angle(Quaternion.Euler(15, -45, 0), s.mainCamera.transform.rotation) < 0.01f);
 
         ligne.supprimer();

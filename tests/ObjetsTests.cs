@@ -10,9 +10,7 @@ public class ObjetsTests
     /// <summary>A primitive added from the preview panel, as the Import button does; then placed.</summary>
     static GameObject Ajouter(Scene s, string nom, float x = 0, float z = 0)
     {
-        s.objetSimple.creationObjet3D(nom);
-        s.objetSimple.Importer();
-        GameObject g = s.objectManager.listeObjets.Last();
+        GameObject g = Banc.Importer(s, nom);
         g.transform.position = new Vector3(x, g.transform.position.y, z);
         return g;
     }
@@ -34,11 +32,6 @@ public class ObjetsTests
         g.GetComponent<GizmoSelect>().Select();
         Input.SetKey(KeyCode.LeftControl, false);
         EngineLoop.Step();
-    }
-
-    static void Proche(Vector3 attendu, Vector3 reel)
-    {
-        Assert.True(Vector3.Distance(attendu, reel) < 1e-3f, attendu + " != " + reel);
     }
 
     static List<GameObject> Selection(Scene s) { return s.objectManager.listeObjetSelected; }
@@ -139,7 +132,7 @@ public class ObjetsTests
         GameObject a = Ajouter(s, "Cube");
         Banc.Saisir(om.positionX, "2,5");
         Banc.Saisir(om.positionZ, "-1");
-        Proche(new Vector3(2.5f, 0.5f, -1f), a.transform.position);
+        Banc.Proche(new Vector3(2.5f, 0.5f, -1f), a.transform.position);
         Banc.Saisir(om.rotationY, "90");
         Assert.Equal(90f, a.transform.eulerAngles.y, 2);
         Banc.Saisir(om.scaleX, "3");
@@ -155,7 +148,7 @@ public class ObjetsTests
         Cliquer(a);
         om.proportionScale();
         Banc.Saisir(om.scaleY, "2");
-        Proche(new Vector3(12f, 2f, 2f), a.transform.localScale);
+        Banc.Proche(new Vector3(12f, 2f, 2f), a.transform.localScale);
         Assert.Equal("12.00", om.scaleX.text);
         // the + button held: one step each time the hold passes speed
         ButtonEvent plus = GameObject.Find("positionYPlus").GetComponent<ButtonEvent>();
@@ -184,7 +177,7 @@ public class ObjetsTests
         Banc.Saisir(om.scaleX, "0.001");
         Banc.Saisir(om.scaleX, "1");
         Banc.Saisir(om.positionY, "0.5");
-        Proche(new Vector3(0, 0.5f, 0), a.transform.position);
+        Banc.Proche(new Vector3(0, 0.5f, 0), a.transform.position);
         Assert.Equal(Quaternion.identity, a.transform.rotation);
         Assert.Equal(Vector3.one, a.transform.localScale);
         Assert.Equal(pas, ActionManager.listeActions.Count);
@@ -340,13 +333,13 @@ public class ObjetsTests
 
         ToutPrendre(s);
         om.PositionnerCercle2(3, 180);
-        Proche(new Vector3(5, 0.5f, 0), c[0].transform.position);
-        Proche(new Vector3(2, 0.5f, -3), c[1].transform.position);
-        Proche(new Vector3(-1, 0.5f, 0), c[2].transform.position);
+        Banc.Proche(new Vector3(5, 0.5f, 0), c[0].transform.position);
+        Banc.Proche(new Vector3(2, 0.5f, -3), c[1].transform.position);
+        Banc.Proche(new Vector3(-1, 0.5f, 0), c[2].transform.position);
         Assert.Equal(90f, c[1].transform.eulerAngles.y, 2);
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
-        Proche(new Vector3(1, 0.5f, 0), c[1].transform.position);
+        Banc.Proche(new Vector3(1, 0.5f, 0), c[1].transform.position);
         Assert.Equal(Quaternion.identity, c[1].transform.rotation);
 
         // a plain grid: 2 columns, the third object opens a second row
@@ -378,10 +371,10 @@ public class ObjetsTests
         Assert.Equal(4, Selection(s).Count);
         s.objectManager.positionnerMatrix(3, 2, 9, 9);
         Vector3 o = p[0].transform.position;
-        Proche(new Vector3(0, 2.5f, 0.25f), o);
-        Proche(o + new Vector3(3, 0, 0), p[1].transform.position);
-        Proche(o + new Vector3(0, -2, 0), p[2].transform.position);
-        Proche(o + new Vector3(3, -2, 0), p[3].transform.position);
+        Banc.Proche(new Vector3(0, 2.5f, 0.25f), o);
+        Banc.Proche(o + new Vector3(3, 0, 0), p[1].transform.position);
+        Banc.Proche(o + new Vector3(0, -2, 0), p[2].transform.position);
+        Banc.Proche(o + new Vector3(3, -2, 0), p[3].transform.position);
         Assert.Equal(3f, s.objectManager.MatriceManager[0].interDistX);
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
         Assert.Equal(avant, p.Select(x => x.transform.position));
@@ -460,7 +453,7 @@ public class ObjetsTests
         Cliquer(p.gameObject);
         Assert.True(om.panel1x.activeSelf);
         Assert.False(om.panel2x.activeSelf);
-        Proche(new Vector3(30, 0, 0), om.panelAdecaler.anchoredPosition3D);
+        Banc.Proche(new Vector3(30, 0, 0), om.panelAdecaler.anchoredPosition3D);
         om.sliderRotX1.value = 135;
         Assert.Equal(45f, etrier.transform.localEulerAngles.x, 2);
         Assert.Equal("45", om.inputRotX1.text);

@@ -6,33 +6,21 @@ using Xunit;
 /// <summary>Issue 10: the light-plot (2D) mode, its info panel, comments and dimension lines.</summary>
 public class PlanFeuTests
 {
-    static GameObject Objet(Scene s)
-    {
-        s.objetSimple.creationObjet3D("Cube");
-        s.objetSimple.Importer();
-        EngineLoop.Step();
-        return s.objectManager.listeObjets.Last();
-    }
-
     static Shader[] Shaders(GameObject g)
     {
         return g.GetComponentsInChildren<Renderer>(true).SelectMany(r => r.sharedMaterials).Select(m => m.shader).ToArray();
     }
 
-    static PointerEventData Pointeur(float x, float y, PointerEventData.InputButton b = PointerEventData.InputButton.Left)
-    {
-        return new PointerEventData(EventSystem.current) { position = new Vector2(x, y), button = b };
-    }
 
     /// <summary>A click at a screen point: the press places it.</summary>
-    static void Clic(outilManager o, float x, float y) { o.OnPointerDown(Pointeur(x, y)); }
+    static void Clic(outilManager o, float x, float y) { o.OnPointerDown(Banc.Pointeur(x, y)); }
 
     /// <summary>Press at one screen point, drag to another.</summary>
     static Cotation Tracer(outilManager o, float x0, float y0, float x1, float y1)
     {
-        o.OnPointerDown(Pointeur(x0, y0));
-        o.OnDrag(Pointeur((x0 + x1) / 2, (y0 + y1) / 2));
-        o.OnDrag(Pointeur(x1, y1));
+        o.OnPointerDown(Banc.Pointeur(x0, y0));
+        o.OnDrag(Banc.Pointeur((x0 + x1) / 2, (y0 + y1) / 2));
+        o.OnDrag(Banc.Pointeur(x1, y1));
         return o.listeCotation.Last();
     }
 
@@ -43,7 +31,7 @@ public class PlanFeuTests
     {
         Scene s = Banc.Demarrer();
         MenuBarController m = s.menuBar;
-        GameObject seul = Objet(s), b = Objet(s), c = Objet(s);
+        GameObject seul = Banc.Importer(s), b = Banc.Importer(s), c = Banc.Importer(s);
         Input.SetKey(KeyCode.LeftControl, true);
         b.GetComponent<GizmoSelect>().Select2();
         c.GetComponent<GizmoSelect>().Select2();
@@ -166,8 +154,8 @@ public class PlanFeuTests
         s.menuBar.ModePlanFeu();
         Clic(o, 960, 540);    // no tool picked
         o.activerOutils(1);
-        o.OnPointerDown(Pointeur(960, 540, PointerEventData.InputButton.Right));
-        o.OnDrag(Pointeur(1200, 540));    // a comment is not dragged
+        o.OnPointerDown(Banc.Pointeur(960, 540, PointerEventData.InputButton.Right));
+        o.OnDrag(Banc.Pointeur(1200, 540));    // a comment is not dragged
         Assert.Empty(o.listeCommentaire);
         Assert.Empty(o.listeCotation);
         o.activerOutils(1);    // the same tool again puts it down
