@@ -19,7 +19,7 @@ public class PatchManager : MonoBehaviour
     /// Placeholder prefabs, named after the file name of a profile's typeObjet3D ("MH/MH1.png" gives "MH1").
     /// </summary>
     public List<GameObject> prefabs = new List<GameObject>();
-    int qualiteVolumetric = 1;
+    public int qualiteVolumetric = 1;
 
     public void ActiverAllProjector()
     {
