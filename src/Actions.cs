@@ -43,16 +43,10 @@ public class Actions
                 }
                 break;
             case TypeAction._Grouper:
-                if (listeObjet.Count > 0)
-                {
-                    Manager().DegrouperUndo(listeObjet);
-                }
+                Manager().DegrouperUndo(listeObjet);
                 break;
             case TypeAction._Degrouper:
-                if (listeObjet.Count > 0)
-                {
-                    Manager().GrouperUndo(listeObjet);
-                }
+                Manager().GrouperUndo(listeObjet);
                 break;
             case TypeAction._Translation:
                 for (int i = 0; i < listeObjet.Count && i < listeTransformPos.Count; i++)

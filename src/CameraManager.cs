@@ -28,11 +28,7 @@ public class CameraManager : MonoBehaviour
     void ModeCamera(bool ortho)
     {
         Camera.main.orthographic = ortho;
-        MouseOrbit orbit = Camera.main.GetComponent<MouseOrbit>();
-        if (orbit != null && orbit.cameraForFilaire != null)
-        {
-            orbit.cameraForFilaire.orthographic = ortho;
-        }
+        Camera.main.GetComponent<MouseOrbit>().cameraForFilaire.orthographic = ortho;
         menubar.changeCouleurModeCam(ortho);
     }
 

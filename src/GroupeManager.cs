@@ -45,7 +45,7 @@ public class GroupeManager : MonoBehaviour
 
     public void supprimerIdentifiant(int id)
     {
-        groupes.RemoveAll(g => g == null || g.mId == id);
+        groupes.RemoveAll(g => g.mId == id);
     }
 
     public void Selectionner()

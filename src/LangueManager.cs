@@ -50,12 +50,7 @@ public class LangueManager : MonoBehaviour
         currentLangue = t;
         current = (int)t;
         textes = new Dictionary<string, string>();
-        string chemin = Application.dataPath + "/../System/Langues/" + current + ".txt";
-        if (!File.Exists(chemin))
-        {
-            return;
-        }
-        foreach (string ligne in File.ReadAllLines(chemin))
+        foreach (string ligne in File.ReadAllLines(Application.dataPath + "/../System/Langues/" + current + ".txt"))
         {
             // The key ends at the first '=', so a text may hold '=' itself.
             int egal = ligne.IndexOf('=');
@@ -80,7 +75,7 @@ public class LangueManager : MonoBehaviour
     public static string get(string key)
     {
         string texte;
-        if (key != null && textes.TryGetValue(key, out texte))
+        if (textes.TryGetValue(key, out texte))
         {
             return texte;
         }

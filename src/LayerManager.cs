@@ -18,7 +18,7 @@ public class LayerManager : MonoBehaviour
     {
         for (int i = 0; i < listeLayer.Count; i++)
         {
-            if (listeLayer[i] != null && listeLayer[i].nameLayer.text == nom)
+            if (listeLayer[i].nameLayer.text == nom)
             {
                 return i;
             }

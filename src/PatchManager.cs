@@ -90,12 +90,11 @@ public class PatchManager : MonoBehaviour
 
     /// <summary>
     /// Reads app/System/Profiles/(f.nomProfile).xml, instantiates its prefab with one effect per
-    /// channel and adds it to the scene. Null when the profile's prefab is unknown or the scene refused it.
+    /// channel and adds it to the scene. Null when the scene refused it.
     /// </summary>
     public Projecteur CreerProjecteur(Fixture f)
     {
         XmlDocument doc = new XmlDocument();
-        doc.XmlResolver = null;
         doc.Load(Application.dataPath + "/../System/Profiles/" + f.nomProfile + ".xml");
         XmlElement racine = doc.DocumentElement;
 
@@ -103,14 +102,7 @@ public class PatchManager : MonoBehaviour
         Remplir(profil, racine);
         profil.nomProfile = f.nomProfile;
         string nomPrefab = Path.GetFileNameWithoutExtension(profil.typeObjet3D);
-        GameObject modele = prefabs.Find(g => g.name == nomPrefab);
-        if (modele == null)
-        {
-            Debug.LogWarning("Pas de prefab " + nomPrefab + " pour le profil " + f.nomProfile);
-            return null;
-        }
-
-        GameObject go = Instantiate(modele);
+        GameObject go = Instantiate(prefabs.Find(g => g.name == nomPrefab));
         go.name = f.name;
         Projecteur proj = go.GetComponent<Projecteur>();
         proj.profile = profil;

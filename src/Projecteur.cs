@@ -152,11 +152,7 @@ public class Projecteur : MonoBehaviour
         {
             mLight.shadows = b ? LightShadows.Soft : LightShadows.None;
         }
-        GizmoSelect gs = GetComponent<GizmoSelect>();
-        if (gs)
-        {
-            gs.CastShadow = b;
-        }
+        GetComponent<GizmoSelect>().CastShadow = b;
     }
 
     public void ActiverCone(bool b)
@@ -173,8 +169,7 @@ public class Projecteur : MonoBehaviour
         {
             p.enabled = true;
         }
-        GizmoSelect gs = GetComponent<GizmoSelect>();
-        ActiverCone(gs == null || gs.BeamVisible);
+        ActiverCone(GetComponent<GizmoSelect>().BeamVisible);
     }
 
     public void DesactiverProjector()

@@ -31,28 +31,16 @@ public class RoueGobos : Effets
 
     void Start()
     {
-        initEffet();
-    }
-
-    void initEffet()
-    {
+        effetForLight = GetComponent<effect>();
         if (effetForLight == null)
         {
-            effetForLight = GetComponent<effect>();
-            if (effetForLight == null)
-            {
-                effetForLight = gameObject.AddComponent<effect>();
-                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1);
-            }
+            effetForLight = gameObject.AddComponent<effect>();
+            effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1);
         }
     }
 
     public override void Modifier(PresetData preset, int adresse)
     {
-        if (effetForLight == null)
-        {
-            initEffet();
-        }
         if (adresse == -1)
         {
             effetForLight.RotationRoue(numRoue, 0);
@@ -60,11 +48,7 @@ public class RoueGobos : Effets
         }
         if (!string.IsNullOrEmpty(preset.icone))
         {
-            Texture2D tex = getGobo(preset.icone);
-            if (tex != null)
-            {
-                effetForLight.ModifierGobos(numRoue, tex);
-            }
+            effetForLight.ModifierGobos(numRoue, getGobo(preset.icone));
             return;
         }
         // The rotation speed in tenths: ParamMin..ParamMax x 0.1, reversed when nType is 1.
@@ -78,19 +62,15 @@ public class RoueGobos : Effets
     }
 
     /// <summary>
-    /// The image app/icone, read once; null when the file is missing.
+    /// The image app/icone, read once.
     /// </summary>
     Texture2D getGobo(string icone)
     {
         Texture2D tex;
         if (!gobos.TryGetValue(icone, out tex))
         {
-            string chemin = Application.dataPath + "/../" + icone;
-            if (File.Exists(chemin))
-            {
-                tex = new Texture2D(2, 2);
-                tex.LoadImage(File.ReadAllBytes(chemin));
-            }
+            tex = new Texture2D(2, 2);
+            tex.LoadImage(File.ReadAllBytes(Application.dataPath + "/../" + icone));
             gobos[icone] = tex;
         }
         return tex;

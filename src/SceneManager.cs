@@ -292,7 +292,7 @@ public class SceneManager : MonoBehaviour
                 angles.Add(new Vector3(s.angle, 0, 0));
             }
             Transfo t = new Transfo(g.transform.position, g.transform.rotation, p.prof3D, angles, gs.couleurParDefaut,
-                ordre.IndexOf(p), indiceGroupe, positionGrp, rotationGrp, gs.dimActuel, p.profile != null ? p.profile.nomProfile : string.Empty, p.nomProj, gs.myLayer);
+                ordre.IndexOf(p), indiceGroupe, positionGrp, rotationGrp, gs.dimActuel, p.profile.nomProfile, p.nomProj, gs.myLayer);
             t.nomGrp = nomGrp;
             f.projecteurs.Add(t);
             return;
@@ -360,7 +360,7 @@ public class SceneManager : MonoBehaviour
         {
             Projecteur p = ordre[i];
             Fixture fx = new Fixture { name = p.nomProj, adresse = p.adresseDmxDepart, univers = p.univers, id = i, idMatrice = p.idMatrix,
-                nomProfile = p.profile != null ? p.profile.nomProfile : string.Empty };
+                nomProfile = p.profile.nomProfile };
             MatrixInfo mat = managerObjet.getMatrixInfo(p.idMatrix);
             for (int x = 0; mat != null && x < mat.nbX; x++)
             {
@@ -442,10 +442,6 @@ public class SceneManager : MonoBehaviour
         foreach (SurfaceScene s in liste)
         {
             int i = Array.IndexOf(nomsSurfaces, s.nom);
-            if (i < 0)
-            {
-                continue;
-            }
             if (s.modifiee)
             {
                 sceneReg.cacherChiffre(s.nom);
@@ -468,13 +464,7 @@ public class SceneManager : MonoBehaviour
     {
         // A primitive imported from the preview keeps the copy's name, "Cube(Clone)" for example.
         string nom = o.nomObjet.Replace("(Clone)", "");
-        GameObject prefab = prefabs.Find(p => p != null && p.name == nom);
-        if (prefab == null)
-        {
-            Debug.Log("Objet inconnu : " + o.nomObjet);
-            return;
-        }
-        GameObject go = Instantiate(prefab);
+        GameObject go = Instantiate(prefabs.Find(p => p.name == nom));
         go.name = o.nom;
         GizmoSelect gs = go.GetComponent<GizmoSelect>();
         if (gs == null)
@@ -617,7 +607,7 @@ public class SceneManager : MonoBehaviour
     {
         GameObject g = p.gameObject;
         GizmoSelect gs = g.GetComponent<GizmoSelect>();
-        GroupeManager gm = gs != null ? gs.parent : null;
+        GroupeManager gm = gs.parent;
         if (gm != null && gm.listeFils.Count == 1)
         {
             if (gm.gameObject.activeInHierarchy)
@@ -629,7 +619,7 @@ public class SceneManager : MonoBehaviour
             DestroyImmediate(gm.gameObject);
             return;
         }
-        if (gs != null && gs.targetUI != null && g.activeInHierarchy)
+        if (gs.targetUI != null && g.activeInHierarchy)
         {
             managerObjet.windowTree.Supprimer(gs.targetUI);
         }
@@ -683,10 +673,7 @@ public class SceneManager : MonoBehaviour
         patchManager.listeProjecteur.Clear();
         listeTransfo.Clear();
         managerOutils.nettoyer();
-        if (ActionManager.listeActions != null)
-        {
-            ActionManager.listeActions.Clear();
-        }
+        ActionManager.listeActions.Clear();
         sceneReg.reinitEnv(interieur);
         nomScene = string.Empty;
         SceneWithPatch = false;

@@ -14,10 +14,7 @@ public class SkinManager : MonoBehaviour
     {
         foreach (Image image in listeImages)
         {
-            if (image != null)
-            {
-                image.color = couleurSkin;
-            }
+            image.color = couleurSkin;
         }
     }
 }

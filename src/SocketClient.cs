@@ -41,7 +41,6 @@ public class SocketClient : MonoBehaviour
 
     void Start()
     {
-        listeAdresseIp.Clear();
         foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
         {
             foreach (UnicastIPAddressInformation ip in ni.GetIPProperties().UnicastAddresses)

@@ -21,11 +21,7 @@ public class TrussManager : MonoBehaviour
         listeSphere.Clear();
         foreach (GameObject g in Structure)
         {
-            TrussAuto ta = g != null ? g.GetComponent<TrussAuto>() : null;
-            if (ta != null)
-            {
-                listeSphere.AddRange(ta.ListeAttach);
-            }
+            listeSphere.AddRange(g.GetComponent<TrussAuto>().ListeAttach);
         }
     }
 
@@ -43,10 +39,7 @@ public class TrussManager : MonoBehaviour
     {
         foreach (TrussAttach attach in listeSphere)
         {
-            if (attach != null)
-            {
-                attach.gameObject.SetActive(b);
-            }
+            attach.gameObject.SetActive(b);
         }
     }
 

@@ -36,6 +36,5 @@ public class captureEcran : MonoBehaviour
         Directory.CreateDirectory(dossier);
         string fichier = dossier + "capture_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff") + ".png";
         File.WriteAllBytes(fichier, bytes);
-        Debug.Log("Capture : " + fichier);
     }
 }

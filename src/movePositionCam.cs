@@ -25,7 +25,7 @@ public class movePositionCam : MonoBehaviour
     {
         Transform cam = Camera.main.transform;
         MouseOrbit orbit = cam.GetComponent<MouseOrbit>();
-        Vector3 cible = (orbit != null && orbit.target != null) ? orbit.target.position : Vector3.zero;
+        Vector3 cible = orbit.target.position;
         float distance = Vector3.Distance(cam.position, cible);
 
         Quaternion rotation;
@@ -53,18 +53,9 @@ public class movePositionCam : MonoBehaviour
         cam.rotation = rotation;
         cam.position = cible - cam.forward * distance;
 
-        if (orbit != null)
-        {
-            // As MouseOrbit does after an orbit: axis gizmo and 2D annotations follow the new view.
-            if (orbit.gizmo != null)
-            {
-                orbit.gizmo.transform.localRotation = Quaternion.Inverse(cam.rotation);
-            }
-            if (orbit.managerOutils != null)
-            {
-                orbit.managerOutils.VerifierSiVisible(false);
-            }
-        }
+        // As MouseOrbit does after an orbit: axis gizmo and 2D annotations follow the new view.
+        orbit.gizmo.transform.localRotation = Quaternion.Inverse(cam.rotation);
+        orbit.managerOutils.VerifierSiVisible(false);
     }
 
     /// <summary>
@@ -72,11 +63,7 @@ public class movePositionCam : MonoBehaviour
     /// </summary>
     public void SetHauteurCam(float h)
     {
-        MouseOrbit orbit = Camera.main != null ? Camera.main.GetComponent<MouseOrbit>() : null;
-        if (orbit != null && orbit.target != null)
-        {
-            Vector3 p = orbit.target.position;
-            orbit.target.position = new Vector3(p.x, h, p.z);
-        }
+        Transform cible = Camera.main.GetComponent<MouseOrbit>().target;
+        cible.position = new Vector3(cible.position.x, h, cible.position.z);
     }
 }

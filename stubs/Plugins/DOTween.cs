@@ -11,7 +11,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
         OutQuad,
         InExpo,
         OutExpo
@@ -84,11 +83,6 @@ namespace DG.Tweening
         /// <summary>Shows the state at time t (0..Duration) of one loop, reached moving forward or backward.</summary>
         internal abstract void Goto(float t, bool forward);
 
-        public bool IsPlaying()
-        {
-            return playing && !complete && !killed;
-        }
-
         public void Play()
         {
             playing = true;
@@ -106,16 +100,6 @@ namespace DG.Tweening
             complete = false;
             playing = false;
             Goto(0f, false);
-        }
-
-        /// <summary>Stops it for good; with complete, it first jumps to its end (finite loops).</summary>
-        public void Kill(bool complete = false)
-        {
-            if (complete && !this.complete && loops >= 0)
-            {
-                SetElapsed(Duration * loops);
-            }
-            killed = true;
         }
 
         internal void Advance(float dt)
@@ -157,8 +141,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear:
-                    return x;
                 case Ease.InExpo:
                     return x <= 0f ? 0f : (float)Math.Pow(2, 10 * (x - 1));
                 case Ease.OutExpo:
@@ -217,11 +199,6 @@ namespace DG.Tweening
     public class Sequence : Tween
     {
         private readonly List<Tween> items = new List<Tween>();
-
-        internal Sequence()
-        {
-            ease = Ease.Linear;
-        }
 
         public Sequence Append(Tween t)
         {
@@ -283,7 +260,7 @@ namespace DG.Tweening
         }
 
         /// <summary>loops &lt; 0: forever.</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops < 0 ? -1 : Math.Max(1, loops);
             t.loopType = loopType;

@@ -2,12 +2,9 @@
 using UnityEngine;
 using UnityEngine.Events;
 
-[System.Serializable]
-public class ColorChangedEvent : UnityEvent<Color> { }
-
 public class HSVPicker : MonoBehaviour
 {
-    public ColorChangedEvent onValueChanged = new ColorChangedEvent();
+    public UnityEvent<Color> onValueChanged = new UnityEvent<Color>();
 
     /// <summary>Set while an environment surface's colour is being edited.</summary>
     public bool bEnvironement;

@@ -50,23 +50,6 @@ namespace UIWidgets
             Changed();
         }
 
-        public new void AddRange(IEnumerable<T> items)
-        {
-            foreach (var item in new List<T>(items))
-            {
-                base.Add(item);
-                Added?.Invoke(item);
-            }
-            Changed();
-        }
-
-        public new void Insert(int index, T item)
-        {
-            base.Insert(index, item);
-            Added?.Invoke(item);
-            Changed();
-        }
-
         public new bool Remove(T item)
         {
             if (!base.Remove(item))
@@ -222,10 +205,7 @@ namespace UIWidgets
     }
 
     /// <summary>A shown row of a list (the tree shows none here).</summary>
-    public class ListViewItem : MonoBehaviour
-    {
-        public int Index = -1;
-    }
+    public class ListViewItem : MonoBehaviour { }
 
     /// <summary>The look of the tree's rows: the default colours.</summary>
     [Serializable]
@@ -243,12 +223,6 @@ namespace UIWidgets
         }
     }
 
-    [Serializable]
-    public class ListViewBaseEvent : UnityEvent<int, ListViewItem> { }
-
-    [Serializable]
-    public class TreeViewNodeEvent : UnityEvent<TreeNode<TreeViewItem>> { }
-
     /// <summary>A tree of TreeViewItem nodes under a hidden root, with single or multiple selection.</summary>
     public class TreeView : MonoBehaviour
     {
@@ -261,10 +235,8 @@ namespace UIWidgets
         public List<TreeNode<TreeViewItem>> SelectedNodes = new List<TreeNode<TreeViewItem>>();
 
         /// <summary>(index among the shown rows, row) of a node that gets selected / deselected.</summary>
-        public ListViewBaseEvent OnSelect = new ListViewBaseEvent();
-        public ListViewBaseEvent OnDeselect = new ListViewBaseEvent();
-        public TreeViewNodeEvent NodeSelected = new TreeViewNodeEvent();
-        public TreeViewNodeEvent NodeDeselected = new TreeViewNodeEvent();
+        public UnityEvent<int, ListViewItem> OnSelect = new UnityEvent<int, ListViewItem>();
+        public UnityEvent<int, ListViewItem> OnDeselect = new UnityEvent<int, ListViewItem>();
 
         /// <summary>The top-level nodes: the Nodes of a hidden root whose Item is null.</summary>
         public ObservableList<TreeNode<TreeViewItem>> Nodes
@@ -317,7 +289,6 @@ namespace UIWidgets
             }
             SelectedNodes.Add(node);
             OnSelect.Invoke(IndexOf(node), null);
-            NodeSelected.Invoke(node);
         }
 
         public void Deselect(TreeNode<TreeViewItem> node)
@@ -328,7 +299,6 @@ namespace UIWidgets
                 return;
             }
             OnDeselect.Invoke(index, null);
-            NodeDeselected.Invoke(node);
         }
 
         /// <summary>The node's index among the shown rows (visible nodes whose ancestors are expanded, depth first), or −1.</summary>
@@ -364,43 +334,15 @@ namespace UIWidgets
         }
     }
 
-    /// <summary>An integer entry field with arrows; onValueChangeInt fires when Value changes.</summary>
+    /// <summary>An integer entry field with arrows.</summary>
     public class Spinner : MonoBehaviour
     {
-        [SerializeField] private int m_Value;
-        public UnityEvent<int> onValueChangeInt = new UnityEvent<int>();
-
-        public int Value
-        {
-            get { return m_Value; }
-            set
-            {
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChangeInt.Invoke(value);
-                }
-            }
-        }
+        public int Value;
     }
 
-    /// <summary>A decimal entry field with arrows; onValueChangeFloat fires when Value changes.</summary>
+    /// <summary>A decimal entry field with arrows.</summary>
     public class SpinnerFloat : MonoBehaviour
     {
-        [SerializeField] private float m_Value;
-        public UnityEvent<float> onValueChangeFloat = new UnityEvent<float>();
-
-        public float Value
-        {
-            get { return m_Value; }
-            set
-            {
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChangeFloat.Invoke(value);
-                }
-            }
-        }
+        public float Value;
     }
 }

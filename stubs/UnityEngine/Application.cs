@@ -4,11 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -18,16 +14,8 @@ namespace UnityEngine
         /// <summary>Hook-settable; by default the nearest "app/Data" folder above the working or program directory.</summary>
         public static string dataPath { get; set; } = DefaultDataPath();
 
-        public static string persistentDataPath { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Simulateur");
-
         /// <summary>Hook-settable; LinuxPlayer by default and after EngineLoop.Reset.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-
-        public static bool isPlaying { get { return true; } }
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
 
         /// <summary>Sends OnApplicationQuit to every live script; unless one calls CancelQuit, EngineLoop.QuitRequested becomes true.</summary>
         public static void Quit()

@@ -15,8 +15,5 @@ namespace UnityEngine
                 EngineLoop.EnabledChanged(this);
             }
         }
-
-        /// <summary>Enabled, on an active object, and its OnEnable has run.</summary>
-        public bool isActiveAndEnabled { get { return m_OnEnabled && m_Enabled; } }
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
     public class Camera : Behaviour
     {
@@ -12,8 +12,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
@@ -35,9 +33,6 @@ namespace UnityEngine
             set => rect = new Rect(value.x / TargetWidth, value.y / TargetHeight, value.width / TargetWidth, value.height / TargetHeight);
         }
 
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
-
         /// <summary>Width / height of the viewport unless set explicitly (ResetAspect goes back to that).</summary>
         public float aspect
         {
@@ -49,8 +44,6 @@ namespace UnityEngine
             }
             set => m_Aspect = value;
         }
-
-        public void ResetAspect() { m_Aspect = -1f; }
 
         /// <summary>Camera space as Unity's transform: x right, y up, z forward (distance along forward).</summary>
         Vector3 WorldToLocal(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);

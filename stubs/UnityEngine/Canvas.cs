@@ -1,10 +1,9 @@
-// Stand-in of Unity's UnityEngine.Canvas, CanvasGroup, RenderMode and ICanvasRaycastFilter: nothing is drawn; a root overlay canvas covers the screen (world x,y = screen pixels).
+// Stand-in of Unity's UnityEngine.Canvas, RenderMode and ICanvasRaycastFilter: nothing is drawn; a root overlay canvas covers the screen (world x,y = screen pixels).
 namespace UnityEngine
 {
     public enum RenderMode
     {
         ScreenSpaceOverlay,
-        ScreenSpaceCamera,
         WorldSpace
     }
 
@@ -17,11 +16,6 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         [SerializeField] private RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
-        [SerializeField] private float m_ScaleFactor = 1f;
-        public Camera worldCamera;
-        public int sortingOrder;
-        public bool overrideSorting;
-        public float planeDistance = 100f;
 
         public RenderMode renderMode
         {
@@ -29,49 +23,22 @@ namespace UnityEngine
             set { m_RenderMode = value; Drive(); }
         }
 
-        public float scaleFactor
-        {
-            get { return m_ScaleFactor; }
-            set { m_ScaleFactor = value; Drive(); }
-        }
-
         public bool isRootCanvas
-        {
-            get { return FindInParents(transform.parent) == null; }
-        }
-
-        public Canvas rootCanvas
         {
             get
             {
-                Canvas root = this;
                 for (Transform t = transform.parent; t != null; t = t.parent)
                 {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null)
+                    if (t.GetComponent<Canvas>() != null)
                     {
-                        root = c;
+                        return false;
                     }
                 }
-                return root;
+                return true;
             }
         }
 
-        /// <summary>The nearest Canvas on t or above it.</summary>
-        internal static Canvas FindInParents(Transform t)
-        {
-            for (; t != null; t = t.parent)
-            {
-                Canvas c = t.GetComponent<Canvas>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>A root overlay canvas sits at the screen's centre, scaled by scaleFactor, as Unity places it.</summary>
+        /// <summary>A root overlay canvas sits at the screen's centre, unscaled, as Unity places it.</summary>
         internal void Drive()
         {
             if (m_RenderMode != RenderMode.ScreenSpaceOverlay || !isRootCanvas)
@@ -83,10 +50,9 @@ namespace UnityEngine
             {
                 transform.localPosition = pos;
             }
-            var scale = new Vector3(m_ScaleFactor, m_ScaleFactor, m_ScaleFactor);
-            if (transform.localScale != scale)
+            if (transform.localScale != Vector3.one)
             {
-                transform.localScale = scale;
+                transform.localScale = Vector3.one;
             }
         }
 
@@ -111,19 +77,6 @@ namespace UnityEngine
             {
                 rt.DimensionsChanged();
             }
-        }
-    }
-
-    public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
-
-        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
-        {
-            return blocksRaycasts;
         }
     }
 }

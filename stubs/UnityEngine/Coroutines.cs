@@ -1,4 +1,4 @@
-// Stand-in of Unity's coroutines and Invoke: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction..., run by EngineLoop.Step.
+// Stand-in of Unity's coroutines and Invoke: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, run by EngineLoop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,8 +28,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     /// <summary>Waits while keepWaiting is true (checked once per frame).</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -37,20 +35,6 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
     }
 
     internal static class Coroutines
@@ -195,11 +179,6 @@ namespace UnityEngine
         internal static void Cancel(MonoBehaviour owner, string name)
         {
             foreach (Entry e in s_Entries) if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_Entries.Exists(e => !e.cancelled && e.owner == (object)owner && (name == null || e.name == name));
         }
 
         /// <summary>Calls every invoke that is due (a repeating one as many times as its period fits).</summary>

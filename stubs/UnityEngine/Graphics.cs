@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) => Blit(source, dest, null, -1);
         public static void Blit(Texture source, RenderTexture dest, Material mat) => Blit(source, dest, mat, -1);
 
         /// <summary>dest null is the screen, which is the host's: nothing to keep.</summary>

@@ -9,9 +9,6 @@ namespace UnityEngine
         public float range = 10f;
         public float spotAngle = 30f;
         public Texture cookie;
-        public float cookieSize = 10f;
         public LightShadows shadows = LightShadows.None;
-        public float shadowStrength = 1f;
-        public int cullingMask = -1;
     }
 }

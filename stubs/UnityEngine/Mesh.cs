@@ -36,8 +36,6 @@ namespace UnityEngine
         public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set => m_Vertices = Copy(value); }
         public Vector3[] normals { get => (Vector3[])m_Normals.Clone(); set => m_Normals = Copy(value); }
         public Vector2[] uv { get => (Vector2[])m_Uv.Clone(); set => m_Uv = Copy(value); }
-        public Vector2[] uv2 { get => (Vector2[])m_Uv2.Clone(); set => m_Uv2 = Copy(value); }
-        public Color[] colors { get => (Color[])m_Colors.Clone(); set => m_Colors = Copy(value); }
         public int vertexCount => m_Vertices.Length;
 
         static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
@@ -56,25 +54,6 @@ namespace UnityEngine
                 m_SubMeshes = new List<int[]> { Copy(value) };
                 RecalculateBounds();
             }
-        }
-
-        public int subMeshCount
-        {
-            get => m_SubMeshes.Count;
-            set
-            {
-                while (m_SubMeshes.Count > Math.Max(1, value)) m_SubMeshes.RemoveAt(m_SubMeshes.Count - 1);
-                while (m_SubMeshes.Count < value) m_SubMeshes.Add(new int[0]);
-            }
-        }
-
-        public int[] GetTriangles(int submesh) => (int[])m_SubMeshes[submesh].Clone();
-
-        public void SetTriangles(int[] triangles, int submesh)
-        {
-            if (submesh >= m_SubMeshes.Count) subMeshCount = submesh + 1;
-            m_SubMeshes[submesh] = Copy(triangles);
-            RecalculateBounds();
         }
 
         public Bounds bounds { get => m_Bounds; set => m_Bounds = value; }

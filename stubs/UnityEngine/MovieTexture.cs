@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public bool loop;
         public bool isPlaying { get; private set; }
-        public bool isReadyToPlay => true;
         /// <summary>Length in seconds (-1 when not known).</summary>
         public float duration { get; }
 
@@ -13,7 +12,5 @@ namespace UnityEngine
         public MovieTexture(float duration) { this.duration = duration; }
 
         public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
     }
 }

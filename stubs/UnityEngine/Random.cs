@@ -6,8 +6,6 @@ namespace UnityEngine
         private static int s_Seed;
         private static System.Random s_Rng = new System.Random(0);
 
-        public static int seed { get { return s_Seed; } set { InitState(value); } }
-
         public static void InitState(int seed)
         {
             s_Seed = seed;

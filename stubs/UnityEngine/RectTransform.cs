@@ -16,8 +16,6 @@ namespace UnityEngine
         [SerializeField] private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
-        public RectTransform() { }
-
         public Vector2 anchorMin
         {
             get { return m_AnchorMin; }
@@ -37,7 +35,7 @@ namespace UnityEngine
             set { Vector2 p = anchoredPosition; m_Pivot = value; anchoredPosition = p; }
         }
 
-        /// <summary>A root screen-space canvas has the screen's size (over its scale factor).</summary>
+        /// <summary>A root screen-space canvas has the screen's size.</summary>
         public Vector2 sizeDelta
         {
             get
@@ -48,7 +46,7 @@ namespace UnityEngine
                     return m_SizeDelta;
                 }
                 c.Drive();
-                return new Vector2(Screen.width, Screen.height) / c.scaleFactor;
+                return new Vector2(Screen.width, Screen.height);
             }
             set
             {
@@ -72,28 +70,6 @@ namespace UnityEngine
             set { Vector2 o = AnchorReference(); localPosition = new Vector3(value.x + o.x, value.y + o.y, value.z); }
         }
 
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - Vector2.Scale(sizeDelta, m_Pivot); }
-            set
-            {
-                Vector2 offset = value - offsetMin;
-                sizeDelta -= offset;
-                anchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - m_Pivot); }
-            set
-            {
-                Vector2 offset = value - offsetMax;
-                sizeDelta += offset;
-                anchoredPosition += Vector2.Scale(offset, m_Pivot);
-            }
-        }
-
         /// <summary>The rect in local space: size = sizeDelta + parent size × (anchorMax − anchorMin), origin at −pivot × size.</summary>
         public Rect rect
         {
@@ -110,23 +86,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Bottom-left, top-left, top-right, bottom-right, in local space.</summary>
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
+        /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
-            GetLocalCorners(fourCornersArray);
-            for (int i = 0; i < 4; i++)
-            {
-                fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-            }
+            Rect r = rect;
+            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
+            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
+            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
+            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)

@@ -28,31 +28,5 @@ namespace UnityEngine
             worldPoint = origin + direction * t;
             return true;
         }
-
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = Vector2.zero;
-            if (ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out Vector3 world))
-            {
-                localPoint = rect.InverseTransformPoint(world);
-                return true;
-            }
-            return false;
-        }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            if (!ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local))
-            {
-                return false;
-            }
-            Rect r = rect.rect;
-            return local.x >= r.xMin && local.x <= r.xMax && local.y >= r.yMin && local.y <= r.yMax;
-        }
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
-        }
     }
 }

@@ -21,14 +21,6 @@ namespace UnityEngine
         }
 
         public bool Create() { m_Created = true; return true; }
-        public bool IsCreated() => m_Created;
-
-        /// <summary>Frees the pixels (they read as transparent black afterwards).</summary>
-        public void Release()
-        {
-            m_Created = false;
-            m_Pixels = null;
-        }
 
         internal Color[] Pixels
         {

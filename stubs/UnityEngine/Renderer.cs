@@ -6,10 +6,8 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public bool receiveShadows = true;
         public ShadowCastingMode shadowCastingMode = ShadowCastingMode.On;
-        public int sortingOrder;
         Material[] m_Materials = new Material[0];
 
         public Material sharedMaterial
@@ -65,26 +63,6 @@ namespace UnityEngine
                 a[i].m_Owner = this;
             }
             if (a != null) m_Materials = a;
-        }
-
-        /// <summary>World-space box around the mesh of the MeshFilter beside it (its position when there is none).</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                MeshFilter mf = GetComponent<MeshFilter>();
-                Mesh mesh = mf != null ? mf.sharedMesh : null;
-                if (mesh == null) return new Bounds(transform.position, Vector3.zero);
-                Matrix4x4 m = transform.localToWorldMatrix;
-                Bounds local = mesh.bounds;
-                Vector3 lo = local.min, hi = local.max;
-                Bounds world = new Bounds(m.MultiplyPoint3x4(lo), Vector3.zero);
-                for (int i = 1; i < 8; i++)
-                {
-                    world.Encapsulate(m.MultiplyPoint3x4(new Vector3((i & 1) != 0 ? hi.x : lo.x, (i & 2) != 0 ? hi.y : lo.y, (i & 4) != 0 ? hi.z : lo.z)));
-                }
-                return world;
-            }
         }
     }
 }

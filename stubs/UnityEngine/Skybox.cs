@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class Skybox : Behaviour
     {
-        public Material material;
     }
 }

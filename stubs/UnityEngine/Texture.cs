@@ -10,7 +10,6 @@ namespace UnityEngine
         public FilterMode filterMode = FilterMode.Bilinear;
         public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
         public int anisoLevel = 1;
-        public float mipMapBias;
 
         /// <summary>The pixels a Blit or ReadPixels can copy from, bottom row first (null when the texture holds none).</summary>
         internal virtual Color[] PixelData => null;

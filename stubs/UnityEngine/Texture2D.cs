@@ -1,4 +1,4 @@
-// Stand-in of Unity's Texture2D: a real pixel array (row 0 at the bottom) with Get/SetPixel(s), Resize and ReadPixels.
+// Stand-in of Unity's Texture2D: a real pixel array (row 0 at the bottom) with Get/SetPixel(s) and ReadPixels.
 using System;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
         public int mipmapCount { get; private set; }
-        public bool isReadable => true;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
@@ -17,8 +16,6 @@ namespace UnityEngine
         {
             Init(width, height, textureFormat, mipChain);
         }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
 
         /// <summary>Copy (Object.Instantiate).</summary>
         Texture2D(Texture2D source)
@@ -81,20 +78,8 @@ namespace UnityEngine
 
         /// <summary>All pixels, row by row from the bottom.</summary>
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-        public Color[] GetPixels(int miplevel) => GetPixels();
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) => GetPixels(x, y, blockWidth, blockHeight, 0);
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight);
-            var result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(m_Pixels, (y + j) * m_Width + x, result, j * blockWidth, blockWidth);
-            return result;
-        }
 
         public void SetPixels(Color[] colors) => SetPixels(0, 0, m_Width, m_Height, colors, 0);
-        public void SetPixels(Color[] colors, int miplevel) => SetPixels(0, 0, m_Width, m_Height, colors, miplevel);
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) => SetPixels(x, y, blockWidth, blockHeight, colors, 0);
 
         /// <summary>Writes a block (colors row by row from the block's bottom); mip levels other than 0 are not kept.</summary>
@@ -115,28 +100,8 @@ namespace UnityEngine
                 throw new ArgumentException("Texture rectangle is out of bounds (" + x + " + " + w + " > " + m_Width + " or " + y + " + " + h + " > " + m_Height + ")");
         }
 
-        public Color32[] GetPixels32() => Array.ConvertAll(m_Pixels, c => (Color32)c);
-        public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
-
         /// <summary>Unity uploads the pixels to the GPU here; this stand-in keeps them in memory only, so there is nothing to send.</summary>
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        /// <summary>New size; the content is cleared (Unity leaves it undefined).</summary>
-        public bool Resize(int width, int height)
-        {
-            Init(width, height, format, mipmapCount > 1);
-            return true;
-        }
-
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            Init(width, height, format, hasMipMap);
-            return true;
-        }
-
-        public bool Reinitialize(int width, int height) => Resize(width, height);
 
         /// <summary>Copies the source rect of RenderTexture.active (of the screen when null: the main camera's background) to (destX, destY).</summary>
         public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);

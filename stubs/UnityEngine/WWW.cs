@@ -31,22 +31,10 @@ namespace UnityEngine
 
         public string url { get; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public byte[] bytes { get; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         /// <summary>null on success, else the reason the file couldn't be read.</summary>
         public string error { get; }
-
-        public Texture2D texture
-        {
-            get
-            {
-                var tex = new Texture2D(2, 2);
-                if (bytes.Length > 0) tex.LoadImage(bytes);
-                return tex;
-            }
-        }
 
         /// <summary>The video as a MovieTexture (its frames are not decoded).</summary>
         public MovieTexture movie { get { return m_Movie ?? (m_Movie = new MovieTexture { name = Path.GetFileName(url) }); } }

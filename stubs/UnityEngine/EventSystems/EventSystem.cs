@@ -15,7 +15,6 @@ namespace UnityEngine.EventSystems
             {
                 s_Enabled.Clear();
                 s_DeferredEndEdit = null;
-                pointerOverGameObject = false;
             };
         }
 
@@ -23,17 +22,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_Enabled.Count > 0 ? s_Enabled[s_Enabled.Count - 1] : null; }
-            set
-            {
-                if (value != null && s_Enabled.Remove(value))
-                {
-                    s_Enabled.Add(value);
-                }
-            }
         }
-
-        /// <summary>Stand-in hook: what IsPointerOverGameObject answers (the host says whether the pointer is over UI).</summary>
-        public static bool pointerOverGameObject { get; set; }
 
         private GameObject m_CurrentSelected;
 
@@ -42,26 +31,12 @@ namespace UnityEngine.EventSystems
             get { return m_CurrentSelected; }
         }
 
-        public bool alreadySelecting { get; private set; }
-
-        public bool IsPointerOverGameObject()
-        {
-            return pointerOverGameObject;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return pointerOverGameObject;
-        }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            SetSelectedGameObject(selected, new BaseEventData(this));
-        }
+        private bool alreadySelecting;
 
         /// <summary>OnDeselect to the old object's handlers, then the end-edit of its InputFields, then OnSelect to the new one's.</summary>
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        public void SetSelectedGameObject(GameObject selected)
         {
+            var pointer = new BaseEventData(this);
             if (alreadySelecting)
             {
                 Debug.LogWarning("Attempting to select " + selected + " while already selecting an object.");

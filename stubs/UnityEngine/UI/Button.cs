@@ -1,41 +1,10 @@
-// Stand-in of Unity's UnityEngine.UI.Button: onClick fires on a left click or a submit while interactable.
+// Stand-in of Unity's UnityEngine.UI.Button: onClick, which a click invokes.
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable
     {
-        [System.Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
-
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
-
-        private void Press()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                m_OnClick.Invoke();
-            }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left)
-            {
-                Press();
-            }
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
-        }
+        public UnityEvent onClick = new UnityEvent();
     }
 }

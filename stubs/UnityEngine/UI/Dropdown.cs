@@ -10,25 +10,14 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
 
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
-        [System.Serializable]
-        public class DropdownEvent : UnityEvent<int> { }
-
-        public RectTransform template;
         public Text captionText;
-        public Image captionImage;
-        public Text itemText;
-        public Image itemImage;
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private int m_Value;
-        public DropdownEvent onValueChanged = new DropdownEvent();
+        public UnityEvent<int> onValueChanged = new UnityEvent<int>();
 
         public List<OptionData> options
         {
@@ -39,77 +28,31 @@ namespace UnityEngine.UI
         public int value
         {
             get { return m_Value; }
-            set { Set(value, true); }
-        }
-
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
-        private void Set(int input, bool sendCallback)
-        {
-            if (m_Options.Count == 0)
+            set
             {
-                return;
-            }
-            int v = Mathf.Clamp(input, 0, m_Options.Count - 1);
-            if (v == m_Value)
-            {
-                return;
-            }
-            m_Value = v;
-            RefreshShownValue();
-            if (sendCallback)
-            {
+                if (m_Options.Count == 0)
+                {
+                    return;
+                }
+                int v = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                if (v == m_Value)
+                {
+                    return;
+                }
+                m_Value = v;
+                RefreshShownValue();
                 onValueChanged.Invoke(m_Value);
             }
         }
 
         /// <summary>Shows the chosen option in the caption.</summary>
-        public void RefreshShownValue()
+        private void RefreshShownValue()
         {
-            var data = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)] : new OptionData();
+            string text = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)].text : null;
             if (captionText != null)
             {
-                captionText.text = data.text ?? string.Empty;
+                captionText.text = text ?? string.Empty;
             }
-            if (captionImage != null)
-            {
-                captionImage.sprite = data.image;
-                captionImage.enabled = data.image != null;
-            }
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (var s in options)
-            {
-                m_Options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (var s in options)
-            {
-                m_Options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
         }
     }
 }

@@ -4,20 +4,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable, ISubmitHandler
+    public class InputField : Selectable, ISelectHandler, IDeselectHandler, ISubmitHandler
     {
-        [System.Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-
-        [System.Serializable]
-        public class OnChangeEvent : UnityEvent<string> { }
-
-        [SerializeField] protected Text m_TextComponent;
-        public Graphic placeholder;
-        public int characterLimit;
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        [SerializeField] protected string m_Text = string.Empty;
+        [SerializeField] private Text m_TextComponent;
+        public UnityEvent<string> onEndEdit = new UnityEvent<string>();
+        public UnityEvent<string> onValueChanged = new UnityEvent<string>();
+        [SerializeField] private string m_Text = string.Empty;
         private bool m_HasFocus;
 
         /// <summary>The label that shows the text.</summary>
@@ -30,35 +22,15 @@ namespace UnityEngine.UI
         public string text
         {
             get { return m_Text; }
-            set { SetText(value, true); }
-        }
-
-        /// <summary>True while the field is being edited (from its selection to its end-edit).</summary>
-        public bool isFocused
-        {
-            get { return m_HasFocus; }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
-        private void SetText(string value, bool sendCallback)
-        {
-            value = value ?? string.Empty;
-            if (characterLimit > 0 && value.Length > characterLimit)
+            set
             {
-                value = value.Substring(0, characterLimit);
-            }
-            if (m_Text == value)
-            {
-                return;
-            }
-            m_Text = value;
-            UpdateLabel();
-            if (sendCallback)
-            {
+                value = value ?? string.Empty;
+                if (m_Text == value)
+                {
+                    return;
+                }
+                m_Text = value;
+                UpdateLabel();
                 onValueChanged.Invoke(m_Text);
             }
         }
@@ -68,18 +40,6 @@ namespace UnityEngine.UI
             if (m_TextComponent != null)
             {
                 m_TextComponent.text = m_Text;
-            }
-            if (placeholder != null)
-            {
-                placeholder.enabled = m_Text.Length == 0;
-            }
-        }
-
-        public void ActivateInputField()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                m_HasFocus = true;
             }
         }
 
@@ -94,16 +54,18 @@ namespace UnityEngine.UI
             onEndEdit.Invoke(m_Text);
         }
 
-        public override void OnSelect(BaseEventData eventData)
+        /// <summary>Selecting the field starts the edit.</summary>
+        public void OnSelect(BaseEventData eventData)
         {
-            base.OnSelect(eventData);
-            ActivateInputField();
+            if (IsActive() && interactable)
+            {
+                m_HasFocus = true;
+            }
         }
 
         /// <summary>The end-edit waits until every deselect handler of this object ran (EventSystem fires it).</summary>
-        public override void OnDeselect(BaseEventData eventData)
+        public void OnDeselect(BaseEventData eventData)
         {
-            base.OnDeselect(eventData);
             if (!EventSystem.DeferEndEdit(this))
             {
                 DeactivateInputField();
@@ -118,9 +80,9 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The user pressed Enter: the edit ends (onEndEdit) and the field stays selected.</summary>
-        public virtual void OnSubmit(BaseEventData eventData)
+        public void OnSubmit(BaseEventData eventData)
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !interactable)
             {
                 return;
             }

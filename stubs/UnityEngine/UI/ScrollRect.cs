@@ -1,4 +1,4 @@
-// Stand-in of Unity's UnityEngine.UI.ScrollRect: the content's scroll position relative to the viewport, linked to its scrollbars.
+// Stand-in of Unity's UnityEngine.UI.ScrollRect: the content's scroll position, onValueChanged on a change.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -6,58 +6,8 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour
     {
-        [System.Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public float scrollSensitivity = 1f;
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-        private Scrollbar m_HorizontalScrollbar;
-        private Scrollbar m_VerticalScrollbar;
-
-        public Vector2 velocity { get; set; }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
-        }
-
-        /// <summary>Dragging the scrollbar scrolls the content.</summary>
-        public Scrollbar horizontalScrollbar
-        {
-            get { return m_HorizontalScrollbar; }
-            set
-            {
-                if (m_HorizontalScrollbar != null) m_HorizontalScrollbar.onValueChanged.RemoveListener(SetHorizontal);
-                m_HorizontalScrollbar = value;
-                if (value != null) value.onValueChanged.AddListener(SetHorizontal);
-            }
-        }
-
-        public Scrollbar verticalScrollbar
-        {
-            get { return m_VerticalScrollbar; }
-            set
-            {
-                if (m_VerticalScrollbar != null) m_VerticalScrollbar.onValueChanged.RemoveListener(SetVertical);
-                m_VerticalScrollbar = value;
-                if (value != null) value.onValueChanged.AddListener(SetVertical);
-            }
-        }
-
-        private RectTransform viewRect
-        {
-            get { return viewport != null ? viewport : (RectTransform)transform; }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return GetNormalized(true); }
-            set { SetNormalized(true, value); }
-        }
+        public UnityEvent<Vector2> onValueChanged = new UnityEvent<Vector2>();
 
         public float verticalNormalizedPosition
         {
@@ -67,12 +17,8 @@ namespace UnityEngine.UI
 
         public Vector2 normalizedPosition
         {
-            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-            set { SetNormalized(true, value.x); SetNormalized(false, value.y); }
+            get { return new Vector2(GetNormalized(true), GetNormalized(false)); }
         }
-
-        private void SetHorizontal(float v) { SetNormalized(true, v); }
-        private void SetVertical(float v) { SetNormalized(false, v); }
 
         /// <summary>Min and size of the view and of the content along one axis, in the view's local space.</summary>
         private bool Bounds(bool x, out float viewMin, out float viewSize, out float contentMin, out float contentSize)
@@ -82,7 +28,7 @@ namespace UnityEngine.UI
             {
                 return false;
             }
-            var view = viewRect;
+            var view = (RectTransform)transform;
             Rect vr = view.rect;
             viewMin = x ? vr.xMin : vr.yMin;
             viewSize = x ? vr.width : vr.height;
@@ -117,16 +63,13 @@ namespace UnityEngine.UI
             float delta = viewMin - value * (contentSize - viewSize) - contentMin;
             if (Mathf.Abs(delta) > 0.001f)
             {
-                var view = viewRect;
+                var view = (RectTransform)transform;
                 Vector3 local = x ? new Vector3(delta, 0f, 0f) : new Vector3(0f, delta, 0f);
                 content.position = content.position + (view.TransformPoint(local) - view.TransformPoint(Vector3.zero));
             }
-            Vector2 pos = normalizedPosition;
-            if (m_HorizontalScrollbar != null) m_HorizontalScrollbar.SetValueWithoutNotify(pos.x);
-            if (m_VerticalScrollbar != null) m_VerticalScrollbar.SetValueWithoutNotify(pos.y);
             if (Mathf.Abs(delta) > 0.001f)
             {
-                onValueChanged.Invoke(pos);
+                onValueChanged.Invoke(normalizedPosition);
             }
         }
     }

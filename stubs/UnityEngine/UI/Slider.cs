@@ -5,14 +5,11 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [System.Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private bool m_WholeNumbers;
         [SerializeField] private float m_Value;
-        public SliderEvent onValueChanged = new SliderEvent();
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
         public float minValue
         {
@@ -36,12 +33,6 @@ namespace UnityEngine.UI
         {
             get { return m_WholeNumbers ? (float)System.Math.Round(m_Value) : m_Value; }
             set { Set(value, true); }
-        }
-
-        public float normalizedValue
-        {
-            get { return m_MaxValue == m_MinValue ? 0f : Mathf.Clamp((value - m_MinValue) / (m_MaxValue - m_MinValue), 0f, 1f); }
-            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp(value, 0f, 1f); }
         }
 
         public void SetValueWithoutNotify(float input)
