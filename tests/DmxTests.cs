@@ -70,7 +70,7 @@ public class DmxTests
     }
 
     /// <summary>A profile of the test's own in the app copy (root attributes, then the channels' XML).</summary>
-    public static void Profil(Scene s, string nom, string racine, string canaux)
+    internal static void Profil(Scene s, string nom, string racine, string canaux)
     {
         File.WriteAllText(Path.Combine(s.dossierApp, "System", "Profiles", nom + ".xml"), "<Profile " + racine + ">" + canaux + "</Profile>");
     }

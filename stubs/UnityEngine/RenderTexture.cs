@@ -4,7 +4,6 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         Color[] m_Pixels;
-        bool m_Created;
 
         /// <summary>Target of ReadPixels; null means the screen.</summary>
         public static RenderTexture active;
@@ -20,14 +19,13 @@ namespace UnityEngine
             this.depth = depth;
         }
 
-        public bool Create() { m_Created = true; return true; }
+        public bool Create() { return true; }
 
         internal Color[] Pixels
         {
             get
             {
                 if (m_Pixels == null || m_Pixels.Length != m_Width * m_Height) m_Pixels = new Color[m_Width * m_Height];
-                m_Created = true;
                 return m_Pixels;
             }
         }
