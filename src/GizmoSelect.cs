@@ -50,26 +50,29 @@ public class GizmoSelect : MonoBehaviour
     }
 
     /// <summary>
-    /// A click on the object: see Select2.
+    /// Replaces the selection with this object (or its group), unless the gizmo is in multi-select.
     /// </summary>
     public void Select()
     {
+        if (!Selectionnable)
+        {
+            return;
+        }
+        if (!GlobalManager.mGizmo.multiSelect)
+        {
+            Manager().DeSelectionner(false);
+        }
         Select2();
     }
 
     /// <summary>
-    /// Replaces the selection with this object (or its group); adds to it instead while the gizmo is
-    /// in multi-select or Ctrl is held.
+    /// Adds this object (or its group) to the selection.
     /// </summary>
     public void Select2()
     {
         if (!Selectionnable)
         {
             return;
-        }
-        if (!GlobalManager.mGizmo.multiSelect && !Input.GetKey(KeyCode.LeftControl) && !Input.GetKey(KeyCode.RightControl))
-        {
-            Manager().DeSelectionner(false);
         }
         marquer(true);
         Manager().AjouterElement(gameObject);

@@ -31,9 +31,7 @@ public class ArbreTests
     /// <summary>Ctrl+click on objects in 3D: they join the selection.</summary>
     static void Choisir(params GameObject[] objets)
     {
-        Input.SetKey(KeyCode.LeftControl, true);
         foreach (GameObject g in objets) g.GetComponent<GizmoSelect>().Select2();
-        Input.SetKey(KeyCode.LeftControl, false);
         EngineLoop.Step();
     }
 

@@ -85,9 +85,7 @@ public class FichiersTests
         c.GetComponent<Renderer>().material.color = Color.blue;
         c.GetComponent<GizmoSelect>().changeSelection(false);
         a.GetComponent<GizmoSelect>().Select();
-        Input.SetKey(KeyCode.LeftControl, true);
-        b.GetComponent<GizmoSelect>().Select();
-        Input.SetKey(KeyCode.LeftControl, false);
+        b.GetComponent<GizmoSelect>().Select2();   // Ctrl+click
         s.objectManager.Grouper();
         string cfx = Path.Combine(s.dossierApp, "test.cfx");
         Projecteur lyre = DmxTests.Patcher(s, DmxTests.Fx("Lyre", 10, 1), DmxTests.Fx("Dimmer", 1))[0];

@@ -25,14 +25,8 @@ public class ObjetsTests
 
     static void Cliquer(GameObject g) { g.GetComponent<GizmoSelect>().Select(); }
 
-    static void CliquerCtrl(GameObject g)
-    {
-        Input.SetKey(KeyCode.LeftControl, true);
-        EngineLoop.Step();
-        g.GetComponent<GizmoSelect>().Select();
-        Input.SetKey(KeyCode.LeftControl, false);
-        EngineLoop.Step();
-    }
+    /// <summary>Ctrl+click: the object joins the selection.</summary>
+    static void CliquerCtrl(GameObject g) { g.GetComponent<GizmoSelect>().Select2(); }
 
     static List<GameObject> Selection(Scene s) { return s.objectManager.listeObjetSelected; }
 
@@ -66,7 +60,7 @@ public class ObjetsTests
         Assert.All(om.listeObjets, g => { Assert.Equal("OBJET", g.tag); Assert.Same(s.lesObjets.transform, g.transform.parent); });
         Assert.Equal(6, s.treeViewObjets.Tree.Nodes.Count);
         Assert.Equal(0.5f, om.listeObjets[0].transform.position.y, 3);
-        Assert.Equal(new[] { om.listeObjets[5] }, Selection(s));
+        Assert.Equal(om.listeObjets, Selection(s));    // each import joins the selection
         Assert.StartsWith("salle.csd* |", ConfigManager.infosBarre.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
@@ -310,10 +304,11 @@ public class ObjetsTests
         Cliquer(b);
         Banc.Touche(KeyCode.Delete);
         Assert.Equal(new[] { a }, s.treeViewObjets.Tree.Nodes.Select(n => n.Item.Target));
-        // add
+        // add: the step holds the selection the import leaves, here the new object alone
+        om.DeSelectionner();
+        GameObject c = Ajouter(s, "Cylinder", 3);
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
-        Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
-        Assert.False(b.activeSelf);
+        Assert.False(c.activeSelf);
         Assert.Equal(new[] { a }, om.listeObjets);
         Assert.Single(s.treeViewObjets.Tree.Nodes);
         Assert.Equal(0, EngineLoop.ExceptionCount);

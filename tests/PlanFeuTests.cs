@@ -32,11 +32,8 @@ public class PlanFeuTests
         Scene s = Banc.Demarrer();
         MenuBarController m = s.menuBar;
         GameObject seul = Banc.Importer(s), b = Banc.Importer(s), c = Banc.Importer(s);
-        Input.SetKey(KeyCode.LeftControl, true);
-        b.GetComponent<GizmoSelect>().Select2();
-        c.GetComponent<GizmoSelect>().Select2();
-        Input.SetKey(KeyCode.LeftControl, false);
-        EngineLoop.Step();
+        b.GetComponent<GizmoSelect>().Select();
+        c.GetComponent<GizmoSelect>().Select2();   // Ctrl+click
         s.objectManager.Grouper();
         Assert.NotNull(b.transform.parent.GetComponent<GroupeManager>());
         Projecteur lyre = s.patchManager.CreerProjecteur(new Fixture { name = "Lyre 1", nomProfile = "Lyre", adresse = 0 });
