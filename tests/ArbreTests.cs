@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>The scene tree window: object and light lists, selection from the rows, the info panel and its edits.</summary>
 public class ArbreTests
 {
-    static Projecteur Lumiere(Scene s, string profil, string nom, int adresse = 0, int univers = 0)
-    {
-        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { name = nom, nomProfile = profil, adresse = adresse, univers = univers });
-        EngineLoop.Step();
-        return p;
-    }
 
     static TreeNode<TreeViewItem> Ligne(TreeViewManager t, GameObject g) => t.Tree.Nodes.First(n => n.Item.Target == g);
 
@@ -41,7 +35,7 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         TreeViewManager to = s.treeViewObjets, tl = s.treeViewLumieres;
         GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
-        Projecteur d = Lumiere(s, "Dimmer", "Face 1"), l = Lumiere(s, "Lyre", "Lyre 1");
+        Projecteur d = Banc.Lumiere(s, "Dimmer", "Face 1"), l = Banc.Lumiere(s, "Lyre", "Lyre 1");
         Assert.Equal(new[] { a, b }, to.Tree.Nodes.Select(n => n.Item.Target));
         Assert.All(to.Tree.Nodes, n => Assert.Same(to.tabSprite[1], n.Item.Icon));
         Assert.Equal(new[] { "Face 1", "Lyre 1" }, tl.Tree.Nodes.Select(n => n.Item.Name));
@@ -91,7 +85,7 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         WindowManager w = s.windowManager;
         TreeViewManager tl = s.treeViewLumieres;
-        Projecteur l1 = Lumiere(s, "Lyre", "Lyre 1", 4, 1), l2 = Lumiere(s, "Lyre", "Lyre 2", 20, 1), d = Lumiere(s, "Dimmer", "Face 1", 511, 2);
+        Projecteur l1 = Banc.Lumiere(s, "Lyre", "Lyre 1", 4, 1), l2 = Banc.Lumiere(s, "Lyre", "Lyre 2", 20, 1), d = Banc.Lumiere(s, "Dimmer", "Face 1", 511, 2);
         w.afficherFenetre(false);
         tl.Tree.Select(Ligne(tl, l1.gameObject));
         SelectionCtrl(tl, Ligne(tl, l2.gameObject));
@@ -120,7 +114,7 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         WindowManager w = s.windowManager;
         TreeViewManager tl = s.treeViewLumieres;
-        Projecteur l1 = Lumiere(s, "Lyre", "Lyre 1"), l2 = Lumiere(s, "Lyre", "Lyre 2"), d = Lumiere(s, "Dimmer", "Face 1");
+        Projecteur l1 = Banc.Lumiere(s, "Lyre", "Lyre 1"), l2 = Banc.Lumiere(s, "Lyre", "Lyre 2"), d = Banc.Lumiere(s, "Dimmer", "Face 1");
         w.afficherFenetre(false);
         tl.Tree.Select(Ligne(tl, l1.gameObject));
         SelectionCtrl(tl, Ligne(tl, l2.gameObject));
@@ -156,7 +150,7 @@ public class ArbreTests
     {
         Scene s = Banc.Demarrer();
         GameObject a = Banc.Importer(s, "Cube");
-        Projecteur p = Lumiere(s, "Dimmer", "Face 1");
+        Projecteur p = Banc.Lumiere(s, "Dimmer", "Face 1");
         s.treeViewObjets.Tree.Select(Ligne(s.treeViewObjets, a));
         s.treeViewObjets.renommer("Table");
         Assert.Equal(("Table", "Table"), (a.name, Ligne(s.treeViewObjets, a).Item.Name));
@@ -198,7 +192,7 @@ public class ArbreTests
         to.Tree.Nodes.OnChange += () => changes++;
         w.refresh();
         Assert.Equal(1, changes);
-        Lumiere(s, "Dimmer", "Face 1");
+        Banc.Lumiere(s, "Dimmer", "Face 1");
         w.ClearAll();
         Assert.Empty(to.Tree.Nodes.Concat(s.treeViewLumieres.Tree.Nodes));
         Assert.Equal(0, EngineLoop.ExceptionCount);

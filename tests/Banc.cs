@@ -63,6 +63,14 @@ public static class Banc
         return s.objectManager.listeObjets[s.objectManager.listeObjets.Count - 1];
     }
 
+    /// <summary>A fixture from the patch, as SceneManager.chargerPatch makes it.</summary>
+    public static Projecteur Lumiere(Scene s, string profil, string nom, int adresse = 0, int univers = 0)
+    {
+        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { name = nom, nomProfile = profil, adresse = adresse, univers = univers });
+        EngineLoop.Step();
+        return p;
+    }
+
     public static void Proche(Vector3 attendu, Vector3 reel)
     {
         Assert.True(Vector3.Distance(attendu, reel) < 1e-3f, attendu + " != " + reel);

@@ -195,7 +195,7 @@ public class InterfaceTests
         Assert.Equal("12.5", ajout.text.text);
 
         // the fixture's tile shows "address (universe)", one-based
-        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { name = "Face 1", nomProfile = "Dimmer", adresse = 9, univers = 0 });
+        Projecteur p = Banc.Lumiere(s, "Dimmer", "Face 1", 9);
         s.patchManager.ChangerAdresseDMX(true);
         Assert.True(p.worldUi.gameObject.activeSelf);
         Assert.Equal("10 (1)", p.worldUi.infos.text);

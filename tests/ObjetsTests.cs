@@ -15,10 +15,9 @@ public class ObjetsTests
         return g;
     }
 
-    /// <summary>A fixture from the patch, as SceneManager.chargerPatch makes it.</summary>
     static Projecteur Fixture(Scene s, string profil, string nom)
     {
-        Projecteur p = s.patchManager.CreerProjecteur(new Fixture { nomProfile = profil, name = nom, adresse = 1, univers = 1 });
+        Projecteur p = Banc.Lumiere(s, profil, nom, 1, 1);
         p.transform.position = new Vector3(0, 3, 0);
         return p;
     }

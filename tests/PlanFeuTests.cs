@@ -36,8 +36,7 @@ public class PlanFeuTests
         c.GetComponent<GizmoSelect>().Select2();   // Ctrl+click
         s.objectManager.Grouper();
         Assert.NotNull(b.transform.parent.GetComponent<GroupeManager>());
-        Projecteur lyre = s.patchManager.CreerProjecteur(new Fixture { name = "Lyre 1", nomProfile = "Lyre", adresse = 0 });
-        EngineLoop.Step();
+        Projecteur lyre = Banc.Lumiere(s, "Lyre", "Lyre 1");
         Shader standard = Shaders(seul)[0];
 
         m.ModePlanFeu();
