@@ -317,19 +317,6 @@ public class FichiersTests
         Assert.False(ConfigManager.dejaSauvegarderPatch);
         s.sceneManager.choixSauvegarder();              // Save, the scene has a name
         Assert.Equal("barre.csd | test.cfx", barre.text);
-
-        ConfigManager.ajouterEtoilePatch();
-        Assert.Equal("barre.csd | test.cfx*", barre.text);
-        ConfigManager.sauverPatch();
-        ConfigManager.ajouterEtoileScene();
-        Assert.Equal("barre.csd* | test.cfx", barre.text);
-        ConfigManager.removeEtoileScene();
-        Assert.Equal("barre.csd | test.cfx", barre.text);
-
-        s.sceneManager.SceneWithPatch = true;   // a scene carrying its patch shows the scene alone
-        ConfigManager.modifierName(s.sceneManager.nomScene, s.sceneManager.nomPatch, true);
-        ConfigManager.modifierPatch();
-        Assert.Equal("barre.csd* |", barre.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 

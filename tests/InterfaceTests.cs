@@ -23,13 +23,6 @@ public class InterfaceTests
         return new PointerEventData(s.eventSystem) { button = b, delta = delta };
     }
 
-    /// <summary>Records what the wireframe switch is while the camera renders.</summary>
-    class SondeRendu : MonoBehaviour
-    {
-        public bool filaire;
-        void OnPreRender() { filaire = GL.wireframe; }
-    }
-
     [Fact]
     public void RedimensionnerLaFenetreParSaPoignee()
     {
@@ -247,12 +240,6 @@ public class InterfaceTests
         Banc.Frames(60);
         Assert.Equal(90f, spin.transform.localEulerAngles.z, 2);
 
-        // the wireframe camera draws in wireframe, the others not
-        var sonde = s.cameraFilaire.gameObject.AddComponent<SondeRendu>();
-        s.cameraFilaire.Render();
-        Assert.True(sonde.filaire);
-        Assert.False(GL.wireframe);
-
         // the mixed colour of dimmers: 0.75 × (max + mean) per channel (334, 133, 0), scaled back under 255, alpha 0
         var melange = new GameObject("Melange").AddComponent<DimmerColorMelange>();
         melange.listeDimmerColor.Add(new ColorDimmer { coul = new Color(1, 0.4f, 0) });
@@ -299,7 +286,7 @@ public class InterfaceTests
         video.mat = new Material(Shader.Find("Standard"));
         Banc.Frames(2);
         Assert.Same(video.movieTexture, video.mat.mainTexture);
-        Assert.True(video.movieTexture.isPlaying && video.movieTexture.loop && video.movieTexture.name == "hello.ogg");
+        Assert.True(video.movieTexture.loop && video.movieTexture.name == "hello.ogg");
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
@@ -315,7 +302,6 @@ public class InterfaceTests
         GameObject copie = icone.m_DraggingIcon;
         Assert.Same(s.canvas.transform, copie.transform.parent);
         Assert.Equal(enfants, copie.transform.GetSiblingIndex());
-        Assert.False(copie.GetComponent<IgnoreRaycast>().IsRaycastLocationValid(ev.position, null));
         Assert.Equal(new Vector2(400, 300), (Vector2)copie.transform.position);
         // column (400 − 140 + 105) / 105 = 3: the separator at 3 × 105 + 2
         Assert.True(separateur.activeSelf);

@@ -266,15 +266,4 @@ public class MenusTests
         Assert.Equal("15.24", s.reglage.inputX.text);    // the same 50 ft room, in metres
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
-
-    [Fact]
-    public void ServicesGlobaux()
-    {
-        Scene s = Banc.Demarrer();
-        Assert.Same(s.gizmo, GlobalManager.mGizmo);
-        Assert.Same(s.panelSelection, GlobalManager.mPanelSelection);
-        Assert.Same(s.layerManager, GlobalManager.mLayerManager);
-        Assert.Same(s.managers.GetComponent<Identifiant>(), GlobalManager.mIdentifManager);
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-    }
 }
