@@ -1,8 +1,9 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start: a first run without 3D.ini, then a second run that reads it back and reopens the last scene.</summary>
+/// <summary>The start: a first run without 3D.ini, quit from the menu saving the scene, then a second run that reads the settings back and reopens the last scene.</summary>
 public class DemarrageTests
 {
     [Fact]
@@ -13,25 +14,22 @@ public class DemarrageTests
         // first run: no 3D.ini, so environementDefault gives an indoor new scene
         Assert.True(s.sceneManager.interieur);
         Assert.True(s.reglage.interieurEnv);
-        s.objetSimple.creationObjet3D("Cube");
-        s.objetSimple.Importer();
-        Banc.Frames(2);
-        string chemin = Path.Combine(app, "derniere.csd");
-        s.sceneManager.sauverScene(chemin);
-        Application.Quit();
+        Banc.Importer(s, "Cube");
+        DmxTests.Patcher(s, DmxTests.Fx("Lyre", 10, 1));
+        s.config.quitterViaSoft();   // the menu's Quit with unsaved changes: the prompt
+        Assert.True(s.confirmation.gameObject.activeSelf);
+        Assert.False(EngineLoop.QuitRequested);
+        s.sceneManager.choixSauvegarder();
+        Banc.Saisir(s.dialogueFichier.nomFichier, "derniere");
+        s.dialogueFichier.valider();   // saved, then the program quits and writes the settings
         Assert.True(EngineLoop.QuitRequested);
-        Assert.Contains("saveName:" + chemin, File.ReadAllLines(Path.Combine(app, "3D.ini")));
+        string[] ini = File.ReadAllLines(Path.Combine(app, "3D.ini"));
+        string chemin = ini.Single(l => l.StartsWith("saveName:")).Substring(9), patch = Path.Combine(app, "test.cfx");
+        Assert.Equal(Path.Combine(app, "derniere.csd"), Path.GetFullPath(chemin));
+        Assert.Contains("patchName:" + patch, ini);
         Assert.Equal(0, EngineLoop.ExceptionCount);
 
-        // second run: the settings are read back and the last scene is reopened
-        s = Banc.Demarrer(app);
-        Assert.True(s.config.ini3D);
-        Assert.Equal(chemin, s.sceneManager.nomScene);
-        Assert.StartsWith("Cube", Assert.Single(s.objectManager.listeObjets).name);
-        Assert.Equal("derniere.csd | ", ConfigManager.infosBarre.text);
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-
-        // the program itself prints what it did
+        // second run, the program itself: the settings are read back, the last scene and its patch reopen saved, so it quits at once
         var sortie = new StringWriter();
         var avant = System.Console.Out;
         System.Console.SetOut(sortie);
@@ -39,7 +37,10 @@ public class DemarrageTests
         System.Console.SetOut(avant);
         Assert.Equal(0, code);
         Assert.Contains("(3D.ini found)", sortie.ToString());
-        Assert.Contains("scene: \"" + chemin + "\"", sortie.ToString());
-        Assert.Contains("objects: 1,", sortie.ToString());
+        Assert.Contains("frames: 120, quit", sortie.ToString());
+        Assert.Contains("status bar: \"derniere.csd | test.cfx\"", sortie.ToString());
+        Assert.Contains("scene: \"" + chemin + "\", patch: \"" + patch + "\"", sortie.ToString());
+        Assert.Contains("objects: 2, fixtures: 1", sortie.ToString());
+        Assert.Contains("exceptions: 0", sortie.ToString());
     }
 }

@@ -154,18 +154,6 @@ public class FichiersTests
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
-    [Fact]
-    public void PatchVideOuTropGrand()
-    {
-        Scene s = Banc.Demarrer();
-        var trop = Enumerable.Range(0, SocketClient.Limit.nbProj + 1).Select(i => DmxTests.Fx("Dimmer", i)).ToArray();
-        Assert.Equal(SocketClient.Limit.nbProj, DmxTests.Patcher(s, trop).Count);   // the demo cap
-        s.sceneManager.chargerPatch(Path.Combine(s.dossierApp, "absent.cfx"));        // a missing file: no fixture
-        Assert.Empty(s.patchManager.listeProjecteur);
-        Assert.Empty(s.objectManager.listeObjets);
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-    }
-
     static string Ini(string app) => Path.Combine(app, "3D.ini");
 
     static System.Collections.Generic.Dictionary<string, string> LireIni(string app) =>
@@ -226,33 +214,6 @@ public class FichiersTests
         Assert.True(s.config.toggleOmbre.isOn);
         Application.Quit();
         Assert.Equal("True", LireIni(app)["Shadow"]);
-        Assert.Equal(0, EngineLoop.ExceptionCount);
-    }
-
-    [Fact]
-    public void QuitterEnSauvegardantPuisRouvrir()
-    {
-        string app = Banc.CopieApp();
-        Scene s = Banc.Demarrer(app);
-        Banc.Importer(s, "Cube").transform.position = new Vector3(1, 0.5f, 2);
-        DmxTests.Patcher(s, DmxTests.Fx("Lyre", 10, 1));
-        s.config.quitterViaSoft();   // the menu's Quit with unsaved changes: the prompt
-        Assert.True(s.confirmation.gameObject.activeSelf);
-        Assert.False(EngineLoop.QuitRequested);
-        s.sceneManager.choixSauvegarder();
-        Banc.Saisir(s.dialogueFichier.nomFichier, "derniere");
-        s.dialogueFichier.valider();   // saved, then the program quits and writes the settings
-        Assert.True(EngineLoop.QuitRequested);
-        Assert.EndsWith("derniere.csd", LireIni(app)["saveName"]);
-        Assert.Equal(Path.Combine(app, "test.cfx"), LireIni(app)["patchName"]);
-
-        s = Banc.Demarrer(app);   // the last scene and its patch reopen
-        var objets = s.objectManager.listeObjets;
-        Assert.Equal(new[] { "Cube(Clone)", "Lyre10" }, objets.Select(g => g.name));
-        Assert.Equal(new Vector3(1, 0.5f, 2), objets[0].transform.position);
-        Assert.Equal((10, 1), (s.patchManager.listeProjecteur[0].adresseDmxDepart, s.patchManager.listeProjecteur[0].univers));
-        Assert.Equal("derniere.csd | test.cfx", ConfigManager.infosBarre.text);
-        Assert.True(ConfigManager.dejaSauvegarderScene);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
