@@ -76,6 +76,24 @@ public class Projecteur : MonoBehaviour
         {
             intensiteDepart = mLight.intensity;
         }
+        // Each copy drives its own materials, not the prefab's shared ones: a renderer's material is
+        // its own copy.
+        foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
+        {
+            int i = listeMatVolumetric.IndexOf(r.sharedMaterial);
+            if (i >= 0)
+            {
+                listeMatVolumetric[i] = r.material;
+            }
+            if (matForGlow && r.sharedMaterial == matForGlow)
+            {
+                matForGlow = r.material;
+            }
+        }
+        foreach (Projector p in ListeProj)
+        {
+            p.material = new Material(p.material);
+        }
     }
 
     /// <summary>

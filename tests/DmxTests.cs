@@ -171,7 +171,7 @@ public class DmxTests
         Profil(s, "Led", "typeObjet3D=\"LED/LED1.png\" puissanceLampe=\"100\" BeamOpening=\"120\"",
             Canal("Dimmer", "Dimmer", "type=\"LP_PR_DIMMER\" valeurMin=\"0\" valeurMax=\"239\" ParamMin=\"0\" ParamMax=\"100\"",
                 "type=\"LP_PR_DIMMER_PULSE\" valeurMin=\"240\" valeurMax=\"255\" ParamMin=\"10\" ParamMax=\"100\" nType=\"1\""));
-        List<Projecteur> l = Patcher(s, Fx("Dimmer", 0), Fx("Lyre", 10), Fx("Led", 30));
+        List<Projecteur> l = Patcher(s, Fx("Dimmer", 0), Fx("Lyre", 10), Fx("Led", 30), Fx("Led", 31));
         Projecteur trad = l[0], lyre = l[1], led = l[2];
         // a red gel on the selected dimmer, then DMX at 20 %
         s.treeViewLumieres.Tree.Select(trad.GetComponent<GizmoSelect>().targetUI);
@@ -249,15 +249,19 @@ public class DmxTests
         Console c = Relier(s);
         Profil(s, "Givre", "typeObjet3D=\"MH/MH1.png\" puissanceLampe=\"575\" BeamOpening=\"16\"",
             Canal("Frost", "Frost", "type=\"LP_PR_FROST_PULSE\" valeurMin=\"0\" valeurMax=\"255\" ParamMin=\"1\" ParamMax=\"5\" nType=\"2\""));
-        List<Projecteur> l = Patcher(s, Fx("Lyre", 10), Fx("Multibeam", 30), Fx("Laser", 40), Fx("Givre", 60));
+        List<Projecteur> l = Patcher(s, Fx("Lyre", 10), Fx("Multibeam", 30), Fx("Laser", 40), Fx("Givre", 60), Fx("Lyre", 70), Fx("Laser", 90));
         Projecteur lyre = l[0], mb = l[1], laser = l[2], givre = l[3];
         effect cookie = lyre.GetComponent<effect>();
         Vector3 cone = lyre.cone.transform.localScale;
-        // zoom 40, iris 10 %, focus 20 %, full frost, gobo 2, render type 1; the multi-beam's source moves back
-        c.Envoyer(0, (15, 199), (16, 199), (17, 51), (18, 255), (19, 20), (32, 255), (48, 200), (60, 0));
+        // zoom 40, iris 10 %, focus 20 %, full frost, gobo 2, render type 1; the multi-beam's source moves back;
+        // the second lyre: focus 80 %, no frost, blue; the second laser: green. Each fixture keeps its own materials.
+        c.Envoyer(0, (15, 199), (16, 199), (17, 51), (18, 255), (19, 20), (32, 255), (48, 200), (60, 0), (77, 204), (78, 0), (81, 150), (91, 100));
         Assert.Equal(40f, lyre.mLight.spotAngle, 3);
         Assert.Equal(0.1f, cookie.mat.GetFloat("_Iris"), 3);
         Assert.Equal(0.2f, lyre.listeMatVolumetric[0].GetFloat("_Focus"), 3);
+        Assert.Equal(1f, lyre.ListeProj[0].material.GetFloat("_Focus"), 3);
+        Assert.Equal((Color.white, Color.blue), (lyre.listeMatVolumetric[0].GetColor("_Color"), l[4].listeMatVolumetric[0].GetColor("_Color")));
+        Assert.Equal((Color.red, Color.green), (laser.listeMatVolumetric[0].GetColor("_Color"), l[5].listeMatVolumetric[0].GetColor("_Color")));
         Assert.Equal(2f * cone.x, lyre.cone.transform.localScale.x, 3);
         Texture2D gobo = (Texture2D)cookie.mat.GetTexture("_MainTex");
         var attendu = new Texture2D(2, 2);
