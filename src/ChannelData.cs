@@ -10,6 +10,10 @@ public class ChannelData
     /// The preset the DMX dispatch applied last, null before.
     /// </summary>
     public PresetData lastPreset;
+    /// <summary>
+    /// The value the DMX dispatch read last, -1 before.
+    /// </summary>
+    public int derniereValeur = -1;
     public string nameChannel;
     public bool bMSB, bLSB;
     public lpChannelType type;

@@ -244,8 +244,8 @@ public class PatchManager : MonoBehaviour
 
     /// <summary>
     /// One DMX frame of a universe: each fixture of it reads its channels from its start address
-    /// (an MSB channel followed by its LSB gives one 16-bit value) and the matching preset's
-    /// effect gets the value.
+    /// (an MSB channel followed by its LSB gives one 16-bit value) and, when the value changed, the
+    /// matching preset's effect gets it.
     /// </summary>
     public void recevoirDmx(int univers, byte[] valeurs)
     {
@@ -264,6 +264,11 @@ public class PatchManager : MonoBehaviour
                     i++;
                     v = v * 256 + valeurs[p.adresseDmxDepart + i];
                 }
+                if (v == canal.derniereValeur)
+                {
+                    continue;
+                }
+                canal.derniereValeur = v;
                 PresetData preset = canal.listePreset.Find(pr => pr.valeurMin <= v && v <= pr.valeurMax);
                 if (preset == null)
                 {

@@ -240,6 +240,10 @@ public class DmxTests
         float tilt = lyre.pivotTilt.transform.localEulerAngles.x;
         EngineLoop.Step();
         Assert.Equal(tilt - 270f / 10000f * 1000f / 60f, lyre.pivotTilt.transform.localEulerAngles.x, 2);
+        // frames that change only another fixture's channel: the tilt goes on
+        c.Envoyer(0, (3, 0), (4, 255), (30, 255));
+        c.Envoyer(0, (3, 0), (4, 255), (30, 0));
+        Assert.Equal(tilt - 3 * 270f / 10000f * 1000f / 60f, lyre.pivotTilt.transform.localEulerAngles.x, 2);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
     [Fact]
