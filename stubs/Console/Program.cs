@@ -8,6 +8,7 @@
 // Example: ConsoleDmx 7000 "1 1 255 128" sends universe 0 with channel 1 = 255 and channel 2 = 128.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 
@@ -48,12 +49,12 @@ class Program
     static void Envoyer(string commande, Dictionary<int, byte[]> univers, NetworkStream flux)
     {
         string[] mots = commande.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (mots.Length < 3)
+        if (mots.Length < 3 || !int.TryParse(mots[0], out int u) || !int.TryParse(mots[1], out int adresse) || adresse < 1 || !mots.Skip(2).All(m => byte.TryParse(m, out _)))
         {
             return;
         }
-        int u = int.Parse(mots[0]) - 1;
-        int adresse = int.Parse(mots[1]) - 1;
+        u--;
+        adresse--;
         if (!univers.TryGetValue(u, out byte[] valeurs))
         {
             univers[u] = valeurs = new byte[512];
