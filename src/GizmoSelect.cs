@@ -154,17 +154,23 @@ public class GizmoSelect : MonoBehaviour
     }
 
     /// <summary>
-    /// null gives every material back its default shader.
+    /// null gives every material back its default shader; a slot with no default (a patched
+    /// fixture) keeps, as its default, the material it had before its first other shader.
+    /// Hidden renderers count too, so that a cone hidden meanwhile keeps the slot order.
     /// </summary>
     public void ModifierShader(Shader s)
     {
         int slot = 0;
-        foreach (Renderer r in GetComponentsInChildren<Renderer>())
+        foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
         {
             foreach (Material m in r.materials)
             {
                 if (s != null)
                 {
+                    if (slot == matParDefaut.Count)
+                    {
+                        matParDefaut.Add(new Material(m));
+                    }
                     m.shader = s;
                 }
                 else if (slot < matParDefaut.Count)

@@ -60,7 +60,7 @@ public class PlanFeuTests
         Assert.Equal(CameraClearFlags.Skybox, s.camera.clearFlags);
         Assert.True(s.camera.GetComponent<MKGlowSystem.MKGlow>().enabled);
         Assert.Same(m.shaderFor3D, s.reglage.sol.shader);
-        foreach (GameObject g in new[] { seul, b, c })
+        foreach (GameObject g in new[] { seul, b, c, lyre.gameObject })
             Assert.All(Shaders(g), sh => Assert.Same(standard, sh));
         Assert.True(lyre.ListeProj[0].enabled);
         Assert.False(com.myCommentaire.activeSelf);
