@@ -62,11 +62,16 @@ public class LangueManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The menu's choice; labels take the new texts on their next OnEnable.
+    /// The menu's choice; the labels shown take the new texts at once, the hidden ones on their
+    /// next OnEnable.
     /// </summary>
     public void ChangeCurrentLangue(TypeLangue t)
     {
         ChangeLangue(t);
+        foreach (MyLocalization l in FindObjectsOfType<MyLocalization>())
+        {
+            l.ReInit();
+        }
     }
 
     /// <summary>

@@ -147,6 +147,8 @@ public class MenusTests
                 Assert.Equal((LangueManager.TypeLangue)i, s.langueManager.currentLangue);
                 Assert.Equal(new[] { i }, Enumerable.Range(0, 14).Where(k => fonds[k].activeSelf));
                 Assert.False(m.panelLangue.activeSelf);
+                Assert.Equal(Texte(s, i, "fichier"), Libelle(m.panelMenuBar, "fichier").text);    // labels shown
+                Assert.Equal(Texte(s, i, "edition"), Libelle(s.modeManager.gameObject, "edition").text);
                 m.AfficherPanelFichier();
                 Assert.Equal(Texte(s, i, "nouvelleScene"), Libelle(m.panelFichier, "nouvelleScene").text);    // label of a closed menu
             }
