@@ -1287,15 +1287,16 @@ public class ReglageScene : MonoBehaviour
         ActionManager.Actionner(a);
     }
     /// <summary>
-    /// Restores the colour saved by afficherColorPicker only while bEnvironement is set, then
-    /// clears the flag so a second cancel, or a cancel after another object's picker, leaves the
-    /// surfaces alone.
+    /// Restores the colour saved by afficherColorPicker, with its shader and swatch as a pick sets
+    /// them, only while bEnvironement is set, then clears the flag so a second cancel, or a cancel
+    /// after another object's picker, leaves the surfaces alone.
     /// </summary>
     public void annulerColor()
     {
         if (bEnvironement)
         {
-            getMaterial(indiceTmp).color = colorTmp;
+            ModifierCouleur(getMaterial(indiceTmp), colorTmp);
+            new[] { infosPlafond, infosSol, infosGauche, infosDroit, infosFond, infosFace }[indiceTmp].couleur.GetComponent<Image>().color = colorTmp;
         }
         bEnvironement = false;
     }

@@ -196,17 +196,19 @@ public class EnvironnementTests
         Assert.True(s.colorPicker.activeSelf);
         Assert.True(s.picker.bEnvironement);
 
-        s.picker.onValueChanged.Invoke(new Color(1, 0, 0, 0.5f));
-        Assert.Equal("Transparent/Diffuse", r.sol.shader.name);
-        Assert.Equal(new Color(1, 0, 0, 0.5f), r.sol.color);
-        Assert.Equal(new Color(1, 0, 0, 0.5f), r.infosSol.couleur.GetComponent<Image>().color);
         s.picker.onValueChanged.Invoke(new Color(0, 1, 0, 0.97f));
         Assert.Equal("Diffuse", r.sol.shader.name);
         Assert.Equal(new Color(0, 1, 0, 0), r.sol.color);
         Assert.Equal(new Color(0.38f, 0.38f, 0.38f, 0), r.plafond.color);
+        s.picker.onValueChanged.Invoke(new Color(1, 0, 0, 0.5f));
+        Assert.Equal("Transparent/Diffuse", r.sol.shader.name);
+        Assert.Equal(new Color(1, 0, 0, 0.5f), r.sol.color);
+        Assert.Equal(new Color(1, 0, 0, 0.5f), r.infosSol.couleur.GetComponent<Image>().color);
 
-        r.annulerColor();
+        r.annulerColor();    // back to the opaque untinted floor, its swatch too
         Assert.Equal(avant, r.sol.color);
+        Assert.Equal("Diffuse", r.sol.shader.name);
+        Assert.Equal(avant, r.infosSol.couleur.GetComponent<Image>().color);
         // a second cancel leaves the surface alone; the picker opened on another surface no longer drives this one
         r.afficherColorPicker(0);
         s.picker.onValueChanged.Invoke(new Color(0, 0, 1, 1));
