@@ -760,7 +760,7 @@ public class MenuBarController : MonoBehaviour {
         }
 
         UnityEngine.Debug.Log(" chemin : " + cheminpdf);
-        System.Diagnostics.Process.Start(cheminpdf);
+        System.Diagnostics.Process.Start(new ProcessStartInfo(cheminpdf) { UseShellExecute = true });
 
     }
 
@@ -801,7 +801,7 @@ public class MenuBarController : MonoBehaviour {
             cheminpdf = "File:///" + cheminpdf;
         }
 
-        System.Diagnostics.Process.Start(cheminpdf);
+        System.Diagnostics.Process.Start(new ProcessStartInfo(cheminpdf) { UseShellExecute = true });
     }
 
     public void verrouillerBarre() {

@@ -35,11 +35,16 @@ public class MenusTests
         return l.Substring(cle.Length + 1);
     }
 
-    /// <summary>The path the code hands to the system viewer (the host has no viewer for it: the start fails naming it).</summary>
+    /// <summary>The path the code hands to the system viewer: an opener put first on PATH writes down what the shell gives it.</summary>
     static void Pdf(Action clic, string chemin)
     {
-        var e = Assert.Throws<System.ComponentModel.Win32Exception>(clic);
-        Assert.Contains("'" + Application.dataPath + chemin + "'", e.Message);
+        string dossier = Directory.CreateTempSubdirectory().FullName, recu = Path.Combine(dossier, "recu"), ouvreur = Path.Combine(dossier, "xdg-open"), path = Environment.GetEnvironmentVariable("PATH");
+        File.WriteAllText(ouvreur, "#!/bin/sh\nprintf %s \"$1\" > '" + recu + "'\n");
+        File.SetUnixFileMode(ouvreur, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        Environment.SetEnvironmentVariable("PATH", dossier + ":" + path);
+        try { clic(); } finally { Environment.SetEnvironmentVariable("PATH", path); }
+        for (int i = 0; i < 200 && !(File.Exists(recu) && File.ReadAllText(recu) != ""); i++) System.Threading.Thread.Sleep(25);
+        Assert.Equal(Application.dataPath + chemin, File.ReadAllText(recu));
     }
 
     [Fact]
