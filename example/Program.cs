@@ -1,10 +1,14 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>The start: builds the scene as Unity loads it, then runs the frame loop until the program quits.</summary>
 public static class Program
 {
+    static volatile bool interruption;
+
     public static int Main(string[] args)
     {
         string app = null;
@@ -23,13 +27,20 @@ public static class Program
         Console.WriteLine("app: " + app + (File.Exists(Path.Combine(app, "3D.ini")) ? " (3D.ini found)" : " (no 3D.ini: first start)"));
 
         Scene scene = SceneBuilder.Construire(app);
+        // Ctrl+C closes the window as the user does (a second one stops if the quit is cancelled)
+        Console.CancelKeyPress += (o, e) => { e.Cancel = true; interruption = true; };
+        var horloge = Stopwatch.StartNew();
         bool fermeture = false;
         int limite = frames;
         while (!EngineLoop.QuitRequested)
         {
             EngineLoop.Step();
-            if (frames > 0 && EngineLoop.frameCount >= limite)
+            // until the program quits, one frame per Time.deltaTime of real time
+            if (frames == 0 && Time.time * 1000 > horloge.ElapsedMilliseconds)
+                Thread.Sleep((int)(Time.time * 1000 - horloge.ElapsedMilliseconds));
+            if ((frames > 0 && EngineLoop.frameCount >= limite) || interruption)
             {
+                interruption = false;
                 if (fermeture)
                 {
                     Console.WriteLine("the quit was cancelled (a confirmation is waiting for an answer): stopping");
