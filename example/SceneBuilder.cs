@@ -677,6 +677,15 @@ public static class SceneBuilder
         }
         s.treeViewObjets.type = "OBJET";
         s.treeViewLumieres.type = "LIGHT";
+        // the light info panel's pan/tilt controls, in the container that hides them for a fixture without pan/tilt
+        TreeViewManager tl = s.treeViewLumieres;
+        GameObject panTilt = Go("PanTilt", tl.gameObject);
+        tl.spinnerAmpliPan = Ui<Spinner>(panTilt, "spinnerAmpliPan");
+        tl.spinnerAmpliTilt = Ui<Spinner>(panTilt, "spinnerAmpliTilt");
+        tl.spinnerTimePan = Ui<SpinnerFloat>(panTilt, "spinnerTimePan");
+        tl.spinnerTimeTilt = Ui<SpinnerFloat>(panTilt, "spinnerTimeTilt");
+        foreach (string n in new[] { "gaoTextPanTime", "gaoTextPanAmpli", "gaoTextTiltTime", "gaoTextTiltAmpli" })
+            typeof(TreeViewManager).GetField(n).SetValue(tl, Go(n, panTilt));
 
         ConfigManager c = s.config;
         c.imageColor = Enumerable.Range(0, 5).Select(i => Ui<Image>(Panneau(c), "imageColor" + i)).ToArray();
@@ -706,6 +715,8 @@ public static class SceneBuilder
         s.sceneManager.panelInfoPlanFeu = s.menuBar.panelInfoPlanFeu;
         s.sceneManager.gaoImageButtonEnv = Go("gaoImageButtonEnv", s.menuBar.gameObject);
         s.sceneManager.gaoImageButtonEnv.SetActive(false);
+        // the bottom-anchored panels, raised above the status bar
+        s.sceneManager.panelsBas = new List<RectTransform> { s.modeManager.GetComponent<RectTransform>(), s.menuBar.panelButtonCam.GetComponent<RectTransform>() };
     }
 
     /// <summary>The translated labels (MyLocalization keys of app/System/Langues) on the panels that show them.</summary>
@@ -837,6 +848,26 @@ public static class SceneBuilder
         c.toggleOmbre.onValueChanged.AddListener(c.ModifierShadow);
         c.toggleHD.onValueChanged.AddListener(c.ModifierHD);
         c.transparence.onValueChanged.AddListener(b => c.ModifierWindowTransparent());
+
+        // indoor / outdoor: the chosen toggle sets the environment (reinitEnv sets both toggles back)
+        r.toggleInterieur.onValueChanged.AddListener(b => { if (b) r.reinitEnv(true); });
+        r.toggleExterieur.onValueChanged.AddListener(b => { if (b) r.reinitEnv(false); });
+
+        // the save-changes prompt (the quit prompt too) and its save panel: each button's method, then closing
+        // its window where the method leaves it open
+        GameObject invite = s.confirmation.gameObject;
+        var boutons = new (GameObject, string, Action, bool)[]
+        {
+            (invite, "Sauvegarder", s.sceneManager.choixSauvegarder, false), (invite, "NePasSauvegarder", s.confirmation.executer, true),
+            (invite, "Annuler", c.confirmationCancel, true), (invite, "QuitterOK", c.confirmationQuitterOK, false),
+            (invite, "QuitterAnnuler", c.confirmationQuitterCancel, true), (s.dialogueFichier.gameObject, "Valider", s.dialogueFichier.valider, false),
+        };
+        foreach (var (fenetre, nom, action, fermer) in boutons)
+        {
+            Button b = Ui<Button>(fenetre, nom);
+            b.onClick.AddListener(() => action());
+            if (fermer) b.onClick.AddListener(() => fenetre.SetActive(false));
+        }
     }
 
     static readonly Dictionary<Component, GameObject> panneaux = new Dictionary<Component, GameObject>();
@@ -859,7 +890,7 @@ public static class SceneBuilder
     }
 
     static readonly HashSet<string> champsRuntime = new HashSet<string> { "theGameObject", "m_DraggingIcon", "canvas", "separator", "mRectTransform",
-        "selCurrent", "projCurrent", "tool", "c" };
+        "selCurrent", "projCurrent", "tool", "c", "cible" };
 
     static IEnumerable<FieldInfo> ChampsInspecteur(Type t)
     {

@@ -98,6 +98,7 @@ public class ReglageScene : MonoBehaviour
     void Start()
     {
         dimension = gaoEnv.transform.localScale * coef;
+        ModifierSizeGrille();
     }
 	/// <summary>
 	/// changeDim2 must run first: it sets dimension and repositions using the old scale, and only

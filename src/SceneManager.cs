@@ -407,6 +407,7 @@ public class SceneManager : MonoBehaviour
         sceneReg.changeDim(f.taille);
         sceneReg.changeDim(f.taille);
         sceneReg.dimension = sceneReg.coef * f.taille;
+        sceneReg.ModifierSizeGrille();
         chargerSurfaces(f.surfaces);
 
         foreach (ObjetScene o in f.objets)

@@ -102,7 +102,7 @@ public class ArbreTests
         tl.Tree.Select(Ligne(tl, d.gameObject));
         Assert.Equal(new[] { d }, w.listProjCurrent);
         Assert.Equal("512 (3)", tl.textAdresseDMX.text);
-        Assert.True(!tl.gaoTextPanAmpli.activeSelf && tl.imbuttonColor.gameObject.activeSelf);
+        Assert.True(!tl.gaoTextPanAmpli.activeSelf && tl.imbuttonColor.gameObject.activeSelf && tl.Tree.gameObject.activeInHierarchy);
         Color c = d.GetComponent<Dimmer>().couleur;
         Assert.Equal(new Color(c.r, c.g, c.b, 1f), tl.imbuttonColor.color);
         Assert.Equal(0, EngineLoop.ExceptionCount);

@@ -81,6 +81,12 @@ public static class Banc
         return new PointerEventData(EventSystem.current) { position = new Vector2(x, y), button = b };
     }
 
+    /// <summary>A click on a window's button, found by its name.</summary>
+    public static void Cliquer(Component fenetre, string bouton)
+    {
+        fenetre.transform.Find(bouton).GetComponent<Button>().onClick.Invoke();
+    }
+
     /// <summary>Types a text in a field and presses Enter.</summary>
     public static void Saisir(InputField champ, string texte)
     {

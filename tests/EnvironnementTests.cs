@@ -33,7 +33,7 @@ public class EnvironnementTests
         r.UVSol.value = 4;
         r.sol.mainTexture = new Texture2D(2, 2);
 
-        r.reinitEnv(false);
+        r.toggleExterieur.isOn = true;   // the user picks outdoor
         Assert.False(s.cube.activeSelf);
         Assert.True(s.plan.activeSelf);
         Assert.Same(s.plan, r.gaoEnv);
@@ -48,8 +48,12 @@ public class EnvironnementTests
         Assert.Equal("Diffuse", r.sol.shader.name);
         Assert.Equal(new Vector2(1, 1), r.sol.mainTextureScale);
         Assert.Equal(new Color(0.33f, 0.33f, 0.33f, 0), r.sol.color);
+        string csd = Path.Combine(s.dossierApp, "dehors.csd");
+        s.sceneManager.sauverScene(csd);
+        s.sceneManager.chargementScene(csd);   // saved outdoor, reopened outdoor
+        Assert.True(s.plan.activeSelf && !s.cube.activeSelf && r.toggleExterieur.isOn);
 
-        r.reinitEnv(true);
+        r.toggleInterieur.isOn = true;
         Assert.True(s.cube.activeSelf);
         Assert.False(s.plan.activeSelf);
         Assert.True(r.infosPlafond.gameObject.activeSelf);
@@ -223,11 +227,16 @@ public class EnvironnementTests
         Scene s = Banc.Demarrer();
         ReglageScene r = s.reglage;
         r.AfficherGrille();
+        Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);   // the grid fits the room from the start
         Assert.True(s.cubeGrille.activeSelf);
         Assert.False(s.planGrille.activeSelf);
         Assert.True(r.imFondBoutonGrille.activeSelf);
 
         Banc.Saisir(r.inputX, "10");
+        string csd = Path.Combine(s.dossierApp, "grille.csd");
+        s.sceneManager.sauverScene(csd);
+        Banc.Saisir(r.inputX, "15");
+        s.sceneManager.chargementScene(csd);   // and the opened room
         Proche(new Vector3(10, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
         Assert.Equal(4f, s.cubeGrille.transform.localPosition.y, 3);
         // tiling = size x unit (10 per metre) x precision

@@ -19,15 +19,16 @@ public class FichiersTests
 
         GameObject a = Banc.Importer(s, "Cube");
         s.menuBar.AfficherNouvelleScene();
-        s.config.confirmationCancel();        // Cancel: nothing done, nothing pending
+        Banc.Cliquer(s.confirmation, "Annuler");   // Cancel: nothing done, nothing pending, the prompt closes
+        Assert.False(s.confirmation.gameObject.activeSelf);
         Assert.Equal(SceneManager.ActionSuivante._None, s.sceneManager.actionNext);
         Assert.False(s.menuBar.panelNouvelScene.activeSelf);
         Assert.Equal(new[] { a }, s.objectManager.listeObjets);
 
         s.menuBar.AfficherNouvelleScene();
-        s.sceneManager.choixSauvegarder();    // Save with an empty name: refused, the save panel stays
+        Banc.Cliquer(s.confirmation, "Sauvegarder");   // Save with an empty name: refused, the save panel stays
         Banc.Saisir(s.dialogueFichier.nomFichier, "  ");
-        s.dialogueFichier.valider();
+        Banc.Cliquer(s.dialogueFichier, "Valider");
         Assert.True(s.dialogueFichier.gameObject.activeSelf);
         Assert.Empty(Directory.GetFiles(s.dossierApp, "*.csd"));
         Assert.False(ConfigManager.dejaSauvegarderScene);
@@ -44,8 +45,8 @@ public class FichiersTests
         Assert.False(s.menuBar.panelNouvelScene.activeSelf);
         Assert.Equal(SceneManager.ActionSuivante._Nouveau, s.sceneManager.actionNext);
 
-        s.confirmation.executer();           // Don't save: the new-scene panel opens
-        Assert.True(s.menuBar.panelNouvelScene.activeSelf);
+        Banc.Cliquer(s.confirmation, "NePasSauvegarder");   // Don't save: the prompt closes, the new-scene panel opens
+        Assert.True(s.menuBar.panelNouvelScene.activeSelf && !s.confirmation.gameObject.activeSelf);
         Assert.Equal(SceneManager.ActionSuivante._None, s.sceneManager.actionNext);
 
         s.menuBar.toggleUniteMetre.isOn = false;   // feet, outdoor
@@ -101,10 +102,10 @@ public class FichiersTests
 
         // Save from the new-scene prompt: the unnamed scene takes its name from the save panel
         s.menuBar.AfficherNouvelleScene();
-        s.sceneManager.choixSauvegarder();
+        Banc.Cliquer(s.confirmation, "Sauvegarder");
         Assert.True(s.dialogueFichier.gameObject.activeSelf);
         Banc.Saisir(s.dialogueFichier.nomFichier, "essai");
-        s.dialogueFichier.valider();
+        Banc.Cliquer(s.dialogueFichier, "Valider");
         string csd = Path.GetFullPath(Path.Combine(s.dossierApp, "essai.csd"));
         Assert.True(File.Exists(csd));
         Assert.Equal(csd, Path.GetFullPath(s.sceneManager.nomScene));
@@ -239,9 +240,14 @@ public class FichiersTests
         s.config.quitterViaSoft();   // the menu's Quit with unsaved changes: the prompt
         Assert.True(s.confirmation.gameObject.activeSelf);
         Assert.False(EngineLoop.QuitRequested);
-        s.sceneManager.choixSauvegarder();
+        var sortie = new StringWriter();
+        var avant = System.Console.Out;
+        System.Console.SetOut(sortie);
+        Banc.Cliquer(s.confirmation, "Sauvegarder");
         Banc.Saisir(s.dialogueFichier.nomFichier, "derniere");
-        s.dialogueFichier.valider();   // saved, then the program quits and writes the settings
+        Banc.Cliquer(s.dialogueFichier, "Valider");   // saved, then the program quits and writes the settings
+        System.Console.SetOut(avant);
+        Assert.DoesNotContain("no receiver", sortie.ToString());
         Assert.True(EngineLoop.QuitRequested);
         Assert.EndsWith("derniere.csd", LireIni(app)["saveName"]);
         Assert.Equal(Path.Combine(app, "test.cfx"), LireIni(app)["patchName"]);
@@ -284,14 +290,18 @@ public class FichiersTests
         Assert.False(EngineLoop.QuitRequested);
         Assert.True(s.confirmation.gameObject.activeSelf);
         Assert.Equal(SceneManager.ActionSuivante._Quitter, s.sceneManager.actionNext);
-        s.config.confirmationCancel();
+        Banc.Cliquer(s.confirmation, "Annuler");
         Assert.Equal(SceneManager.ActionSuivante._None, s.sceneManager.actionNext);
+        Assert.False(s.confirmation.gameObject.activeSelf);
         Banc.Frames(2);
         Assert.False(EngineLoop.QuitRequested);
         Assert.False(File.Exists(Ini(app)));
 
         Application.Quit();
-        s.config.confirmationQuitterOK();   // OK: DMX link closed, settings written, program quits
+        Banc.Cliquer(s.confirmation, "QuitterAnnuler");   // the quit prompt's Cancel: it closes, the program stays
+        Assert.False(s.confirmation.gameObject.activeSelf || EngineLoop.QuitRequested);
+        Application.Quit();
+        Banc.Cliquer(s.confirmation, "QuitterOK");   // OK: DMX link closed, settings written, program quits
         Assert.True(EngineLoop.QuitRequested);
         Assert.False(s.socketClient.IPLogiciel);
         Assert.True(File.Exists(Ini(app)));
@@ -386,8 +396,11 @@ public class FichiersTests
         Assert.All(c.listeBackground, i => Assert.Equal(1f, i.color.a));
         c.toggleBarreEtat.isOn = false;
         Assert.False(c.barreEtat.activeSelf);
+        RectTransform mode = s.modeManager.GetComponent<RectTransform>();
+        float y = mode.anchoredPosition.y;
         c.toggleBarreEtat.isOn = true;
         Assert.True(c.barreEtat.activeSelf);
+        Assert.Equal(y + 25, mode.anchoredPosition.y);   // the bottom panels rise above the bar
 
         c.afficherSliderQualite(true);
         Assert.True(c.panelForQualite.activeSelf);

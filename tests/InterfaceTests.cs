@@ -344,7 +344,7 @@ public class InterfaceTests
         Assert.True(s.confirmation.gameObject.activeSelf && !s.menuBar.panelNouvelScene.activeSelf);
         Assert.Equal(".csd", s.dialogueFichier.listeExtension[0]);
         // "don't save": the action goes to its target, once
-        s.confirmation.executer();
+        Banc.Cliquer(s.confirmation, "NePasSauvegarder");
         Assert.True(s.menuBar.panelNouvelScene.activeSelf && s.confirmation.cible == null);
         s.menuBar.panelNouvelScene.SetActive(false);
         s.confirmation.executer();
