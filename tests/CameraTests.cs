@@ -224,8 +224,7 @@ public class CameraTests
     public void BandeTournante15Vues()
     {
         Scene s = Banc.Demarrer();
-        // the installed program's screenshot folder
-        string dossier = Directory.CreateDirectory(Path.Combine(s.dossierApp, "Media", "Screenshots3D")).FullName;
+        string dossier = Path.Combine(s.dossierApp, "Media", "Screenshots3D");   // shipped with the program
         Transform cam = s.mainCamera.transform;
         float d = cam.position.magnitude;
         s.Get<CameraDiapo>().tournerAutour();
