@@ -19,9 +19,14 @@ public class DemarrageTests
         s.config.quitterViaSoft();   // the menu's Quit with unsaved changes: the prompt
         Assert.True(s.confirmation.gameObject.activeSelf);
         Assert.False(EngineLoop.QuitRequested);
-        s.sceneManager.choixSauvegarder();
+        var sortie = new StringWriter();
+        var avant = System.Console.Out;
+        System.Console.SetOut(sortie);
+        Banc.Cliquer(s.confirmation, "Sauvegarder");
         Banc.Saisir(s.dialogueFichier.nomFichier, "derniere");
-        s.dialogueFichier.valider();   // saved, then the program quits and writes the settings
+        Banc.Cliquer(s.dialogueFichier, "Valider");   // saved, then the program quits and writes the settings
+        System.Console.SetOut(avant);
+        Assert.DoesNotContain("no receiver", sortie.ToString());
         Assert.True(EngineLoop.QuitRequested);
         string[] ini = File.ReadAllLines(Path.Combine(app, "3D.ini"));
         string chemin = ini.Single(l => l.StartsWith("saveName:")).Substring(9), patch = Path.Combine(app, "test.cfx");
@@ -30,8 +35,7 @@ public class DemarrageTests
         Assert.Equal(0, EngineLoop.ExceptionCount);
 
         // second run, the program itself: the settings are read back, the last scene and its patch reopen saved, so it quits at once
-        var sortie = new StringWriter();
-        var avant = System.Console.Out;
+        sortie = new StringWriter();
         System.Console.SetOut(sortie);
         int code = Program.Main(new[] { "--app", app, "--frames", "120" });
         System.Console.SetOut(avant);
