@@ -165,16 +165,16 @@ public class PlanFeuTests
     {
         Scene s = Banc.Demarrer();
         outilManager o = s.outils;
-        o.ajouterCotation(Vector3.zero, Vector3.zero, 2, 250);    // as a scene file reloads it
+        o.ajouterCotation(Vector3.zero, Vector3.zero, 2, 420);    // as a scene file reloads it
         Cotation c = o.listeCotation[0];
-        Assert.Equal("2.5 m ", c.valeurText.text);
-        Assert.Equal(new Vector2(250, 9), c.panelCot.sizeDelta);
+        Assert.Equal("4.2 m ", c.valeurText.text);
+        Assert.Equal(new Vector2(420, 9), c.panelCot.sizeDelta);
         Assert.Equal(Color.blue, c.image.color);
 
         s.menuBar.toggleUniteMetre.isOn = false;
         s.menuBar.newScene();
-        o.ajouterCotation(Vector3.zero, Vector3.zero, 0, 100);
-        Assert.StartsWith("3.28", o.listeCotation[0].valeurText.text);    // 100 cm in feet
+        o.ajouterCotation(Vector3.zero, Vector3.zero, 0, 10);
+        Assert.StartsWith("0.328", o.listeCotation[0].valeurText.text);    // 10 cm in feet
         Assert.EndsWith(" pieds ", o.listeCotation[0].valeurText.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
