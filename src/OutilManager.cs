@@ -413,7 +413,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 
 
 	/// <summary>
-	/// Items are recorded even when loaded, so undo can remove loaded items too.
+	/// Items are recorded even when loaded; opening a scene then clears the steps.
 	/// </summary>
 	private void AjouterActions(Component c , Actions.TypeAction type)
 	{

@@ -147,6 +147,8 @@ public class SceneManager : MonoBehaviour
     public void initActionSuivante(ActionSuivante a)
     {
         actionNext = a;
+        // A new question drops the target left by an earlier one (a cancelled New).
+        confirmation.cible = null;
     }
 
     public void initActionSuivante(int a)
@@ -291,7 +293,8 @@ public class SceneManager : MonoBehaviour
             {
                 angles.Add(new Vector3(s.angle, 0, 0));
             }
-            Transfo t = new Transfo(g.transform.position, g.transform.rotation, p.prof3D, angles, gs.couleurParDefaut,
+            Dimmer d = g.GetComponent<Dimmer>();
+            Transfo t = new Transfo(g.transform.position, g.transform.rotation, p.prof3D, angles, d != null ? new List<Color> { d.couleur } : gs.couleurParDefaut,
                 ordre.IndexOf(p), indiceGroupe, positionGrp, rotationGrp, gs.dimActuel, p.profile.nomProfile, p.nomProj, gs.myLayer);
             t.nomGrp = nomGrp;
             f.projecteurs.Add(t);
@@ -387,11 +390,19 @@ public class SceneManager : MonoBehaviour
         FichierScene f = null;
         if (File.Exists(chemin))
         {
-            using (StreamReader sr = new StreamReader(chemin))
+            try
             {
-                f = (FichierScene)SerialiseurScene().Deserialize(sr);
+                using (StreamReader sr = new StreamReader(chemin))
+                {
+                    f = (FichierScene)SerialiseurScene().Deserialize(sr);
+                }
+                interieur = f.interieur;
             }
-            interieur = f.interieur;
+            catch (InvalidOperationException)
+            {
+                // A damaged file opens as a missing one: an empty scene.
+                Debug.LogWarning("Scène illisible : " + chemin);
+            }
         }
         NouvelleScene();
         if (f == null)
@@ -430,6 +441,8 @@ public class SceneManager : MonoBehaviour
         {
             managerOutils.ajouterCotation(c.position, c.orientation, c.indexColor, c.taille);
         }
+        // The loaders record their steps; nothing of the load is to be undone.
+        ActionManager.listeActions.Clear();
         nomScene = chemin;
         ConfigManager.modifierName(nomScene, nomPatch, SceneWithPatch);
     }
@@ -568,6 +581,8 @@ public class SceneManager : MonoBehaviour
             GizmoSelect gs = go.GetComponent<GizmoSelect>();
             gs.ModifierMyLayerStr(t.layerName ?? string.Empty);
             gs.dimActuel = t.dimActuel;
+            p.nomProj = t.nomProjecteur;
+            gs.targetUI.Item.Name = t.nomProjecteur;
             if (t.indiceGroupe >= 0)
             {
                 managerObjet.MettreDansGroupe(t.nomGrp, go, t.indiceGroupe, t.positionGrp, t.rotationGrp);
@@ -591,6 +606,10 @@ public class SceneManager : MonoBehaviour
             p.prof3D.TimePan = t.parametre[3];
             p.prof3D.SetAmpliTilt(t.parametre[4]);
             p.prof3D.TimeTilt = t.parametre[5];
+            if (t.listeCouleur != null && t.listeCouleur.Count > 0 && go.GetComponent<Dimmer>() != null)
+            {
+                go.GetComponent<Dimmer>().ModifierColor(t.listeCouleur[0]);
+            }
             for (int i = 0; t.listeAlpha != null && i < t.listeAlpha.Count && i < p.listeSousObjet.Count; i++)
             {
                 p.listeSousObjet[i].angle = t.listeAlpha[i].x;
@@ -642,22 +661,13 @@ public class SceneManager : MonoBehaviour
     public void NouvelleScene()
     {
         managerObjet.DeSelectionner(true);
-        // Tree rows of what is shown; deleted objects lost theirs when they were hidden.
+        managerObjet.windowTree.ClearAll();
         foreach (GameObject g in managerObjet.listeObjets)
         {
-            GizmoSelect gs = g.GetComponent<GizmoSelect>();
             GroupeManager gm = g.GetComponent<GroupeManager>();
-            if (gs != null && gs.targetUI != null)
-            {
-                managerObjet.windowTree.Supprimer(gs.targetUI);
-            }
-            else if (gm != null)
+            if (gm != null)
             {
                 gm.supprimerIdentifiant(gm.id);
-                if (gm.listeFils.Count > 0 && gm.listeFils[0].targetUI != null)
-                {
-                    managerObjet.windowTree.Supprimer(gm.listeFils[0].targetUI.Parent);
-                }
             }
         }
         Transform racine = managerObjet.racineObjets.transform;

@@ -24,13 +24,17 @@ public class FichiersTests
         Assert.False(s.menuBar.panelNouvelScene.activeSelf);
         Assert.Equal(new[] { a }, s.objectManager.listeObjets);
 
-        s.menuBar.AfficherNouvelleScene();
+        s.config.quitterViaSoft();            // Quit after the cancelled New
         s.sceneManager.choixSauvegarder();    // Save with an empty name: refused, the save panel stays
         Banc.Saisir(s.dialogueFichier.nomFichier, "  ");
         s.dialogueFichier.valider();
         Assert.True(s.dialogueFichier.gameObject.activeSelf);
         Assert.Empty(Directory.GetFiles(s.dossierApp, "*.csd"));
         Assert.False(ConfigManager.dejaSauvegarderScene);
+        Banc.Saisir(s.dialogueFichier.nomFichier, "q");
+        s.dialogueFichier.valider();          // saved, then quits: the cancelled New is not run
+        Assert.True(EngineLoop.QuitRequested);
+        Assert.False(s.menuBar.panelNouvelScene.activeSelf);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
@@ -84,12 +88,23 @@ public class FichiersTests
         c.transform.localScale = new Vector3(1, 2, 1);
         c.GetComponent<Renderer>().material.color = Color.blue;
         c.GetComponent<GizmoSelect>().changeSelection(false);
+        string cfx = Path.Combine(s.dossierApp, "test.cfx");
+        var p = DmxTests.Patcher(s, DmxTests.Fx("Lyre", 10, 1), DmxTests.Fx("Dimmer", 1));
+        Projecteur lyre = p[0];
+        lyre.transform.position = new Vector3(1, 3, 0);
+        TreeViewManager tl = s.treeViewLumieres;
+        s.windowManager.afficherFenetre(false);
+        foreach (var (q, nom) in new[] { (lyre, "Douche 1"), (p[1], "Douche 2") })   // renamed in the tree
+        {
+            tl.Tree.Select(tl.Tree.Nodes.First(n => n.Item.Target == q.gameObject));
+            tl.renommer(nom);
+        }
+        s.windowManager.ModifierGelatine(Color.red);   // the dimmer's gel
+        Color gel = p[1].GetComponent<Dimmer>().couleur;
         a.GetComponent<GizmoSelect>().Select();
         b.GetComponent<GizmoSelect>().Select2();   // Ctrl+click
-        s.objectManager.Grouper();
-        string cfx = Path.Combine(s.dossierApp, "test.cfx");
-        Projecteur lyre = DmxTests.Patcher(s, DmxTests.Fx("Lyre", 10, 1), DmxTests.Fx("Dimmer", 1))[0];
-        lyre.transform.position = new Vector3(1, 3, 0);
+        p[1].GetComponent<GizmoSelect>().Select2();
+        s.objectManager.Grouper();   // a group that holds a fixture
         s.outils.activerOutils(1);
         s.outils.OnPointerDown(Banc.Pointeur(900, 500));
         s.outils.listeCommentaire[0].inputTexte.text = "scène";
@@ -121,15 +136,18 @@ public class FichiersTests
         Assert.Equal(new Vector2(3, 1), r.sol.mainTextureScale);
         Assert.Equal(Color.green, ((Texture2D)r.sol.mainTexture).GetPixel(0, 0));
         var objets = s.objectManager.listeObjets;
-        Assert.Equal(new[] { "Cylinder(Clone)", "Groupe1", "Lyre10", "Dimmer1" }, objets.Select(g => g.name));
+        Assert.Equal(new[] { "Cylinder(Clone)", "Groupe1", "Lyre10" }, objets.Select(g => g.name));
         GameObject c2 = objets[0];
         Assert.Equal(new Vector3(2, 1, 3), c2.transform.position);
         Assert.Equal(45f, c2.transform.eulerAngles.y, 3);
         Assert.Equal(new Vector3(1, 2, 1), c2.transform.localScale);
         Assert.Equal(Color.blue, c2.GetComponent<Renderer>().material.color);
         Assert.False(c2.GetComponent<GizmoSelect>().Selectionnable);
-        Assert.Equal(new[] { "Cube(Clone)", "Sphere(Clone)" },
+        Assert.Equal(new[] { "Cube(Clone)", "Sphere(Clone)", "Dimmer1" },
             objets[1].GetComponent<GroupeManager>().listeFils.Select(g => g.name));
+        Assert.Equal(new[] { "Douche 1", "Groupe1" }, tl.Tree.Nodes.Select(n => n.Item.Name));   // the old scene's rows are gone
+        Assert.Equal(new[] { "Douche 1", "Douche 2" }, s.patchManager.listeProjecteur.Select(q => q.nomProj));
+        Assert.Equal(gel, s.patchManager.listeProjecteur[1].GetComponent<Dimmer>().couleur);
         Projecteur l2 = s.patchManager.listeProjecteur[0];
         Assert.Equal((10, 1, "Lyre"), (l2.adresseDmxDepart, l2.univers, l2.profile.nomProfile));
         Assert.Equal(new Vector3(1, 3, 0), l2.transform.position);
@@ -257,11 +275,17 @@ public class FichiersTests
     }
 
     [Fact]
-    public void DernierFichiersDisparus()
+    public void DernierFichiersAbimeOuDisparu()
     {
         string app = Banc.CopieApp();
         File.WriteAllText(Ini(app), Reglages.Replace("saveName:", "saveName:" + app + "/parti.csd").Replace("patchName:", "patchName:" + app + "/parti.cfx"));
+        File.WriteAllText(Path.Combine(app, "parti.csd"), "<Scene><objets>");   // a damaged scene, a patch that is gone
+        var sortie = new StringWriter();
+        var avant = System.Console.Out;
+        System.Console.SetOut(sortie);
         Scene s = Banc.Demarrer(app);   // an empty scene and no fixture, nothing thrown
+        System.Console.SetOut(avant);
+        Assert.Contains("Warning: Scène illisible : " + app + "/parti.csd", sortie.ToString());
         Assert.Empty(s.objectManager.listeObjets);
         Assert.Empty(s.patchManager.listeProjecteur);
         Assert.True(s.reglage.interieurEnv);

@@ -136,10 +136,10 @@ public class TrussTests
         s.sceneManager.sauverScene(chemin);
 
         s.sceneManager.chargementScene(chemin);
-        Banc.Frames(1);
+        Banc.Touche(KeyCode.Z, KeyCode.LeftControl);   // nothing of the load to undo
         var pieces = s.trussManager.Structure;
         Assert.Equal(new[] { "Truss1m", "TrussAngle" }, pieces.Select(g => g.name));
-        Assert.All(pieces, g => Assert.Contains(g, s.objectManager.listeObjets));
+        Assert.All(pieces, g => Assert.True(g.activeSelf && s.objectManager.listeObjets.Contains(g)));
         TrussAuto ra = Auto(pieces[0]), rb = Auto(pieces[1]);
         Assert.Equal(new[] { false, false, false, false, true, false, false, true },
             ra.ListeAttach.SelectMany(t => t.ListeOrientation).Select(o => o.gameObject.activeSelf));
