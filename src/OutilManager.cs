@@ -393,8 +393,9 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 		c.init(parentCanvas,prefabCotations);
 		c.indexColor=indexColor;
 		c.ModifierColor();
-		// The saved size is the width in hundredths of a world unit, so the length shown is a hundredth of it.
-		c.resize(pos,(int)size,1,size*0.01f,orientation);
+		// The saved size is the width in hundredths of a world unit, so the length shown is a hundredth of it;
+		// half a hundredth more keeps resize's truncation from losing a centimetre.
+		c.resize(pos,(int)size,1,(size+0.5f)*0.01f,orientation);
 		// The width follows the saved size and the height is fixed at 9.
 		c.panelCot.sizeDelta = new Vector2(size,9);
 		listeCotation.Add(c);
@@ -412,7 +413,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 
 
 	/// <summary>
-	/// Items are recorded even when loaded, so undo can remove loaded items too.
+	/// Items are recorded even when loaded; opening a scene then clears the steps.
 	/// </summary>
 	private void AjouterActions(Component c , Actions.TypeAction type)
 	{
