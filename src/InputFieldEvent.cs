@@ -32,7 +32,8 @@ public class InputFieldEvent : MonoBehaviour, ISelectHandler, IDeselectHandler
     }
 
     /// <summary>
-    /// Writes the stepped value back and submits it as if the field had focus.
+    /// Writes the stepped value back and submits it as if the field had focus; text that is not a
+    /// number is refused, as the field's submit refuses it.
     /// </summary>
     private void ajouter(float incr)
     {
@@ -40,7 +41,7 @@ public class InputFieldEvent : MonoBehaviour, ISelectHandler, IDeselectHandler
         float valeur;
         if (!float.TryParse(champ.text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out valeur))
         {
-            valeur = 0f;
+            return;
         }
         champ.text = (valeur + incr).ToString("0.00", CultureInfo.InvariantCulture);
         bool avant = focus;

@@ -143,13 +143,17 @@ public class ObjetsTests
         Banc.Saisir(om.scaleY, "2");
         Banc.Proche(new Vector3(12f, 2f, 2f), a.transform.localScale);
         Assert.Equal("12.00", om.scaleX.text);
-        // the + button held: one step each time the hold passes speed
+        // the + button held: one step each time the hold passes speed; a typo left in the field is refused
         ButtonEvent plus = GameObject.Find("positionYPlus").GetComponent<ButtonEvent>();
-        plus.OnPointerDown(null);
-        Banc.Frames(30);
-        plus.OnPointerUp(null);
-        Banc.Frames(30);
-        Assert.Equal(2.5f, a.transform.position.y, 3);
+        foreach (string texte in new[] { "abc", "0.5" })
+        {
+            om.positionY.text = texte;
+            plus.OnPointerDown(null);
+            Banc.Frames(30);
+            plus.OnPointerUp(null);
+            Banc.Frames(30);
+            Assert.Equal(texte == "abc" ? 0.5f : 2.5f, a.transform.position.y, 3);
+        }
         Assert.Equal("2.50", om.positionY.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
