@@ -2001,6 +2001,7 @@ public class ObjectManager : MonoBehaviour
         int cnt = 1;
 
         List<Vector3> list = new List<Vector3>();
+        List<GameObject> listeGao = new List<GameObject>();
         int index = 0;
         for (int y = 0; y < ydim; y++)
         {
@@ -2017,6 +2018,7 @@ public class ObjectManager : MonoBehaviour
                 if (matriceProj[x, y] != null)
                 {
                     list.Add(matriceProj[x, y].transform.position);
+                    listeGao.Add(matriceProj[x, y].gameObject);
                     matriceProj[x, y].transform.position = centrePos + new Vector3(px, py, 0.0f);
                     if (resetRotation == true)
                     {
@@ -2030,7 +2032,7 @@ public class ObjectManager : MonoBehaviour
         }
 
         gizmoControl.refreshPositionGizmo();
-        AjouterAction(Actions.TypeAction._Translation, list);
+        AjouterAction(Actions.TypeAction._Translation, list, listeGao);
     }
     
     /// <summary>
@@ -3529,13 +3531,13 @@ public class ObjectManager : MonoBehaviour
 
     /// <summary>
     /// The same list fills both the position and rotation slots. The step type decides which one
-    /// undo reads.
+    /// undo reads. The values go with listeGao's objects, or the selection's by default.
     /// </summary>
-    public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste)
+    public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste, List<GameObject> listeGao = null)
     {
         Actions aaa = new Actions();
         aaa.typeAction = typ;
-        foreach (GameObject g in listeObjetSelected)
+        foreach (GameObject g in listeGao ?? listeObjetSelected)
         {
             aaa.listeObjet.Add(g);
         }

@@ -365,7 +365,8 @@ public class ObjetsTests
         Assert.Equal(4, p.Count);
         Vector3[] avant = { new Vector3(-1, 3, 0), new Vector3(1, 3, 0), new Vector3(-1, 2, 0), new Vector3(1, 2, 1) };
         for (int i = 0; i < 4; i++) p[i].transform.position = avant[i];
-        ToutPrendre(s);
+        Cliquer(p[3].gameObject);   // picked against the matrix's order
+        for (int i = 2; i >= 0; i--) CliquerCtrl(p[i].gameObject);
         Assert.Equal(4, Selection(s).Count);
         s.objectManager.positionnerMatrix(3, 2, 9, 9);
         Vector3 o = p[0].transform.position;
