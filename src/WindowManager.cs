@@ -168,6 +168,10 @@ public class WindowManager : MonoBehaviour
     }
 
     public void Selectionner() {
+        // A plain click picks its item alone, as a click in the 3D view does; with Control held
+        // (multiple mode) the items join the selection.
+        if (!treeViewLight.Tree.Multiple)
+            selCurrent.Select();
         foreach (GizmoSelect s in listSelCurrent) {
             s.Select2();
         }
@@ -178,10 +182,14 @@ public class WindowManager : MonoBehaviour
             selCurrent.Unselect();
 
         // The Unity null check skips items destroyed since they were selected. The list is emptied
-        // but selCurrent still refers to the last item.
+        // but selCurrent still refers to the last item. Each item leaves the 3D selection too (its
+        // group stands there for a grouped item).
+        ObjectManager managerObjet = GameObject.Find("Managers").GetComponent<ObjectManager>();
         foreach (GizmoSelect s in listSelCurrent) {
-            if (s)
+            if (s) {
                 s.Unselect();
+                managerObjet.RetirerElement(s.parent ? s.parent.gameObject : s.gameObject);
+            }
         }
         listSelCurrent.Clear();
     }
@@ -208,7 +216,11 @@ public class WindowManager : MonoBehaviour
     }
 
     public void SelectionnerGroupe() {
-        selCurrent.Select();
+        // A plain click replaces the 3D selection; with Control held it adds to it.
+        if (treeViewObject.Tree.Multiple)
+            selCurrent.Select2();
+        else
+            selCurrent.Select();
     }
     //ajoute un element dans la liste
     private void AjouterListe(GizmoSelect sel) {
@@ -288,7 +300,7 @@ public class WindowManager : MonoBehaviour
             AjouterListe(selCurrent);
 
             // Unlike the light path, only selCurrent is selected here, not the whole list.
-            SelectionnerEnPlus();
+            SelectionnerGroupe();
             treeViewObject.updateInfosObjet(selCurrent);
         } else {
             GroupeManager grp = g.GetComponent<GroupeManager>();

@@ -87,6 +87,7 @@ public class ArbreTests
         TreeViewManager tl = s.treeViewLumieres;
         Projecteur l1 = Banc.Lumiere(s, "Lyre", "Lyre 1", 4, 1), l2 = Banc.Lumiere(s, "Lyre", "Lyre 2", 20, 1), d = Banc.Lumiere(s, "Dimmer", "Face 1", 511, 2);
         w.afficherFenetre(false);
+        d.GetComponent<GizmoSelect>().Select();   // picked in 3D: a plain click on a row replaces it, Ctrl+click adds
         tl.Tree.Select(Ligne(tl, l1.gameObject));
         SelectionCtrl(tl, Ligne(tl, l2.gameObject));
         Assert.Equal(new[] { l1.gameObject, l2.gameObject }, s.objectManager.listeObjetSelected);
@@ -101,6 +102,7 @@ public class ArbreTests
         // a single dimmer: no pan/tilt, the colour button shows the dimmer's colour
         tl.Tree.Select(Ligne(tl, d.gameObject));
         Assert.Equal(new[] { d }, w.listProjCurrent);
+        Assert.Equal(new[] { d.gameObject }, s.objectManager.listeObjetSelected);   // a plain click picks it alone
         Assert.Equal("512 (3)", tl.textAdresseDMX.text);
         Assert.True(!tl.gaoTextPanAmpli.activeSelf && tl.imbuttonColor.gameObject.activeSelf);
         Color c = d.GetComponent<Dimmer>().couleur;
@@ -204,8 +206,8 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         TreeViewManager to = s.treeViewObjets;
         GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
-        s.objectManager.DeSelectionner();
-        to.Tree.Select(Ligne(to, a));
+        to.Tree.Select(Ligne(to, a));   // a plain click: a alone, though the imports left both picked
+        Assert.Equal(new[] { a }, s.objectManager.listeObjetSelected);
         SelectionCtrl(to, Ligne(to, b));
         Assert.True(s.windowManager.panelInfoObjets.activeSelf && to.toggleShadow.isOn && to.toggleSelection.isOn);
         Assert.Equal(new[] { a, b }, s.objectManager.listeObjetSelected.OrderBy(g => g.name));
@@ -217,8 +219,10 @@ public class ArbreTests
             Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.Off, g.GetComponent<MeshRenderer>().shadowCastingMode);
         }
 
-        // a row whose object is not selectable shows its info but does not select it in 3D
-        s.objectManager.DeSelectionner();
+        // rows deselected take their objects out of the 3D selection; a row whose object is not
+        // selectable shows its info but does not select it in 3D
+        to.Tree.Deselect(Ligne(to, b));
+        to.Tree.Deselect(Ligne(to, a));
         to.Tree.Select(Ligne(to, a));
         Assert.Empty(s.objectManager.listeObjetSelected);
         Assert.False(to.toggleSelection.isOn);
