@@ -2247,8 +2247,11 @@ public class ObjectManager : MonoBehaviour
                 gm.supprimerIdentifiant(gm.id);
                 if (gm != null)
                 {
-                    // A group's tree row is the parent of its first child's row.
-                    windowTree.Supprimer(gm.listeFils[0].targetUI.Parent);
+                    // A group has a row in each list holding one of its children: that child's row's parent.
+                    foreach (GizmoSelect fils in gm.listeFils)
+                    {
+                        windowTree.Supprimer(fils.targetUI.Parent);
+                    }
                     gm.listeFils[0].Unselect();
                 }
             }
@@ -2474,9 +2477,14 @@ public class ObjectManager : MonoBehaviour
             if (gs.gameObject.tag.Equals("LIGHT"))
             {
                 Projecteur p = gs.gameObject.GetComponent<Projecteur>();
-                sceneManager.patchManager.DupliquerProjecteur(p,true);
-                // The new light is taken to be the last entry the patch manager added.
-                GameObject gao =sceneManager.patchManager.listeProjecteur[sceneManager.patchManager.listeProjecteur.Count-1].gameObject;
+                // A copy refused at the fixture cap leaves the group without it.
+                Projecteur copie = sceneManager.patchManager.DupliquerProjecteur(p,true);
+                if (copie == null)
+                {
+                    continue;
+                }
+                GameObject gao = copie.gameObject;
+                gao.transform.parent = grp.transform;
                 GizmoSelect gs2 = gao.GetComponent<GizmoSelect>();
                 gmCopy.listeFils.Add(gs2);
                 gs2.parent = gmCopy;

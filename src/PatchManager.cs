@@ -69,9 +69,10 @@ public class PatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A copy on the same patch, placed beside p as an object copy is.
+    /// A copy on the same patch, placed beside p as an object copy is; null when the scene refused it.
+    /// inGroup: the copy goes into a group, whose row holds its row, so it gets none at the top of the light list.
     /// </summary>
-    public void DupliquerProjecteur(Projecteur p, bool inGroup = false)
+    public Projecteur DupliquerProjecteur(Projecteur p, bool inGroup = false)
     {
         Fixture f = new Fixture();
         f.nomProfile = p.profile.nomProfile;
@@ -81,11 +82,16 @@ public class PatchManager : MonoBehaviour
         Projecteur copie = CreerProjecteur(f);
         if (copie == null)
         {
-            return;
+            return null;
         }
         Vector3 v = new Vector3(p.GetComponent<BoxCollider>().size.x * 1.2f * p.transform.localScale.x, 0, 0);
         copie.transform.position = p.transform.position + (v * 1.2f);
         copie.transform.rotation = p.transform.rotation;
+        if (inGroup)
+        {
+            GameObject.Find("Managers").GetComponent<ObjectManager>().windowTree.Supprimer(copie.GetComponent<GizmoSelect>().targetUI);
+        }
+        return copie;
     }
 
     /// <summary>

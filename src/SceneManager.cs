@@ -654,9 +654,9 @@ public class SceneManager : MonoBehaviour
             else if (gm != null)
             {
                 gm.supprimerIdentifiant(gm.id);
-                if (gm.listeFils.Count > 0 && gm.listeFils[0].targetUI != null)
+                foreach (GizmoSelect fils in gm.listeFils.FindAll(f => f.targetUI != null))
                 {
-                    managerObjet.windowTree.Supprimer(gm.listeFils[0].targetUI.Parent);
+                    managerObjet.windowTree.Supprimer(fils.targetUI.Parent);
                 }
             }
         }

@@ -412,9 +412,9 @@ public class TreeViewManager : MonoBehaviour
         {
             if (type.Equals(sel.gameObject.tag))
             {
-                // AddObjet first places the new node at the root; assigning Parent then moves it
-                // under the group.
-                TreeNode<TreeViewItem> newNode= AddObjet(sel.nomObjet, sel.gameObject);
+                // AddObjet (AddLight for a fixture, named and drawn as its own row) first places the
+                // new node at the root; assigning Parent then moves it under the group.
+                TreeNode<TreeViewItem> newNode= type.Equals("LIGHT") ? AddLight(sel.gameObject.name, sel.GetComponent<Projecteur>().profile.typeObjet3D, sel.gameObject) : AddObjet(sel.nomObjet, sel.gameObject);
                 sel.targetUI = newNode;
                 sel.targetUI.Parent = group;
             }

@@ -272,9 +272,8 @@ public class WindowManager : MonoBehaviour
         } else {
             GroupeManager grp = g.GetComponent<GroupeManager>();
             if (grp) {
-                // A group stands in through its first child, so the group must have at least one
-                // child.
-                selCurrent = grp.listeFils[0];
+                // A group stands in through its first fixture.
+                selCurrent = grp.listeFils.Find(f => f.tag == "LIGHT");
 
                 AjouterListe(selCurrent);
 

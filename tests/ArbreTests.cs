@@ -65,6 +65,48 @@ public class ArbreTests
     }
 
     [Fact]
+    public void GroupeDunObjetEtDuneFixture()
+    {
+        Scene s = Banc.Demarrer();
+        ObjectManager om = s.objectManager;
+        TreeViewManager to = s.treeViewObjets, tl = s.treeViewLumieres;
+        GameObject a = Banc.Importer(s, "Cube");
+        Projecteur p = Banc.Lumiere(s, "Lyre", "Lyre 1");
+        Banc.Lumiere(s, "Dimmer", "Face 1");
+        Choisir(a, p.gameObject);
+        om.Grouper();
+        GameObject g = om.listeObjets.Last();
+        // its row in the light list stands for the fixture
+        s.windowManager.afficherFenetre(false);
+        tl.Tree.Select(Ligne(tl, g));
+        Assert.Equal((p, g), (s.windowManager.projCurrent, om.listeObjetSelected.Single()));
+
+        // a copy: the fixture's copy sits in the copy group, its row under the group's row only
+        Banc.Touche(KeyCode.D, KeyCode.LeftControl);
+        GameObject copie = om.listeObjets.Last();
+        Projecteur pc = s.patchManager.listeProjecteur.Last();
+        Assert.Same(copie.transform, pc.transform.parent);
+        Assert.Equal(3, tl.Tree.Nodes.Count);
+        TreeNode<TreeViewItem> ligne = Assert.Single(Ligne(tl, copie).Nodes);
+        Assert.Equal((pc.gameObject, "Lyre 1", tl.tabSprite[12]), (ligne.Item.Target, ligne.Item.Name, ligne.Item.Icon));
+        // at the fixture cap the copy group gets the object's copy only
+        while (s.patchManager.listeProjecteur.Count < SocketClient.Limit.nbProj) Banc.Lumiere(s, "Dimmer", "PAR");
+        Projecteur dernier = s.patchManager.listeProjecteur.Last();
+        a.GetComponent<GizmoSelect>().Select();
+        Banc.Touche(KeyCode.D, KeyCode.LeftControl);
+        Assert.Equal("OBJET", om.listeObjets.Last().GetComponent<GroupeManager>().listeFils.Single().tag);
+        Assert.Same(s.lesObjets.transform, dernier.transform.parent);
+
+        // a delete removes the group's row from both lists
+        a.GetComponent<GizmoSelect>().Select();
+        Banc.Touche(KeyCode.Delete);
+        Assert.DoesNotContain(to.Tree.Nodes.Concat(tl.Tree.Nodes), n => n.Item.Target == g);
+        s.menuBar.newScene();   // so does a new scene, for the copy group
+        Assert.Empty(to.Tree.Nodes.Concat(tl.Tree.Nodes));
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void BasculerListesOuvrirFermerFenetre()
     {
         Scene s = Banc.Demarrer();
