@@ -2001,6 +2001,7 @@ public class ObjectManager : MonoBehaviour
         int cnt = 1;
 
         List<Vector3> list = new List<Vector3>();
+        List<GameObject> listeGao = new List<GameObject>();
         int index = 0;
         for (int y = 0; y < ydim; y++)
         {
@@ -2017,6 +2018,7 @@ public class ObjectManager : MonoBehaviour
                 if (matriceProj[x, y] != null)
                 {
                     list.Add(matriceProj[x, y].transform.position);
+                    listeGao.Add(matriceProj[x, y].gameObject);
                     matriceProj[x, y].transform.position = centrePos + new Vector3(px, py, 0.0f);
                     if (resetRotation == true)
                     {
@@ -2030,7 +2032,7 @@ public class ObjectManager : MonoBehaviour
         }
 
         gizmoControl.refreshPositionGizmo();
-        AjouterAction(Actions.TypeAction._Translation, list);
+        AjouterAction(Actions.TypeAction._Translation, list, listeGao);
     }
     
     /// <summary>
@@ -2245,8 +2247,11 @@ public class ObjectManager : MonoBehaviour
                 gm.supprimerIdentifiant(gm.id);
                 if (gm != null)
                 {
-                    // A group's tree row is the parent of its first child's row.
-                    windowTree.Supprimer(gm.listeFils[0].targetUI.Parent);
+                    // A group has a row in each list holding one of its children: that child's row's parent.
+                    foreach (GizmoSelect fils in gm.listeFils)
+                    {
+                        windowTree.Supprimer(fils.targetUI.Parent);
+                    }
                     gm.listeFils[0].Unselect();
                 }
             }
@@ -2472,9 +2477,14 @@ public class ObjectManager : MonoBehaviour
             if (gs.gameObject.tag.Equals("LIGHT"))
             {
                 Projecteur p = gs.gameObject.GetComponent<Projecteur>();
-                sceneManager.patchManager.DupliquerProjecteur(p,true);
-                // The new light is taken to be the last entry the patch manager added.
-                GameObject gao =sceneManager.patchManager.listeProjecteur[sceneManager.patchManager.listeProjecteur.Count-1].gameObject;
+                // A copy refused at the fixture cap leaves the group without it.
+                Projecteur copie = sceneManager.patchManager.DupliquerProjecteur(p,true);
+                if (copie == null)
+                {
+                    continue;
+                }
+                GameObject gao = copie.gameObject;
+                gao.transform.parent = grp.transform;
                 GizmoSelect gs2 = gao.GetComponent<GizmoSelect>();
                 gmCopy.listeFils.Add(gs2);
                 gs2.parent = gmCopy;
@@ -3529,13 +3539,13 @@ public class ObjectManager : MonoBehaviour
 
     /// <summary>
     /// The same list fills both the position and rotation slots. The step type decides which one
-    /// undo reads.
+    /// undo reads. The values go with listeGao's objects, or the selection's by default.
     /// </summary>
-    public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste)
+    public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste, List<GameObject> listeGao = null)
     {
         Actions aaa = new Actions();
         aaa.typeAction = typ;
-        foreach (GameObject g in listeObjetSelected)
+        foreach (GameObject g in listeGao ?? listeObjetSelected)
         {
             aaa.listeObjet.Add(g);
         }

@@ -65,6 +65,48 @@ public class ArbreTests
     }
 
     [Fact]
+    public void GroupeDunObjetEtDuneFixture()
+    {
+        Scene s = Banc.Demarrer();
+        ObjectManager om = s.objectManager;
+        TreeViewManager to = s.treeViewObjets, tl = s.treeViewLumieres;
+        GameObject a = Banc.Importer(s, "Cube");
+        Projecteur p = Banc.Lumiere(s, "Lyre", "Lyre 1");
+        Banc.Lumiere(s, "Dimmer", "Face 1");
+        Choisir(a, p.gameObject);
+        om.Grouper();
+        GameObject g = om.listeObjets.Last();
+        // its row in the light list stands for the fixture
+        s.windowManager.afficherFenetre(false);
+        tl.Tree.Select(Ligne(tl, g));
+        Assert.Equal((p, g), (s.windowManager.projCurrent, om.listeObjetSelected.Single()));
+
+        // a copy: the fixture's copy sits in the copy group, its row under the group's row only
+        Banc.Touche(KeyCode.D, KeyCode.LeftControl);
+        GameObject copie = om.listeObjets.Last();
+        Projecteur pc = s.patchManager.listeProjecteur.Last();
+        Assert.Same(copie.transform, pc.transform.parent);
+        Assert.Equal(3, tl.Tree.Nodes.Count);
+        TreeNode<TreeViewItem> ligne = Assert.Single(Ligne(tl, copie).Nodes);
+        Assert.Equal((pc.gameObject, "Lyre 1", tl.tabSprite[12]), (ligne.Item.Target, ligne.Item.Name, ligne.Item.Icon));
+        // at the fixture cap the copy group gets the object's copy only
+        while (s.patchManager.listeProjecteur.Count < SocketClient.Limit.nbProj) Banc.Lumiere(s, "Dimmer", "PAR");
+        Projecteur dernier = s.patchManager.listeProjecteur.Last();
+        a.GetComponent<GizmoSelect>().Select();
+        Banc.Touche(KeyCode.D, KeyCode.LeftControl);
+        Assert.Equal("OBJET", om.listeObjets.Last().GetComponent<GroupeManager>().listeFils.Single().tag);
+        Assert.Same(s.lesObjets.transform, dernier.transform.parent);
+
+        // a delete removes the group's row from both lists
+        a.GetComponent<GizmoSelect>().Select();
+        Banc.Touche(KeyCode.Delete);
+        Assert.DoesNotContain(to.Tree.Nodes.Concat(tl.Tree.Nodes), n => n.Item.Target == g);
+        s.menuBar.newScene();   // so does a new scene, for the copy group
+        Assert.Empty(to.Tree.Nodes.Concat(tl.Tree.Nodes));
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void BasculerListesOuvrirFermerFenetre()
     {
         Scene s = Banc.Demarrer();
@@ -87,6 +129,7 @@ public class ArbreTests
         TreeViewManager tl = s.treeViewLumieres;
         Projecteur l1 = Banc.Lumiere(s, "Lyre", "Lyre 1", 4, 1), l2 = Banc.Lumiere(s, "Lyre", "Lyre 2", 20, 1), d = Banc.Lumiere(s, "Dimmer", "Face 1", 511, 2);
         w.afficherFenetre(false);
+        d.GetComponent<GizmoSelect>().Select();   // picked in 3D: a plain click on a row replaces it, Ctrl+click adds
         tl.Tree.Select(Ligne(tl, l1.gameObject));
         SelectionCtrl(tl, Ligne(tl, l2.gameObject));
         Assert.Equal(new[] { l1.gameObject, l2.gameObject }, s.objectManager.listeObjetSelected);
@@ -101,6 +144,7 @@ public class ArbreTests
         // a single dimmer: no pan/tilt, the colour button shows the dimmer's colour
         tl.Tree.Select(Ligne(tl, d.gameObject));
         Assert.Equal(new[] { d }, w.listProjCurrent);
+        Assert.Equal(new[] { d.gameObject }, s.objectManager.listeObjetSelected);   // a plain click picks it alone
         Assert.Equal("512 (3)", tl.textAdresseDMX.text);
         Assert.True(!tl.gaoTextPanAmpli.activeSelf && tl.imbuttonColor.gameObject.activeSelf && tl.Tree.gameObject.activeInHierarchy);
         Color c = d.GetComponent<Dimmer>().couleur;
@@ -204,8 +248,8 @@ public class ArbreTests
         Scene s = Banc.Demarrer();
         TreeViewManager to = s.treeViewObjets;
         GameObject a = Banc.Importer(s, "Cube"), b = Banc.Importer(s, "Sphere");
-        s.objectManager.DeSelectionner();
-        to.Tree.Select(Ligne(to, a));
+        to.Tree.Select(Ligne(to, a));   // a plain click: a alone, though the imports left both picked
+        Assert.Equal(new[] { a }, s.objectManager.listeObjetSelected);
         SelectionCtrl(to, Ligne(to, b));
         Assert.True(s.windowManager.panelInfoObjets.activeSelf && to.toggleShadow.isOn && to.toggleSelection.isOn);
         Assert.Equal(new[] { a, b }, s.objectManager.listeObjetSelected.OrderBy(g => g.name));
@@ -217,8 +261,10 @@ public class ArbreTests
             Assert.Equal(UnityEngine.Rendering.ShadowCastingMode.Off, g.GetComponent<MeshRenderer>().shadowCastingMode);
         }
 
-        // a row whose object is not selectable shows its info but does not select it in 3D
-        s.objectManager.DeSelectionner();
+        // rows deselected take their objects out of the 3D selection; a row whose object is not
+        // selectable shows its info but does not select it in 3D
+        to.Tree.Deselect(Ligne(to, b));
+        to.Tree.Deselect(Ligne(to, a));
         to.Tree.Select(Ligne(to, a));
         Assert.Empty(s.objectManager.listeObjetSelected);
         Assert.False(to.toggleSelection.isOn);

@@ -143,13 +143,17 @@ public class ObjetsTests
         Banc.Saisir(om.scaleY, "2");
         Banc.Proche(new Vector3(12f, 2f, 2f), a.transform.localScale);
         Assert.Equal("12.00", om.scaleX.text);
-        // the + button held: one step each time the hold passes speed
+        // the + button held: one step each time the hold passes speed; a typo left in the field is refused
         ButtonEvent plus = GameObject.Find("positionYPlus").GetComponent<ButtonEvent>();
-        plus.OnPointerDown(null);
-        Banc.Frames(30);
-        plus.OnPointerUp(null);
-        Banc.Frames(30);
-        Assert.Equal(2.5f, a.transform.position.y, 3);
+        foreach (string texte in new[] { "abc", "0.5" })
+        {
+            om.positionY.text = texte;
+            plus.OnPointerDown(null);
+            Banc.Frames(30);
+            plus.OnPointerUp(null);
+            Banc.Frames(30);
+            Assert.Equal(texte == "abc" ? 0.5f : 2.5f, a.transform.position.y, 3);
+        }
         Assert.Equal("2.50", om.positionY.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
@@ -361,7 +365,8 @@ public class ObjetsTests
         Assert.Equal(4, p.Count);
         Vector3[] avant = { new Vector3(-1, 3, 0), new Vector3(1, 3, 0), new Vector3(-1, 2, 0), new Vector3(1, 2, 1) };
         for (int i = 0; i < 4; i++) p[i].transform.position = avant[i];
-        ToutPrendre(s);
+        Cliquer(p[3].gameObject);   // picked against the matrix's order
+        for (int i = 2; i >= 0; i--) CliquerCtrl(p[i].gameObject);
         Assert.Equal(4, Selection(s).Count);
         s.objectManager.positionnerMatrix(3, 2, 9, 9);
         Vector3 o = p[0].transform.position;
