@@ -253,6 +253,9 @@ public class ArbreTests
         SelectionCtrl(to, Ligne(to, b));
         Assert.True(s.windowManager.panelInfoObjets.activeSelf && to.toggleShadow.isOn && to.toggleSelection.isOn);
         Assert.Equal(new[] { a, b }, s.objectManager.listeObjetSelected.OrderBy(g => g.name));
+        to.Tree.Select(Ligne(to, a));   // a plain click on a row already picked: its object alone
+        Assert.Equal(new[] { a }, s.objectManager.listeObjetSelected);
+        SelectionCtrl(to, Ligne(to, b));
         to.toggleShadow.isOn = false;
         to.toggleSelection.isOn = false;
         foreach (GameObject g in new[] { a, b })

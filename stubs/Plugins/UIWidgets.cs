@@ -270,7 +270,7 @@ namespace UIWidgets
             root.Nodes.Clear();
         }
 
-        /// <summary>Selects the node (in single mode the others are deselected first), then fires OnSelect and NodeSelected.</summary>
+        /// <summary>Selects the node (in single mode the others are deselected first, and a click on a selected node selects it again), then fires OnSelect.</summary>
         public void Select(TreeNode<TreeViewItem> node)
         {
             if (!Multiple)
@@ -283,10 +283,11 @@ namespace UIWidgets
                     }
                 }
             }
-            if (SelectedNodes.Contains(node))
+            if (Multiple && SelectedNodes.Contains(node))
             {
                 return;
             }
+            SelectedNodes.Remove(node);
             SelectedNodes.Add(node);
             OnSelect.Invoke(IndexOf(node), null);
         }
