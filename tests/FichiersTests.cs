@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -237,19 +238,22 @@ public class FichiersTests
     }
 
     [Fact]
-    public void DernierFichiersAbimeOuDisparu()
+    public void DerniereSceneAbimee()
     {
         string app = Banc.CopieApp();
         File.WriteAllText(Ini(app), Reglages.Replace("saveName:", "saveName:" + app + "/parti.csd").Replace("patchName:", "patchName:" + app + "/parti.cfx"));
-        File.WriteAllText(Path.Combine(app, "parti.csd"), "<Scene><objets>");   // a damaged scene, a patch that is gone
+        File.WriteAllText(Path.Combine(app, "parti.csd"), "<Scene><objets>");   // a damaged scene, then its patch of two dimmers
+        var patch = new SceneManager.FichierPatch();
+        patch.fixtures.AddRange(new[] { DmxTests.Fx("Dimmer", 1), DmxTests.Fx("Dimmer", 2) });
+        using (var w = new StreamWriter(Path.Combine(app, "parti.cfx"))) new XmlSerializer(typeof(SceneManager.FichierPatch)).Serialize(w, patch);
         var sortie = new StringWriter();
         var avant = System.Console.Out;
         System.Console.SetOut(sortie);
-        Scene s = Banc.Demarrer(app);   // an empty scene and no fixture, nothing thrown
+        Scene s = Banc.Demarrer(app);   // reported, an empty scene, the patch reopened, nothing thrown
         System.Console.SetOut(avant);
         Assert.Contains("Warning: Scène illisible : " + app + "/parti.csd", sortie.ToString());
-        Assert.Empty(s.objectManager.listeObjets);
-        Assert.Empty(s.patchManager.listeProjecteur);
+        Assert.Equal(new[] { "Dimmer1", "Dimmer2" }, s.patchManager.listeProjecteur.Select(p => p.nomProj));
+        Assert.Equal(2, s.objectManager.listeObjets.Count);
         Assert.True(s.reglage.interieurEnv);
         Assert.Equal(" | parti.cfx", ConfigManager.infosBarre.text);
         Assert.Equal(0, EngineLoop.ExceptionCount);
