@@ -2493,6 +2493,12 @@ public class ObjectManager : MonoBehaviour
                 b_light = true;
             }
         }
+        // The cap refused every copy: no copy group either.
+        if (gmCopy.listeFils.Count == 0)
+        {
+            DestroyImmediate(grp);
+            return;
+        }
 
         windowTree.AjouterGroupe(gmCopy, b_light, b_obj);
         listeObjets.Add(grp);

@@ -89,13 +89,18 @@ public class ArbreTests
         Assert.Equal(3, tl.Tree.Nodes.Count);
         TreeNode<TreeViewItem> ligne = Assert.Single(Ligne(tl, copie).Nodes);
         Assert.Equal((pc.gameObject, "Lyre 1", tl.tabSprite[12]), (ligne.Item.Target, ligne.Item.Name, ligne.Item.Icon));
-        // at the fixture cap the copy group gets the object's copy only
+        // at the fixture cap the copy group gets the object's copy only, a group of fixtures no copy
         while (s.patchManager.listeProjecteur.Count < SocketClient.Limit.nbProj) Banc.Lumiere(s, "Dimmer", "PAR");
         Projecteur dernier = s.patchManager.listeProjecteur.Last();
+        Choisir(dernier.gameObject, s.patchManager.listeProjecteur[^2].gameObject);
+        om.Grouper();
+        GameObject pars = om.listeObjets.Last();
         a.GetComponent<GizmoSelect>().Select();
+        Choisir(dernier.gameObject);
         Banc.Touche(KeyCode.D, KeyCode.LeftControl);
         Assert.Equal("OBJET", om.listeObjets.Last().GetComponent<GroupeManager>().listeFils.Single().tag);
-        Assert.Same(s.lesObjets.transform, dernier.transform.parent);
+        Assert.Equal(pars, om.listeObjets[^2]);
+        Assert.Same(pars.transform, dernier.transform.parent);
 
         // a delete removes the group's row from both lists
         a.GetComponent<GizmoSelect>().Select();
