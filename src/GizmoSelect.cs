@@ -131,13 +131,13 @@ public class GizmoSelect : MonoBehaviour
 
     /// <summary>
     /// Gives every renderer its own material copies, opaque, and records them as the defaults:
-    /// one colour and one material per slot, renderers in order.
+    /// one colour and one material per slot, renderers in order, hidden ones too (as ModifierShader counts them).
     /// </summary>
     public void initmaterial()
     {
         couleurParDefaut.Clear();
         matParDefaut.Clear();
-        foreach (Renderer r in GetComponentsInChildren<Renderer>())
+        foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
         {
             Material[] mats = r.sharedMaterials;
             for (int i = 0; i < mats.Length; i++)

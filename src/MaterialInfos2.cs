@@ -76,7 +76,7 @@ public class MaterialInfos2 : MonoBehaviour, IPointerClickHandler
     private Material materiau(GizmoSelect gs)
     {
         int reste = slot;
-        foreach (Renderer r in gs.GetComponentsInChildren<Renderer>())
+        foreach (Renderer r in gs.GetComponentsInChildren<Renderer>(true))
         {
             Material[] mats = r.materials;
             if (reste < mats.Length)

@@ -754,7 +754,7 @@ public class SceneManager : MonoBehaviour
     static List<Material> materiaux(GameObject g)
     {
         List<Material> liste = new List<Material>();
-        foreach (Renderer r in g.GetComponentsInChildren<Renderer>())
+        foreach (Renderer r in g.GetComponentsInChildren<Renderer>(true))
         {
             liste.AddRange(r.materials);
         }
