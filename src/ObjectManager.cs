@@ -2439,6 +2439,8 @@ public class ObjectManager : MonoBehaviour
         grp.transform.parent = racineObjets.transform;
         // The group pivot moves 0.5 along x. Children get their own offset from their source.
         grp.transform.position = original.transform.position + new Vector3(0.5f, 0, 0);
+        // Listed at once, so the fixture cap counts the copies already in it.
+        listeObjets.Add(grp);
         bool b_light = false;
         bool b_obj = false;
         foreach (GizmoSelect gs in gmOrigi.listeFils)
@@ -2496,12 +2498,12 @@ public class ObjectManager : MonoBehaviour
         // The cap refused every copy: no copy group either.
         if (gmCopy.listeFils.Count == 0)
         {
+            listeObjets.Remove(grp);
             DestroyImmediate(grp);
             return;
         }
 
         windowTree.AjouterGroupe(gmCopy, b_light, b_obj);
-        listeObjets.Add(grp);
     }
 
     public void DupliquerUndo(GameObject g)

@@ -89,17 +89,22 @@ public class ArbreTests
         Assert.Equal(3, tl.Tree.Nodes.Count);
         TreeNode<TreeViewItem> ligne = Assert.Single(Ligne(tl, copie).Nodes);
         Assert.Equal((pc.gameObject, "Lyre 1", tl.tabSprite[12]), (ligne.Item.Target, ligne.Item.Name, ligne.Item.Icon));
-        // at the fixture cap the copy group gets the object's copy only, a group of fixtures no copy
-        while (s.patchManager.listeProjecteur.Count < SocketClient.Limit.nbProj) Banc.Lumiere(s, "Dimmer", "PAR");
+        // one below the fixture cap a group of two fixtures gets one copy; at the cap the copy group gets the
+        // object's copy only, a group of fixtures no copy
+        while (s.patchManager.listeProjecteur.Count < SocketClient.Limit.nbProj - 1) Banc.Lumiere(s, "Dimmer", "PAR");
         Projecteur dernier = s.patchManager.listeProjecteur.Last();
         Choisir(dernier.gameObject, s.patchManager.listeProjecteur[^2].gameObject);
         om.Grouper();
         GameObject pars = om.listeObjets.Last();
+        dernier.GetComponent<GizmoSelect>().Select();
+        Banc.Touche(KeyCode.D, KeyCode.LeftControl);
+        Assert.Equal(SocketClient.Limit.nbProj, om.getNbProj());
+        Assert.Equal("LIGHT", om.listeObjets.Last().GetComponent<GroupeManager>().listeFils.Single().tag);
         a.GetComponent<GizmoSelect>().Select();
         Choisir(dernier.gameObject);
         Banc.Touche(KeyCode.D, KeyCode.LeftControl);
         Assert.Equal("OBJET", om.listeObjets.Last().GetComponent<GroupeManager>().listeFils.Single().tag);
-        Assert.Equal(pars, om.listeObjets[^2]);
+        Assert.Equal(pars, om.listeObjets[^3]);
         Assert.Same(pars.transform, dernier.transform.parent);
 
         // a delete removes the group's row from both lists
