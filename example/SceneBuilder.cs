@@ -670,11 +670,6 @@ public static class SceneBuilder
             t.panelObjet = s.treeViewObjets.Tree.gameObject;
             t.panelLight = s.treeViewLumieres.Tree.gameObject;
         }
-        foreach (var t in new[] { s.treeViewObjets, s.treeViewLumieres })
-        {
-            t.panelObjet = s.treeViewObjets.Tree.gameObject;
-            t.panelLight = s.treeViewLumieres.Tree.gameObject;
-        }
         s.treeViewObjets.type = "OBJET";
         s.treeViewLumieres.type = "LIGHT";
         // the light info panel's pan/tilt controls, in the container that hides them for a fixture without pan/tilt
@@ -684,8 +679,10 @@ public static class SceneBuilder
         tl.spinnerAmpliTilt = Ui<Spinner>(panTilt, "spinnerAmpliTilt");
         tl.spinnerTimePan = Ui<SpinnerFloat>(panTilt, "spinnerTimePan");
         tl.spinnerTimeTilt = Ui<SpinnerFloat>(panTilt, "spinnerTimeTilt");
-        foreach (string n in new[] { "gaoTextPanTime", "gaoTextPanAmpli", "gaoTextTiltTime", "gaoTextTiltAmpli" })
-            typeof(TreeViewManager).GetField(n).SetValue(tl, Go(n, panTilt));
+        tl.gaoTextPanTime = Go("gaoTextPanTime", panTilt);
+        tl.gaoTextPanAmpli = Go("gaoTextPanAmpli", panTilt);
+        tl.gaoTextTiltTime = Go("gaoTextTiltTime", panTilt);
+        tl.gaoTextTiltAmpli = Go("gaoTextTiltAmpli", panTilt);
 
         ConfigManager c = s.config;
         c.imageColor = Enumerable.Range(0, 5).Select(i => Ui<Image>(Panneau(c), "imageColor" + i)).ToArray();

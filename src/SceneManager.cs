@@ -607,9 +607,10 @@ public class SceneManager : MonoBehaviour
             p.prof3D.TimePan = t.parametre[3];
             p.prof3D.SetAmpliTilt(t.parametre[4]);
             p.prof3D.TimeTilt = t.parametre[5];
-            if (t.listeCouleur != null && t.listeCouleur.Count > 0 && go.GetComponent<Dimmer>() != null)
+            Dimmer d = go.GetComponent<Dimmer>();
+            if (d != null && t.listeCouleur != null && t.listeCouleur.Count > 0)
             {
-                go.GetComponent<Dimmer>().ModifierColor(t.listeCouleur[0]);
+                d.ModifierColor(t.listeCouleur[0]);
             }
             for (int i = 0; t.listeAlpha != null && i < t.listeAlpha.Count && i < p.listeSousObjet.Count; i++)
             {
