@@ -219,13 +219,11 @@ public class Dimmer : Effets
                         projecteur.mLight.intensity = intensityCurrent;
                         Debug.Log("== je rentre : " + projecteur.mLight.intensity);
                         couleurPlayer = projecteur.mLight.color;
-                        // Unlike the reset path, light2 is only updated when mLight exists.
-                        if (projecteur.light2)
-                        {
+                    }
 
-                            projecteur.light2.SetIntensity(intensityCurrent);
-
-                        }
+                    if (projecteur.light2)
+                    {
+                        projecteur.light2.SetIntensity(intensityCurrent);
                     }
                 }
                 
@@ -292,8 +290,8 @@ public class Dimmer : Effets
                 sens = -2;
         }
         
-        // On the way down, nType 0 jumps back to 1, so it only falls once before holding at the
-        // top edge.
+        // On the way down, nType 0 jumps back to 1 and falls again: a falling ramp, where nType 1
+        // is a rising one.
         if (temps < 0)
         {
             if (mPreset.nType == 0)

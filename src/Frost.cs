@@ -33,15 +33,14 @@ public class Frost : Effets
             }
 
             modifierAngle(val);
-            
+            ModePulse = false;
         }
         else
         {
             if (mPreset.type == lpPresetType.LP_PR_FROST)
             {
-                // The 0.01 scale applies only to the interpolated span; ParamMin is added
-                // unscaled.
-                float val = 0.01f * (((valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin)) + mPreset.ParamMin;
+                // ParamMin..ParamMax in percent, scaled by 0.01.
+                float val = 0.01f * ((((valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin)) + mPreset.ParamMin);
                 if (projecteur.ListeProj.Count > 0)
                 {
                     projecteur.ListeProj[0].material.SetFloat("_Focus", val);
@@ -75,11 +74,11 @@ public class Frost : Effets
 
     private void Pulse()
     {
-        // nombrePasse is the period in seconds of one sweep; if it is 0, temps / nombrePasse is
-        // undefined.
+        // nombrePasse is the period in seconds of one sweep; a period of 0 (the top of the range)
+        // keeps LevelMin rather than dividing by zero.
         float nombrePasse = (((valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin)) + mPreset.ParamMin;
         float amplitude = mPreset.LevelMax - mPreset.LevelMin;
-        float valeurCourante = ((temps / nombrePasse) * amplitude) + mPreset.LevelMin;
+        float valeurCourante = nombrePasse > 0 ? ((temps / nombrePasse) * amplitude) + mPreset.LevelMin : mPreset.LevelMin;
         // The value is computed before temps advances, so the output lags by one frame.
         temps += Time.deltaTime * sens ;
         if (temps > nombrePasse)

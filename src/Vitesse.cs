@@ -49,11 +49,12 @@ public class Vitesse : Effets
 					{
 						target = projecteur.listeChannel[mPreset.Target].listePreset[0].effets;
 					}
+					target2 = null;
 
 					if (target.nameEffets == "MouvementPan")
 					{
 						int autre = getAutreChannel("Tilt");
-						if (autre!=-1)
+						if (autre!=-1 && projecteur.listeChannel[autre].listePreset.Count>0)
 						{
 							target2 = projecteur.listeChannel[autre].listePreset[0].effets;
 						}
@@ -63,7 +64,7 @@ public class Vitesse : Effets
 					if (target.nameEffets == "MouvementTilt")
 					{
 						int autre = getAutreChannel("Pan");
-						if (autre!=-1)
+						if (autre!=-1 && projecteur.listeChannel[autre].listePreset.Count>0)
 						{
 							target2 =projecteur.listeChannel[autre].listePreset[0].effets;
 						}

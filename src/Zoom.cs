@@ -116,7 +116,7 @@ public class Zoom : Effets
             if (mPreset.nType == 1)
             {
                 sens = 1;
-                angle = angleMin;
+                angle = Mathf.Min(angleMin, angleMax);
             }
 
             if (mPreset.nType == 2)
@@ -128,13 +128,13 @@ public class Zoom : Effets
         {
             if (mPreset.nType == 0)
             {
-                angle = angleMax;
+                angle = Mathf.Max(angleMin, angleMax);
             }
 
             if (mPreset.nType == 1)
             {
                 sens = 1;
-                angle = angleMax;
+                angle = Mathf.Max(angleMin, angleMax);
             }
 
             if (mPreset.nType == 2)

@@ -252,7 +252,10 @@ public class DmxTests
         Scene s = Banc.Demarrer();
         Console c = Relier(s);
         Profil(s, "Givre", "typeObjet3D=\"MH/MH1.png\" puissanceLampe=\"575\" BeamOpening=\"16\"",
-            Canal("Frost", "Frost", "type=\"LP_PR_FROST_PULSE\" valeurMin=\"0\" valeurMax=\"255\" ParamMin=\"1\" ParamMax=\"5\" nType=\"2\""));
+            Canal("Frost", "Frost", "type=\"LP_PR_FROST\" valeurMin=\"0\" valeurMax=\"127\" ParamMin=\"20\" ParamMax=\"100\"",
+                "type=\"LP_PR_FROST_PULSE\" valeurMin=\"128\" valeurMax=\"255\" ParamMin=\"1\" ParamMax=\"5\" nType=\"2\"")
+            + "<Channel nameChannel=\"Zoom\" effet=\"Zoom\" angle=\"20\" angleMin=\"40\" angleMax=\"10\">"
+            + "<Preset type=\"LP_PR_ZOOM_PULSE\" valeurMin=\"0\" valeurMax=\"255\" ParamMin=\"300\" ParamMax=\"300\" /></Channel>");
         List<Projecteur> l = Patcher(s, Fx("Lyre", 10), Fx("Multibeam", 30), Fx("Laser", 40), Fx("Givre", 60), Fx("Lyre", 70), Fx("Laser", 90));
         Projecteur lyre = l[0], mb = l[1], laser = l[2], givre = l[3];
         effect cookie = lyre.GetComponent<effect>();
@@ -275,9 +278,10 @@ public class DmxTests
         Assert.Equal(-0.2f / Mathf.Tan(15f * Mathf.Deg2Rad), mb.mLight.transform.localPosition.z, 3);
         Assert.Equal(1f, laser.listeMatVolumetric[0].GetFloat("_TypeRendu"));
         Assert.Equal(1, laser.laserRenderer.typeRendu);
+        Assert.Equal(1.2f, givre.scaleFrost, 3);   // frost 20..100 %: 20 % at 0
 
         // wheel turning, gobo shake, zoom / iris / frost pulses: each frame moves on
-        c.Envoyer(0, (15, 255), (16, 255), (19, 100), (20, 255), (60, 0));
+        c.Envoyer(0, (15, 255), (16, 255), (19, 100), (20, 255), (60, 128), (61, 0));
         Assert.Equal(36f / 95f * 100f * 0.1f, cookie.mat.GetVector("_RotationGoboSpeed").x, 3);
         var vus = new List<(float, float, float, float)>();
         for (int i = 0; i < 4; i++)
@@ -289,6 +293,18 @@ public class DmxTests
         Assert.Equal(4, vus.Select(v => v.Item2).Distinct().Count());
         Assert.True(vus.Select(v => v.Item3).Distinct().Count() > 1);
         Assert.Equal(4, vus.Select(v => v.Item4).Distinct().Count());
+        // the zoom pulse between 40 and 10 given in that order (5 degrees a frame) keeps falling from the top
+        Banc.Frames(16);
+        var angles = new List<float>();
+        for (int i = 0; i < 8; i++, EngineLoop.Step()) angles.Add(givre.mLight.spotAngle);
+        Assert.True(angles.Max() >= 35f, string.Join(" ", angles));
+        // released (-1), the frost pulse stops; at the top of its range (period 0) it stays a number
+        givre.GetComponent<Frost>().Modifier(givre.listeChannel[0].listePreset[1], -1);
+        Banc.Frames(2);
+        Assert.Equal(1f, givre.scaleFrost);
+        c.Envoyer(0, (60, 255));
+        Banc.Frames(3);
+        Assert.Equal(1f, givre.scaleFrost);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
     [Fact]
