@@ -67,6 +67,13 @@ public class LaserRendererHD : MonoBehaviour
         Graphics.Blit(image1, textureDyn, mat);
     }
 
+    void OnDestroy()
+    {
+        // The render texture and the material are this object's own.
+        Destroy(textureDyn);
+        Destroy(mat);
+    }
+
     /// <summary>
     /// Only the material is updated here, not the cookie texture, until the next Refresh.
     /// </summary>

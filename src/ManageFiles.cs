@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// One point of a laser logo, with its colour.
@@ -130,9 +131,9 @@ public class PatternManager : MonoBehaviour
                 string p = node.InnerText;
                 string[] arrayStr = p.Split('|');
                 
-                // Expects "x|y|z". float.Parse follows the current culture, and fewer than three
+                // Expects "x|y|z" with dot decimals, whatever the machine's culture; fewer than three
                 // parts throws.
-                logo.AjouterPoint(new Vector3(float.Parse(arrayStr[0]), float.Parse(arrayStr[1]), float.Parse(arrayStr[2])), coulCur);
+                logo.AjouterPoint(new Vector3(float.Parse(arrayStr[0], CultureInfo.InvariantCulture), float.Parse(arrayStr[1], CultureInfo.InvariantCulture), float.Parse(arrayStr[2], CultureInfo.InvariantCulture)), coulCur);
                 break;
 
             default:

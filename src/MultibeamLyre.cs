@@ -325,7 +325,7 @@ public class MultibeamLyre : MonoBehaviour
         {
             // The light texture goes on the second material slot of the spot before cloning, so
             // clones carry it too.
-            spot.GetComponent<Renderer>().materials[1].SetTexture(0, texForLight);
+            spot.GetComponent<Renderer>().materials[1].SetTexture("_MainTex", texForLight);
             for (int i = 1; i < nbColonne; i++)
             {
                 GameObject newSpot = GameObject.Instantiate(spot) as GameObject;
@@ -409,7 +409,7 @@ public class MultibeamLyre : MonoBehaviour
         render.materials[0].shader = mat.shader;
         render.materials[0].CopyPropertiesFromMaterial(mat);
 
-        render.materials[0] = mat;
+        render.material = mat;
         render.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         render.receiveShadows = false;
         

@@ -284,6 +284,13 @@ public class effect : MonoBehaviour {
         if (necessiteRefresh)
             Refresh();
     }
+
+    void OnDestroy()
+    {
+        // The render texture and the material are this fixture's own.
+        Destroy(rt);
+        Destroy(mat);
+    }
     void RGBaleatoire()
     {
         // The method is found by its name string, so renaming modifierRGB breaks this call. It
@@ -301,6 +308,7 @@ public class effect : MonoBehaviour {
         
         Gobos2.SetPixel(posX, posY, colorAleatoire);
         Gobos2.Apply();
+        necessiteRefresh = true;
     }
 
     public void modifierCouleur(int index, Color c)
@@ -310,10 +318,10 @@ public class effect : MonoBehaviour {
         {
             return;
         }
-        // Counts backwards from the last texel. With nbLightX = 6, index 0 gives (5,5) and index 7
-        // gives (4,4).
+        // Counts backwards from the last texel. With 6 columns and 3 rows, index 0 gives (5,2) and
+        // index 7 gives (4,1).
         int posX = ((nbLightX - 1) - index % nbLightX);
-        int posY =   (nbLightX - 1) - index / nbLightX;
+        int posY =   (nbLightY - 1) - index / nbLightX;
         Gobos2.SetPixel(posX, posY, c);
         Gobos2.Apply();
         necessiteRefresh = true;

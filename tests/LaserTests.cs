@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +13,13 @@ public class LaserTests
     [Fact]
     public void EffetsDuLaser()
     {
-        Scene s = Banc.Demarrer();
+        // the triangle logo with dot decimals, loaded on a machine whose decimals are commas
+        string app = Banc.CopieApp(), logos = Path.Combine(app, "System", "Patterns", "logos.xml");
+        File.WriteAllText(logos, File.ReadAllText(logos).Replace("<Points>0|1|0</Points>", "<Points>0.5|1|0</Points>"));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        Scene s;
+        try { s = Banc.Demarrer(app); } finally { CultureInfo.CurrentCulture = culture; }
         DmxTests.Console c = DmxTests.Relier(s);
         Projecteur laser = DmxTests.Patcher(s, DmxTests.Fx("Laser", 0))[0];
         LaserRenderer r = laser.laserRenderer;
@@ -33,6 +41,7 @@ public class LaserTests
         // one colour, the "triangle" logo of logos.xml, zoom pulse, X rolling at the speed channel's 1000, Y/Z back to 0
         c.Envoyer(0, (0, 255), (1, 70), (3, 200), (4, 200), (5, 150), (9, 255));
         LogoLaser triangle = PatternManager.listePattern.Single(p => p.name == "triangle");
+        Assert.Equal(new Vector3(0.5f, 1f, 0f), triangle.listePoints[0].position);
         Assert.Equal(triangle.listePoints, r.listePoints);
         Assert.Equal((Color.green, Color.green), (r.couleur1, r.couleur2));
         Assert.Equal(0f, r.angleY, 2);
@@ -117,6 +126,10 @@ public class LaserTests
         Assert.Equal((4, 3), (e.Gobos2.width, e.Gobos2.height));
         Assert.Equal(256, e.mat.GetTexture("_MainTex").width);
         Assert.Same(e.Gobos2, mb.Quad.GetComponent<Renderer>().materials[0].GetTexture("_MainTex"));
+        // a lamp's colour, counted back from the last lamp: lamp 0 is the top right texel, lamp 5 the second row's third
+        e.modifierCouleur(0, Color.red);
+        e.modifierCouleur(5, Color.blue);
+        Assert.Equal((Color.red, Color.blue), (e.Gobos2.GetPixel(3, 2), e.Gobos2.GetPixel(2, 1)));
 
         // a bar of 6 medium lamps in a row, 23 % apart: 2 frame pieces and 6 lamps merged
         MultibeamLyre mbBarre = barre.GetComponent<MultibeamLyre>();
@@ -124,6 +137,12 @@ public class LaserTests
         Assert.Equal(0.1f + 5 * 0.08f * 1.23f, barre.GetComponent<BoxCollider>().size.x, 3);
         Assert.Equal(0.48f, barre.diametreSortie, 3);
         Assert.Equal((6, 1), (barre.GetComponent<effect>().Gobos2.width, barre.GetComponent<effect>().Gobos2.height));
+        // the bar's light texture (as a prefab carries it) goes to every lamp's main texture, seen before the merge's frame ends
+        Texture2D lumiere = new Texture2D(6, 1);
+        s.patchManager.prefabs.Find(g => g.name == "MH8").GetComponent<MultibeamLyre>().texForLight = lumiere;
+        MultibeamLyre mbBarre2 = s.patchManager.CreerProjecteur(DmxTests.Fx("Barre", 40)).GetComponent<MultibeamLyre>();
+        Assert.Same(lumiere, mbBarre2.listeSpot[5].GetComponent<Renderer>().materials[1].mainTexture);
+        EngineLoop.Step();
 
         // another shape: the spot moves forward, nothing merged
         MultibeamLyre mbAutre = autre.GetComponent<MultibeamLyre>();
