@@ -56,9 +56,9 @@ public class MouvementPan : Effets
     {
         mPreset = preset;
         valeurDmx = adresse;
-        interpoler = false;
         if (mPreset.type == lpPresetType.LP_PR_PAN_INF)
         {
+            interpoler = false;
             angle = GetValeur();
             // nType 1 reverses the direction of the continuous spin.
             if (mPreset.nType == 1)
@@ -186,8 +186,7 @@ public class MouvementPan : Effets
 
     public void centrer()
     {
-        // Reads pivotPan before the null test that follows, so a missing pivot throws here.
-        Vector3 angle = projecteur.pivotPan.transform.localRotation.eulerAngles;
+        Vector3 angle = projecteur.pivotPan ? projecteur.pivotPan.transform.localRotation.eulerAngles : Vector3.zero;
         angle.y = 0;
         Quaternion rotation = Quaternion.Euler(angle);
         if (projecteur.pivotPan)

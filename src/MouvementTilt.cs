@@ -57,7 +57,6 @@ public class MouvementTilt : Effets
     {
         mPreset = preset;
         valeurDmx = adresse;
-        interpoler = false;
         if (mPreset.type == lpPresetType.LP_PR_TILT_INF)
         {
             angle = GetValeur();

@@ -48,6 +48,7 @@ public class RotationX : Effets
 			}
 
 			actif = false;
+			lastValeurIndex = 0;
 			return;
 		}
 		
@@ -66,6 +67,7 @@ public class RotationX : Effets
 		}
 
 		actif = false;
+		lastValeurIndex = 0;
 		//reinit
 		if (projecteur.laserRenderer)
 		{

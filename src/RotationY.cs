@@ -47,6 +47,7 @@ public class RotationY : Effets
 			}
 			
 			actif = false;
+			lastValeurIndex = 0;
 			return;
 		}
 		
@@ -71,6 +72,7 @@ public class RotationY : Effets
 		}
 
 		actif = false;
+		lastValeurIndex = 0;
 	}
 	
 	public void Update()

@@ -46,6 +46,7 @@ public class RotationZ : Effets
 			}
 			
 			actif = false;
+			lastValeurIndex = 0;
 			return;
 		}
 		
@@ -69,6 +70,7 @@ public class RotationZ : Effets
 			projecteur.laserRenderer.reinitZ();
 		}
 		actif = false;
+		lastValeurIndex = 0;
 	}
 	
 	public void Update()

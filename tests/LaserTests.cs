@@ -46,6 +46,26 @@ public class LaserTests
     }
 
     [Fact]
+    public void IndexApresRemiseAZero()
+    {
+        Scene s = Banc.Demarrer();
+        DmxTests.Console c = DmxTests.Relier(s);
+        // each rotation: an index range, then a range of no rotation type that puts the axis back to 0
+        string canaux = string.Concat("XYZ".Select(a => "<Channel nameChannel=\"Rotation" + a + "\" effet=\"Rotation" + a + "\">"
+            + "<Preset type=\"LP_PR_" + a + "_INDEX\" valeurMin=\"0\" valeurMax=\"127\" ParamMin=\"0\" ParamMax=\"360\" /><Preset valeurMin=\"128\" valeurMax=\"255\" /></Channel>"));
+        DmxTests.Profil(s, "Laser3", "typeObjet3D=\"LASER/LASER1.png\" puissanceLampe=\"100\" BeamOpening=\"30\"", canaux);
+        LaserRenderer r = DmxTests.Patcher(s, DmxTests.Fx("Laser3", 0))[0].laserRenderer;
+        float index = 64f / 127f * 360f;
+        // indexed, reset, then the same index again: back at the indexed angle
+        foreach (int v in new[] { 64, 200, 64 })
+            c.Envoyer(0, (0, v), (1, v), (2, v));
+        Assert.Equal(index, r.angleX, 2);
+        Assert.Equal(index, r.angleY, 2);
+        Assert.Equal(index, r.transform.localEulerAngles.z, 2);
+        Assert.Equal(0, EngineLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void LogoOuMotifInconnuSansEffet()
     {
         Scene s = Banc.Demarrer();
