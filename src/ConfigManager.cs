@@ -207,7 +207,7 @@ public class ConfigManager : MonoBehaviour
 		infoGlobal=new Dictionary<string, string>();
 		if (File.Exists(path))
 		{
-			StreamReader sr = new StreamReader(path);
+			using StreamReader sr = new StreamReader(path);
 			String line;
 			while ((line = sr.ReadLine()) != null)
 			{

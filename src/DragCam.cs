@@ -71,7 +71,7 @@ public class DragCam : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
 
     private void SetDraggedPosition(PointerEventData data)
     {
-        if (data.button != PointerEventData.InputButton.Left)
+        if (data.button != PointerEventData.InputButton.Left || data.pointerEnter == null)
             return;
         RectTransform rt = data.pointerEnter.transform as RectTransform;
         Vector3 globalMousePos;

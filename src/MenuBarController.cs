@@ -714,9 +714,7 @@ public class MenuBarController : MonoBehaviour {
             // ".../studio/cn/How to create a stage cn.pdf".
             case 0:  // SCENE
                 if (managerOEM.idOem == IdOEM.OEM_PELBETEC_LIGHTING) {
-                    // This OEM branch climbs two levels from dataPath and ignores the macOS "/.."
-                    // part. Its other cases climb one level and add it.
-                    cheminpdf = Application.dataPath + "/../../Manuals/" + "How to create a stage" + _cn + ".pdf";
+                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + "How to create a stage" + _cn + ".pdf";
                 } else {
                     cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + cn + "/" + lg + "How to create a stage" + _cn + ".pdf";
                 }

@@ -25,8 +25,8 @@ public class MergeMesh : MonoBehaviour {
         while (i < meshFilters.Length)
         {
             combine[i].mesh = meshFilters[i].sharedMesh;
-            // Vertices are baked in world space.
-            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            // Vertices are baked in this object's space, as its own transform draws them.
+            combine[i].transform = transform.localToWorldMatrix.inverse * meshFilters[i].transform.localToWorldMatrix;
             meshFilters[i].gameObject.active = false;
             i++;
         }

@@ -109,6 +109,7 @@ public class ModeManager : MonoBehaviour
         boutonPlay.SetActive(true);
         boutonPause.SetActive(false);
         lesMenus.SetActive(true);
+        if (StopSocket) client.fermerClient();
         RenderSettings.ambientLight = sceneManager.ambientEdit;
         // Projectors are turned off only while DMX addresses are shown, so the labels are not
         // hidden behind beams.

@@ -93,8 +93,8 @@ public class MouseOrbit : MonoBehaviour {
                 // flipped so scrolling forward shrinks the size and zooms in. The wireframe camera
                 // is kept at the same size.
                 float val = -Input.GetAxis("Mouse ScrollWheel") * scrollSpeed * 0.25f;
-                Camera.main.orthographicSize += val;
-                cameraForFilaire.orthographicSize += val;
+                Camera.main.orthographicSize = ZoomLimit(Camera.main.orthographicSize + val, zoomMin, zoomMax);
+                cameraForFilaire.orthographicSize = ZoomLimit(cameraForFilaire.orthographicSize + val, zoomMin, zoomMax);
             }
             else
             {
@@ -187,8 +187,8 @@ public class MouseOrbit : MonoBehaviour {
     {
         if (Camera.main.orthographic)
         {
-            Camera.main.orthographicSize -= val;
-            cameraForFilaire.orthographicSize -= val;
+            Camera.main.orthographicSize = ZoomLimit(Camera.main.orthographicSize - val, zoomMin, zoomMax);
+            cameraForFilaire.orthographicSize = ZoomLimit(cameraForFilaire.orthographicSize - val, zoomMin, zoomMax);
 
         }
         else

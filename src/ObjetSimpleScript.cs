@@ -55,7 +55,7 @@ public class ObjetSimpleScript : MonoBehaviour
 	{
 
 		angleY=vitesseRot*0.05f;
-		cameraPreview.transform.RotateAround(new Vector3(0f, 200f, 0f), Vector3.up, angleY);   
+		cameraPreview.transform.RotateAround(new Vector3(0f, -200f, 0f), Vector3.up, angleY);   
 	}
 
 	public void ReinitCam()

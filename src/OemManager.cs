@@ -117,16 +117,13 @@ public class OEMManager : MonoBehaviour
     {
         if (id != idOem)
         {
-            // Reapplying the same id is skipped; ModifierDefault and ModifierVallatra add listeners
-            // each time, so repeats would stack.
+            // Reapplying the same id is skipped. The old skin's about listener is removed first, as
+            // ModifierDefault and ModifierVallatra each add one.
             idOem = id;
+            buttonAPropos.onClick.RemoveAllListeners();
             ModifierSkin();
         }
     }
-    /// <summary>
-    /// The about button keeps every listener added, so after a skin change both about panels can
-    /// open.
-    /// </summary>
     void ModifierDefault()
     {
         buttonAPropos.onClick.AddListener(delegate { panelAbout.SetActive(true); });

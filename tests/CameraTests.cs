@@ -60,6 +60,14 @@ public class CameraTests
         Banc.Touche(KeyCode.Plus);
         Assert.Equal(taille - 0.35f, s.camera.orthographicSize, 3);
         Assert.Equal(s.camera.orthographicSize, s.cameraFilaire.orthographicSize, 3);
+        // the size stays within zoomMin and zoomMax
+        Molette(1f);
+        Molette(1f);
+        Banc.Touche(KeyCode.Plus);
+        Assert.Equal((1f, 1f), (s.camera.orthographicSize, s.cameraFilaire.orthographicSize));
+        for (int i = 0; i < 9; i++) Molette(-1f);
+        Banc.Touche(KeyCode.Minus);
+        Assert.Equal((20f, 20f), (s.camera.orthographicSize, s.cameraFilaire.orthographicSize));
 
         float y = cam.eulerAngles.y;
         s.mouseOrbit.AutoRotate();

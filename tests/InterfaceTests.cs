@@ -255,6 +255,7 @@ public class InterfaceTests
         Scene s = Banc.Demarrer();
         Mesh cube = s.prefabsPrimitives[0].GetComponent<MeshFilter>().sharedMesh;
         var racine = new GameObject("Decor");
+        racine.transform.position = new Vector3(10, 0, 0);    // away from the origin
         racine.AddComponent<MeshFilter>().sharedMesh = new Mesh();
         racine.AddComponent<MeshRenderer>();
         foreach (float x in new[] { -2f, 3f })
@@ -310,6 +311,11 @@ public class InterfaceTests
         ev.position = new Vector2(700, 300);
         icone.OnDrag(ev);
         Assert.Equal(new Vector2(632, -58), separateur.GetComponent<RectTransform>().anchoredPosition);
+        // over no UI element the copy just moves by the pointer's delta
+        ev.pointerEnter = null;
+        ev.delta = new Vector2(10, 0);
+        icone.OnDrag(ev);
+        Assert.Equal(new Vector2(710, 300), (Vector2)copie.transform.position);
         icone.OnEndDrag(ev);
         EngineLoop.Step();
         Assert.True(copie == null);

@@ -243,7 +243,7 @@ public class MenusTests
         Assert.True(s.menuBar.gaoManuelEn.activeSelf);
         Assert.False(s.menuBar.gaoManuelFr.activeSelf);
         Pdf(() => s.menuBar.afficherManual(2), "/../Manuals/How to assemble trusses.pdf");
-        Pdf(() => s.menuBar.afficherManual(0), "/../../Manuals/How to create a stage.pdf");
+        Pdf(() => s.menuBar.afficherManual(0), "/../Manuals/How to create a stage.pdf");
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 

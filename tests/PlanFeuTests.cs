@@ -139,6 +139,18 @@ public class PlanFeuTests
         s.menuBar.ChangePositionCameraFace();
         Assert.True(com.RectTexte.gameObject.activeSelf && h.panelCot.gameObject.activeSelf);
         Assert.False(d.panelCot.gameObject.activeSelf);
+
+        // read back facing a camera path point squarely: rounding puts the dot product above one
+        o.ajouterCommentaire(Vector3.zero, new Vector3(-70, 5, 0), new Vector2(100, 20), 14, 0, "x");
+        o.ajouterCotation(Vector3.zero, new Vector3(-70, 5, 0), 0, 100);
+        var point = new GameObject("Point").AddComponent<InfosCamera>();
+        point.tr = new TransfoCam { position = new Vector3(0, 2, -8), rotation = Quaternion.Euler(-70, 5, 0) };
+        point.OnPointerClick(Banc.Pointeur(0, 0));
+        Input.SetMouseButton(1, true);
+        EngineLoop.Step();
+        Input.SetMouseButton(1, false);
+        EngineLoop.Step();
+        Assert.True(o.listeCommentaire.Last().RectTexte.gameObject.activeSelf && o.listeCotation.Last().panelCot.gameObject.activeSelf);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
