@@ -2142,6 +2142,7 @@ public class ObjectManager : MonoBehaviour
         int cnt = 1;
 
         List<Vector3> list = new List<Vector3>();
+        List<GameObject> listeGao = new List<GameObject>();
         int index = 0;
         foreach (GameObject g in listeObjetSelected)
         {
@@ -2155,6 +2156,8 @@ public class ObjectManager : MonoBehaviour
                     px = 0.0f;
                     py -= val2;
                 }
+                list.Add(g.transform.position);
+                listeGao.Add(g);
                 g.transform.position = centrePos + new Vector3(px, py, 0.0f);
                 if (resetRotation == true)
                 {
@@ -2177,6 +2180,8 @@ public class ObjectManager : MonoBehaviour
                             px = 0.0f;
                             py -= val2;
                         }
+                        list.Add(gs.gameObject.transform.position);
+                        listeGao.Add(gs.gameObject);
                         gs.gameObject.transform.position = centrePos + new Vector3(px, py, 0.0f);
                         if (resetRotation == true)
                         {
@@ -2191,8 +2196,8 @@ public class ObjectManager : MonoBehaviour
         }
 
         gizmoControl.refreshPositionGizmo();
-        // The list stays empty, so this undo step stores no old positions.
-        AjouterAction(Actions.TypeAction._Translation, list);
+        // The undo step holds each moved object's old position, group children included.
+        AjouterAction(Actions.TypeAction._Translation, list, listeGao);
     }
 
     /// <summary>

@@ -483,9 +483,9 @@ public class ReglageScene : MonoBehaviour
 
 
     /// <summary>
-    /// Displays dim multiplied by coef, but the position and camera height use the scale as it was
-    /// before this call. The overlay cube is then resized to 99% of the new scale so it stays just
-    /// inside the room surfaces.
+    /// Displays dim multiplied by coef; the position and camera height follow the new height. The
+    /// overlay cube is then resized to 99% of the new scale so it stays just inside the room
+    /// surfaces.
     /// </summary>
     public void changeDim(Vector3 dim)
     {
@@ -495,8 +495,8 @@ public class ReglageScene : MonoBehaviour
 
 		if (interieurEnv) {
 			// The cube is raised by half its height so that its floor sits at y = 0.
-			gaoEnv.transform.position = new Vector3 (0, gaoEnv.transform.localScale.y * 0.5f, 0);
-			moveCam.SetHauteurCam(gaoEnv.transform.localScale.y * 0.5f);
+			gaoEnv.transform.position = new Vector3 (0, dim.y * 0.5f, 0);
+			moveCam.SetHauteurCam(dim.y * 0.5f);
 		}
 		else{
 			gaoEnv.transform.position = new Vector3 (0,0,0);
@@ -542,14 +542,15 @@ public class ReglageScene : MonoBehaviour
     public void changeDimensions()
     {
         ModifierSizeGrille();
+        Vector3 ancienneTaille = gaoEnv.transform.localScale;
         gaoEnv.transform.localScale = dimension * 1 / coef;
         if (interieurEnv)
         {
             gaoEnv.transform.position = new Vector3(0, gaoEnv.transform.localScale.y * 0.5f, 0);
             moveCam.SetHauteurCam(gaoEnv.transform.localScale.y * 0.5f);
         }
-        // The recorded value is the new dimension, not the previous one.
-        AjouterAction(Actions.TypeAction._Scale, dimension);
+        // The recorded value is the previous scale, which undo puts back.
+        AjouterAction(Actions.TypeAction._Scale, ancienneTaille);
         cubeChiffre.transform.localScale = gaoEnv.transform.localScale * 0.99f;
         cubeChiffre.transform.localPosition = gaoEnv.transform.localPosition;
         ConfigManager.modifierScene();
@@ -1254,6 +1255,8 @@ public class ReglageScene : MonoBehaviour
         a.listeObjet.Add(gaoEnv);
         a.typeAction = typ;
         a.position = valeur;
+        // Undo of a size step reads the scale from listeTransformPos.
+        a.listeTransformPos.Add(valeur);
 
         ActionManager.Actionner(a);
     }

@@ -244,7 +244,7 @@ public class TreeViewManager : MonoBehaviour
         Debug.Log(" nb nodes : "+nodes.Count);
         for(int i=0;i<nodes.Count;i++)
         {
-            Debug.Log(" fils " + i + " :" + nodes[i].Nodes.Count + "");
+            Debug.Log(" fils " + i + " :" + (nodes[i].Nodes == null ? 0 : nodes[i].Nodes.Count) + "");
         }
     }
     /// <summary>
@@ -329,9 +329,11 @@ public class TreeViewManager : MonoBehaviour
     [ContextMenu("Degrouper")]
     public void Degrouper(TreeNode<TreeViewItem> node)
     {
-        for (int i = 0; i < node.Nodes.Count; i++)
+        // The child rows themselves move to the group's parent, so they keep their objects' links and
+        // their own children.
+        foreach (TreeNode<TreeViewItem> fils in node.Nodes.ToArray())
         {
-            AddNode(node.Nodes[i].Item.Name, node.Nodes[i].Item.Icon, node.Nodes[i].Item.Target);
+            fils.Parent = node.Parent;
         }
         RemoveNode(node);
     }

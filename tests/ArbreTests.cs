@@ -229,6 +229,7 @@ public class ArbreTests
         to.Tree.Select(to.Tree.Nodes[0]);
         w.GrouperDegouper();
         Assert.Equal(new[] { a, b }, Cibles(to.Tree.Nodes));
+        Assert.Same(Ligne(to, a), a.GetComponent<GizmoSelect>().targetUI);   // the object keeps its row
 
         // on top-level rows it adds a new group row
         to.Tree.Select(to.Tree.Nodes[0]);

@@ -75,6 +75,9 @@ public class EnvironnementTests
         Assert.Equal(3f, s.cube.transform.position.y, 3);
         Assert.Equal(3f, s.cibleCamera.transform.position.y, 3);
         Proche(new Vector3(12.5f, 6, 20) * 0.99f, s.cubeChiffre.transform.localScale);
+        // a whole size (as a scene file gives it): floor at y = 0, camera at half the new height
+        r.changeDim(new Vector3(10, 4, 10));
+        Assert.Equal((2f, 2f), (s.cube.transform.position.y, s.cibleCamera.transform.position.y));
 
         // all three at once (the fields' confirm)
         r.inputX.text = "10";
@@ -274,11 +277,10 @@ public class EnvironnementTests
         Actions a = ActionManager.listeActions.Last();
         Assert.Equal(Actions.TypeAction._Scale, a.typeAction);
         Assert.Same(s.cube, a.listeObjet[0]);
-        // the size record holds the new size: undoing it takes it off the list and leaves the room as it is
-        Assert.Equal(new Vector3(15, 8, 20), a.position);
+        // the size record holds the size before: undoing it puts the room back to it
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
         Assert.Equal(n, ActionManager.listeActions.Count);
-        Assert.Equal(15f, s.cube.transform.localScale.x, 3);
+        Assert.Equal(new Vector3(20, 8, 20), s.cube.transform.localScale);
 
         BoutonTexture(r.infosSol, 1).onClick.Invoke();
         s.importGeneric.importer(Png(s));

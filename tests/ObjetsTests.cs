@@ -341,11 +341,14 @@ public class ObjetsTests
         Assert.Equal(Quaternion.identity, c[1].transform.rotation);
 
         // a plain grid: 2 columns, the third object opens a second row
+        Vector3[] avant = c.Select(g => g.transform.position).ToArray();
         ToutPrendre(s);
         om.positionnerMatrix(1.5f, 2, 2, 1);
         Assert.Equal(1.5f, c[1].transform.position.x - c[0].transform.position.x, 3);
         Assert.Equal(c[0].transform.position.x, c[2].transform.position.x, 3);
         Assert.Equal(-2f, c[2].transform.position.y - c[0].transform.position.y, 3);
+        Banc.Touche(KeyCode.Z, KeyCode.LeftControl);   // undone, each object is back in place
+        Assert.Equal(avant, c.Select(g => g.transform.position));
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
