@@ -61,7 +61,13 @@ public class Actions
                 }
                 break;
             case TypeAction._Scale:
-                // The environment record keeps only the new size (listeTransformPos empty): nothing to restore.
+                // The room's record comes from ReglageScene, which also puts back its place, the camera height and the fields.
+                if (comp is ReglageScene reglage)
+                {
+                    reglage.changeDim(listeTransformPos[0]);
+                    reglage.dimension = reglage.coef * listeTransformPos[0];
+                    break;
+                }
                 for (int i = 0; i < listeObjet.Count && i < listeTransformPos.Count; i++)
                 {
                     Transform t = listeObjet[i].transform;

@@ -1257,6 +1257,7 @@ public class ReglageScene : MonoBehaviour
         a.position = valeur;
         // Undo of a size step reads the scale from listeTransformPos.
         a.listeTransformPos.Add(valeur);
+        a.comp = this;
 
         ActionManager.Actionner(a);
     }

@@ -413,9 +413,6 @@ public class SceneManager : MonoBehaviour
         SceneUnitee(f.metrique);
         ConvertisseurManager.unitee = f.metrique ? ConvertisseurManager.TypeUnitee._Metrique : ConvertisseurManager.TypeUnitee._Pieds;
         sceneReg.ModifierUnitee();
-        // changeDim places the room with the scale it had before the call, so the second call
-        // puts it on its new height.
-        sceneReg.changeDim(f.taille);
         sceneReg.changeDim(f.taille);
         sceneReg.dimension = sceneReg.coef * f.taille;
         sceneReg.ModifierSizeGrille();

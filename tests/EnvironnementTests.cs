@@ -273,14 +273,17 @@ public class EnvironnementTests
         Scene s = Banc.Demarrer();
         ReglageScene r = s.reglage;
         int n = ActionManager.listeActions.Count;
-        Banc.Saisir(r.inputX, "15");
+        Banc.Saisir(r.inputY, "15");
         Actions a = ActionManager.listeActions.Last();
         Assert.Equal(Actions.TypeAction._Scale, a.typeAction);
         Assert.Same(s.cube, a.listeObjet[0]);
-        // the size record holds the size before: undoing it puts the room back to it
+        // the size record holds the size before: undoing it puts the room, its floor and its field back
         Banc.Touche(KeyCode.Z, KeyCode.LeftControl);
         Assert.Equal(n, ActionManager.listeActions.Count);
         Assert.Equal(new Vector3(20, 8, 20), s.cube.transform.localScale);
+        Assert.Equal(4, s.cube.transform.position.y);
+        Assert.Equal(r.coef * 8, r.dimension.y);
+        Assert.Equal("8.00", r.inputY.text);
 
         BoutonTexture(r.infosSol, 1).onClick.Invoke();
         s.importGeneric.importer(Png(s));
