@@ -61,11 +61,12 @@ public class Actions
                 }
                 break;
             case TypeAction._Scale:
-                // The room's record comes from ReglageScene, which also puts back its place, the camera height and the fields.
+                // The room's record comes from ReglageScene, which also puts back its place, the camera height, the fields and the grid.
                 if (comp is ReglageScene reglage)
                 {
                     reglage.changeDim(listeTransformPos[0]);
                     reglage.dimension = reglage.coef * listeTransformPos[0];
+                    reglage.ModifierSizeGrille();
                     break;
                 }
                 for (int i = 0; i < listeObjet.Count && i < listeTransformPos.Count; i++)

@@ -158,7 +158,13 @@ public class ObjetSimpleScript : MonoBehaviour
 	public void Detruire()
 	{
 		if (theGameObject != null)
+		{
+			// The copies modifierAlpha gave the preview are not freed with it.
+			foreach (MeshRenderer mr in theGameObject.GetComponentsInChildren<MeshRenderer>())
+				foreach (Material m in mr.sharedMaterials)
+					Destroy(m);
 			Destroy(theGameObject);
+		}
 	}
 
 	

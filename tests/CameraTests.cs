@@ -63,6 +63,7 @@ public class CameraTests
         // the size stays within zoomMin and zoomMax
         Molette(1f);
         Molette(1f);
+        Assert.Equal(1f, s.camera.orthographicSize);
         Banc.Touche(KeyCode.Plus);
         Assert.Equal((1f, 1f), (s.camera.orthographicSize, s.cameraFilaire.orthographicSize));
         for (int i = 0; i < 9; i++) Molette(-1f);

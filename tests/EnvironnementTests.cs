@@ -284,6 +284,7 @@ public class EnvironnementTests
         Assert.Equal(4, s.cube.transform.position.y);
         Assert.Equal(r.coef * 8, r.dimension.y);
         Assert.Equal("8.00", r.inputY.text);
+        Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
 
         BoutonTexture(r.infosSol, 1).onClick.Invoke();
         s.importGeneric.importer(Png(s));
