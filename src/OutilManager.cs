@@ -576,7 +576,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 			// This is the angle between the item's facing direction and the camera's. A dot
 			// product of 0.999 gives about 2.6 degrees, which is shown with the default limit of
 			// 5.
-			float phi = Mathf.Rad2Deg*Mathf.Acos(Mathf.Clamp(Vector3.Dot(c.RectTexte.forward,Camera.main.transform.forward),-1f,1f));
+			float phi = Vector3.Angle(c.RectTexte.forward,Camera.main.transform.forward);
 
 			if( phi<angleVisible && !forcing)
 			{
@@ -595,7 +595,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 		foreach(Cotation c in listeCotation)
 		{
 
-			float phi = Mathf.Rad2Deg*Mathf.Acos(Mathf.Clamp(Vector3.Dot(c.panelCot.forward,Camera.main.transform.forward),-1f,1f));
+			float phi = Vector3.Angle(c.panelCot.forward,Camera.main.transform.forward);
 
 			if( phi<angleVisible && !forcing)
 			{
