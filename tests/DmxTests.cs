@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: DMX from the control program drives the fixtures.</summary>
+/// <summary>DMX from the control program drives the fixtures.</summary>
 public class DmxTests
 {
     /// <summary>The control program's side of the link: a listener the simulator connects to.</summary>

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9: scene and patch files, settings file, quit guard, status bar.</summary>
+/// <summary>Scene and patch files, settings file, quit guard, status bar.</summary>
 public class FichiersTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 12: lasers and multi-beam fixtures.</summary>
+/// <summary>Lasers and multi-beam fixtures.</summary>
 public class LaserTests
 {
     // The shipped laser profile, from its start address: 0 dimmer, 1 colour, 2 ILDA pattern, 3 logo, 4 zoom,

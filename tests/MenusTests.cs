@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 10: menus, manuals, languages, partner branding, units, global services.</summary>
+/// <summary>Menus, manuals, languages, partner branding, units, global services.</summary>
 public class MenusTests
 {
     static float Y(Component c) => c.GetComponent<RectTransform>().anchoredPosition.y;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>Issue 10: the light-plot (2D) mode, its info panel, comments and dimension lines.</summary>
+/// <summary>The light-plot (2D) mode, its info panel, comments and dimension lines.</summary>
 public class PlanFeuTests
 {
     static Shader[] Shaders(GameObject g)

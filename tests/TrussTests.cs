@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 13: truss pieces added, shown in truss mode, deleted or undone, saved and reopened.</summary>
+/// <summary>Truss pieces added, shown in truss mode, deleted or undone, saved and reopened.</summary>
 public class TrussTests
 {
     /// <summary>What the truss panel does for a piece: a named copy of the prefab under LesObjets, then ImporterTruss.</summary>
