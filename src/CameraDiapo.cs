@@ -55,10 +55,8 @@ public class CameraDiapo : MonoBehaviour {
         cam.Render();
         RenderTexture.active = diapoRender;
         
-        int inverseY = indice * 128;
-
         // The x offset (indice*128) places each frame in its own column of the strip.
-        screenShotForCapture.ReadPixels(new Rect(0, 0, resWidth, resHeight), inverseY, 0);
+        screenShotForCapture.ReadPixels(new Rect(0, 0, resWidth, resHeight), indice * 128, 0);
         cam.targetTexture = null;
         RenderTexture.active = null;
         Destroy(diapoRender);

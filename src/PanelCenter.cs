@@ -21,7 +21,6 @@ public class PanelCenter : MonoBehaviour {
 	{
 		float  newX = Screen.width*0.5f;
 		float  newY = rect.anchoredPosition.y;
-		Vector2 vnew = new Vector2(newX,newY);
-		rect.anchoredPosition =vnew;
+		rect.anchoredPosition =new Vector2(newX,newY);
 	}
 }
