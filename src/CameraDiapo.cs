@@ -33,7 +33,7 @@ public class CameraDiapo : MonoBehaviour {
         // giving 0 to 336°, an even 360° spread.
         for (int i = 0; i < nbImages  - 1; i++)
         {
-            cam.transform.RotateAround(new Vector3(0, 0, 0), new Vector3(0, 1, 0), angle);
+            cam.transform.RotateAround(Vector3.zero, Vector3.up, angle);
             capturerDiapo2();
             angle = 24;
             Debug.Log(" capturation de  l'angle : "+angle);
