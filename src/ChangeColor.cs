@@ -33,23 +33,23 @@ public class ChangeColor : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void OnValueChanged(float value, int channel)
     {
-        Color cc = Color.white;
+        Color color = Color.white;
         if(GetComponent<Renderer>() != null)
         {
-            cc = GetComponent<Renderer>().material.color;
+            color = GetComponent<Renderer>().material.color;
         }
         else if(GetComponent<Light>() != null)
         {
-            cc = GetComponent<Light>().color;
+            color = GetComponent<Light>().color;
         }
-        cc[channel] = value;
+        color[channel] = value;
         if (GetComponent<Renderer>() != null)
         {
-            GetComponent<Renderer>().material.color = cc;
+            GetComponent<Renderer>().material.color = color;
         }
         else if (GetComponent<Light>() != null)
         {
-            GetComponent<Light>().color = cc;
+            GetComponent<Light>().color = color;
         }
     }
 
