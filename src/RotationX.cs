@@ -103,7 +103,7 @@ public class RotationX : Effets
 		var valMin = (((float)(mPreset.ParamMin)) * 0.1f);
 		var valMax = (((float)(mPreset.ParamMax)) * 0.1f);
 		
-		HzCurrent = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
+		HzCurrent = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
 		
 		// Any nType other than 0 or 1 keeps the previous direction.
 		if (mPreset.nType == 0) sens = 1f;
@@ -132,7 +132,7 @@ public class RotationX : Effets
 	{
 		// Unlike the rolling mode, there is no ParamMin offset. Only the change since the last
 		// call is applied, and a mapped value of 0 resets the shape instead.
-		var valeur = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
+		var valeur = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
 		
 		if (valeur != 0)
 		{

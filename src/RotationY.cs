@@ -100,7 +100,7 @@ public class RotationY : Effets
 		var valMin = (((float)(mPreset.ParamMin)) * 0.1f);
 		var valMax = (((float)(mPreset.ParamMax)) * 0.1f);
 		
-		HzCurrent = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
+		HzCurrent = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
 		
 		if (mPreset.nType == 0) sens = 1f;
 		if (mPreset.nType == 1) sens = -1f;
@@ -127,7 +127,7 @@ public class RotationY : Effets
 	{
 		// Applies only the change since the last index value. Unlike X, a value of 0 does not
 		// reset; the delta is applied instead.
-		var valeur = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
+		var valeur = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
 	
 			if (projecteur.laserRenderer)
 			{

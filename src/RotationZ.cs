@@ -99,7 +99,7 @@ public class RotationZ : Effets
 		var valMin = (((float)(mPreset.ParamMin)) * 0.1f);
 		var valMax = (((float)(mPreset.ParamMax)) * 0.1f);
 		
-		HzCurrent = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
+		HzCurrent = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (valMax - valMin) + valMin;
 		
 		if (mPreset.nType == 0) sens = 1f;
 		if (mPreset.nType == 1) sens = -1f;
@@ -126,7 +126,7 @@ public class RotationZ : Effets
 	{
 		// Applies the change since the previous index value, so repeating the same value does not
 		// rotate further.
-		var valeur = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
+		var valeur = ((valeurDmx - mPreset.valeurMin) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * ((float)(mPreset.ParamMax - mPreset.ParamMin));
 		
 		if (projecteur.laserRenderer)
 		{
