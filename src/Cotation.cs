@@ -65,8 +65,7 @@ public class Cotation : Outils2D
         {
             if (ConvertisseurManager.unitee == ConvertisseurManager.TypeUnitee._Metrique)
             {
-                float value2 = (float)value * 0.01f;
-                valeurText.text = value2 + " m ";
+                valeurText.text = value * 0.01f + " m ";
             }
             else
             {

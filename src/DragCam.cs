@@ -41,7 +41,7 @@ public class DragCam : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         m_DraggingIcon = GameObject.Instantiate(this.gameObject);
         m_DraggingIcon.transform.SetParent(canvas.transform, false);
         m_DraggingIcon.transform.SetAsLastSibling();
-        var image = m_DraggingIcon.AddComponent<IgnoreRaycast>();
+        m_DraggingIcon.AddComponent<IgnoreRaycast>();
 
         mRectTransform = m_DraggingIcon.GetComponent<RectTransform>();
         // Read after the reparent. Because SetParent was given false, this is the copy's original

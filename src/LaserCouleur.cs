@@ -52,8 +52,7 @@ public class LaserCouleur : Effets
         {
             // Maps the channel value onto [LevelMin, LevelMax]. With no preset the result is
             // value/255, so 255 gives 1.
-            var valeur = (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (mPreset.LevelMax - mPreset.LevelMin) + mPreset.LevelMin;
-            return valeur;
+            return (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (mPreset.LevelMax - mPreset.LevelMin) + mPreset.LevelMin;
         }
         return (((float)valeurDmx) / 255f);
     }
