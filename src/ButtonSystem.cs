@@ -53,7 +53,7 @@ public class ButtonSystem : MonoBehaviour {
     /// Works before Awake because it creates the list and finds the ScrollRect itself. It only
     /// grows the height, so call resize to apply it. For example, 20 buttons at 100 give 2000.
     /// </summary>
-    public void AddButton(Button bb)
+    public void AddButton(Button button)
     {
         targetHeight += baseButtonHeight;
         if(buttons == null)
@@ -61,7 +61,7 @@ public class ButtonSystem : MonoBehaviour {
             buttons = new List<Button>();
             container = GetComponent<ScrollRect>();
         }
-        buttons.Add(bb);
+        buttons.Add(button);
     }
 
     public void resize()

@@ -16,10 +16,10 @@ public class Cotation : Outils2D
 
     }
 
-    public void init(GameObject gao, GameObject prefab)
+    public void init(GameObject parent, GameObject prefab)
     {
         myCotation = Instantiate(prefab);
-        myCotation.transform.SetParent(gao.transform);
+        myCotation.transform.SetParent(parent.transform);
 
         StructCotation strCot = myCotation.GetComponent<StructCotation>();
         panelCot = strCot.rectTexte;
