@@ -16,10 +16,10 @@ public class Cotation : Outils2D
 
     }
 
-    public void init(GameObject gao, GameObject prefab)
+    public void init(GameObject parent, GameObject prefab)
     {
         myCotation = Instantiate(prefab);
-        myCotation.transform.SetParent(gao.transform);
+        myCotation.transform.SetParent(parent.transform);
 
         StructCotation strCot = myCotation.GetComponent<StructCotation>();
         panelCot = strCot.rectTexte;
@@ -65,8 +65,7 @@ public class Cotation : Outils2D
         {
             if (ConvertisseurManager.unitee == ConvertisseurManager.TypeUnitee._Metrique)
             {
-                float value2 = (float)value * 0.01f;
-                valeurText.text = value2 + " m ";
+                valeurText.text = value * 0.01f + " m ";
             }
             else
             {
