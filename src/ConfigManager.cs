@@ -213,17 +213,17 @@ public class ConfigManager : MonoBehaviour
 			{
 				// Each line is key:value split on the first colon only; the remaining pieces are
 				// rejoined so values may contain colons. A line without a colon throws on
-				// data2[1], and a repeated key throws on Add.
-				string[] data2=line.Split(':');
-				string data=data2[1];
-				if (data2.Length>2)
+				// morceaux[1], and a repeated key throws on Add.
+				string[] morceaux=line.Split(':');
+				string valeur=morceaux[1];
+				if (morceaux.Length>2)
 				{
-					for (int i = 2; i < data2.Length; i++)
+					for (int i = 2; i < morceaux.Length; i++)
 					{
-						data+=":"+data2[i];
+						valeur+=":"+morceaux[i];
 					}
 				}
-				infoGlobal.Add(data2[0],data);
+				infoGlobal.Add(morceaux[0],valeur);
 			}
 			// si il manque des purametre je les recupere 
 			if(!infoGlobal.ContainsKey("epingle"))
@@ -308,12 +308,12 @@ public class ConfigManager : MonoBehaviour
 		String line;
 		while ((line = sr.ReadLine()) != null)
 		{
-			string[] data2=line.Split('=');
-			if(data2.Length>1)
+			string[] morceaux=line.Split('=');
+			if(morceaux.Length>1)
 			{
-				if (data2[0]=="Language")
+				if (morceaux[0]=="Language")
 				{
-					langManager.ChangeLangue(langManager.getType(int.Parse(data2[1])));
+					langManager.ChangeLangue(langManager.getType(int.Parse(morceaux[1])));
 				}
 			}
 		}
@@ -581,11 +581,11 @@ public class ConfigManager : MonoBehaviour
 				posY=	int.Parse(infoGlobal["posY"]);
 			}
 
-			int sizeXX= int.Parse(infoGlobal["resolutionX"]);
-			int sizeYY= int.Parse(infoGlobal["resolutionY"]);
+			int sizeX= int.Parse(infoGlobal["resolutionX"]);
+			int sizeY= int.Parse(infoGlobal["resolutionY"]);
 			// window is checked again because it may be cleared during the wait.
 			if(window)
-				window.SetPosition(posX,posY,sizeXX,sizeYY);
+				window.SetPosition(posX,posY,sizeX,sizeY);
 		}
 		yield return null;
 	}
