@@ -203,7 +203,7 @@ public class ConfigManager : MonoBehaviour
 			masterpath="/..";
 		// The INI sits one folder above the data folder; on macOS the extra "/.." climbs out of
 		// the app bundle as well.
-		string path = String.Empty + Application.dataPath + masterpath + "/../3D.ini";
+		string path = Application.dataPath + masterpath + "/../3D.ini";
 		infoGlobal=new Dictionary<string, string>();
 		if (File.Exists(path))
 		{
@@ -304,7 +304,7 @@ public class ConfigManager : MonoBehaviour
 
 	void loadFileIni(string path)
 	{
-		StreamReader sr = new StreamReader(String.Empty  + path);
+		StreamReader sr = new StreamReader(path);
 		String line;
 		while ((line = sr.ReadLine()) != null)
 		{
@@ -328,7 +328,7 @@ public class ConfigManager : MonoBehaviour
 		string masterpath=String.Empty;
 		if(Application.platform==RuntimePlatform.OSXPlayer)
 			masterpath="/..";
-		string path = String.Empty + Application.dataPath + masterpath + "/../3D.ini";
+		string path = Application.dataPath + masterpath + "/../3D.ini";
 		infoGlobal["transparence"]=transparence.isOn.ToString();
 
 		// An unnamed scene falls back to the last saved name so the next launch can still reopen
