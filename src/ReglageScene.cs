@@ -253,24 +253,24 @@ public class ReglageScene : MonoBehaviour
         
 
 
-        Color tmpc = new Color(1, 1, 1, 1);
+        Color blanc = new Color(1, 1, 1, 1);
 
 
-        solchiffre.SetColor("_Color", tmpc);
-        plafondchiffre.SetColor("_Color", tmpc);
-        murGauchechiffre.SetColor("_Color", tmpc);
-        murDroitchiffre.SetColor("_Color", tmpc);
-        fondchiffre.SetColor("_Color", tmpc);
-        facechiffre.SetColor("_Color", tmpc);
+        solchiffre.SetColor("_Color", blanc);
+        plafondchiffre.SetColor("_Color", blanc);
+        murGauchechiffre.SetColor("_Color", blanc);
+        murDroitchiffre.SetColor("_Color", blanc);
+        fondchiffre.SetColor("_Color", blanc);
+        facechiffre.SetColor("_Color", blanc);
 
-        Vector2 tmpv = new Vector2(1, 1);
+        Vector2 echelleUV = new Vector2(1, 1);
 
-        sol.mainTextureScale = tmpv;
-        plafond.mainTextureScale = tmpv;
-        murGauche.mainTextureScale = tmpv;
-        murDroit.mainTextureScale = tmpv;
-        fond.mainTextureScale = tmpv;
-        face.mainTextureScale = tmpv;
+        sol.mainTextureScale = echelleUV;
+        plafond.mainTextureScale = echelleUV;
+        murGauche.mainTextureScale = echelleUV;
+        murDroit.mainTextureScale = echelleUV;
+        fond.mainTextureScale = echelleUV;
+        face.mainTextureScale = echelleUV;
         
 
         sol.shader = shaderDiffuse;
@@ -648,22 +648,22 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         Vector3 v = new Vector3();
-        bool val1 = float.TryParse(inputX.text, out v.x);
-        if (!val1)
+        bool xValide = float.TryParse(inputX.text, out v.x);
+        if (!xValide)
         {
             Debug.Log("inputX n'est pas un float : " + inputX.text);
         }
-        bool val2 = float.TryParse(inputY.text, out v.y);
-        if (!val2)
+        bool yValide = float.TryParse(inputY.text, out v.y);
+        if (!yValide)
         {
             Debug.Log("inputY n'est pas un float : " + inputY.text);
         }
-        bool val3 = float.TryParse(inputZ.text, out v.z);
-        if (!val3)
+        bool zValide = float.TryParse(inputZ.text, out v.z);
+        if (!zValide)
         {
             Debug.Log("inputZ n'est pas un float : " + inputZ.text);
         }
-        if (val1 && val2 && val3)
+        if (xValide && yValide && zValide)
         {
             
             dimension = ConvertisseurManager.Convert(v);
@@ -723,26 +723,26 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void retirerTexture(string name)
     {
-        Color cTmp = new Color(1, 1, 1, 1);
+        Color blanc = new Color(1, 1, 1, 1);
         switch (name)
         {
             case "Sol":
-                solchiffre.SetColor("_Color", cTmp);
+                solchiffre.SetColor("_Color", blanc);
                 break;
             case "Plafond":
-                plafondchiffre.SetColor("_Color", cTmp);
+                plafondchiffre.SetColor("_Color", blanc);
                 break;
             case "Gauche":
-                murGauchechiffre.SetColor("_Color", cTmp);
+                murGauchechiffre.SetColor("_Color", blanc);
                 break;
             case "Droit":
-                murDroitchiffre.SetColor("_Color", cTmp);
+                murDroitchiffre.SetColor("_Color", blanc);
                 break;
             case "Fond":
-                fondchiffre.SetColor("_Color", cTmp);
+                fondchiffre.SetColor("_Color", blanc);
                 break;
             case "Face":
-                facechiffre.SetColor("_Color", cTmp);
+                facechiffre.SetColor("_Color", blanc);
                 break;
             default:
                 break;
@@ -756,18 +756,18 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void cacherChiffre(string name)
     {
-        Color cTmp = new Color(0, 0, 0, 0);
-        Color cTmp2 = new Color(1, 1, 1, 0);
-        Color cTmp3 = new Color(1,1,1,1);
+        Color invisible = new Color(0, 0, 0, 0);
+        Color blancSansTeinte = new Color(1, 1, 1, 0);
+        Color blanc = new Color(1,1,1,1);
 
         switch (name)
         {
             case "Sol":
                 if (firstSol)
                 {
-                    solchiffre.SetColor("_Color", cTmp);
-                    sol.SetColor("_Color", cTmp2);
-                    infosSol.couleur.GetComponent<Image>().color = cTmp3;
+                    solchiffre.SetColor("_Color", invisible);
+                    sol.SetColor("_Color", blancSansTeinte);
+                    infosSol.couleur.GetComponent<Image>().color = blanc;
 
                     firstSol = false;
                 }
@@ -775,9 +775,9 @@ public class ReglageScene : MonoBehaviour
             case "Plafond":
                 if (firstPlafond)
                 {
-                    plafondchiffre.SetColor("_Color", cTmp);
-                    plafond.SetColor("_Color", cTmp2);
-                    infosPlafond.couleur.GetComponent<Image>().color = cTmp3;
+                    plafondchiffre.SetColor("_Color", invisible);
+                    plafond.SetColor("_Color", blancSansTeinte);
+                    infosPlafond.couleur.GetComponent<Image>().color = blanc;
 
                     firstPlafond = false;
 
@@ -786,9 +786,9 @@ public class ReglageScene : MonoBehaviour
             case "Gauche":
                 if (firstGauche)
                 { 
-                    murGauchechiffre.SetColor("_Color", cTmp); 
-                    murGauche.SetColor("_Color", cTmp2);
-                    infosGauche.couleur.GetComponent<Image>().color = cTmp3;
+                    murGauchechiffre.SetColor("_Color", invisible); 
+                    murGauche.SetColor("_Color", blancSansTeinte);
+                    infosGauche.couleur.GetComponent<Image>().color = blanc;
 
                     firstGauche = false;
                 }
@@ -796,9 +796,9 @@ public class ReglageScene : MonoBehaviour
             case "Droit":
                 if (firstDroite)
                 {
-                    murDroitchiffre.SetColor("_Color", cTmp); 
-                    murDroit.SetColor("_Color", cTmp2);
-                    infosDroit.couleur.GetComponent<Image>().color = cTmp3;
+                    murDroitchiffre.SetColor("_Color", invisible); 
+                    murDroit.SetColor("_Color", blancSansTeinte);
+                    infosDroit.couleur.GetComponent<Image>().color = blanc;
 
                     firstDroite = false;
                 }
@@ -806,9 +806,9 @@ public class ReglageScene : MonoBehaviour
             case "Fond":
                 if (firstFond)
                 { 
-                    fondchiffre.SetColor("_Color", cTmp);
-                    fond.SetColor("_Color", cTmp2);
-                    infosFond.couleur.GetComponent<Image>().color = cTmp3;
+                    fondchiffre.SetColor("_Color", invisible);
+                    fond.SetColor("_Color", blancSansTeinte);
+                    infosFond.couleur.GetComponent<Image>().color = blanc;
 
                     firstFond = false;
                 }
@@ -816,9 +816,9 @@ public class ReglageScene : MonoBehaviour
             case "Face":
                 if (firstFace)
                 {
-                    facechiffre.SetColor("_Color", cTmp);
-                    face.SetColor("_Color", cTmp2);
-                    infosFace.couleur.GetComponent<Image>().color = cTmp3;
+                    facechiffre.SetColor("_Color", invisible);
+                    face.SetColor("_Color", blancSansTeinte);
+                    infosFace.couleur.GetComponent<Image>().color = blanc;
 
                     firstFace = false;
                 }
@@ -1338,9 +1338,9 @@ public class ReglageScene : MonoBehaviour
     {
     }
 
-    public void ModifierPrecisionGrille(float val)
+    public void ModifierPrecisionGrille(float precision)
     {
-        grille.modifierPrecision(val);
+        grille.modifierPrecision(precision);
         grille.modifierSizeUV(dimension);
     }
 
