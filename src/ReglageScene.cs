@@ -543,7 +543,7 @@ public class ReglageScene : MonoBehaviour
     {
         ModifierSizeGrille();
         Vector3 ancienneTaille = gaoEnv.transform.localScale;
-        gaoEnv.transform.localScale = dimension * 1 / coef;
+        gaoEnv.transform.localScale = dimension / coef;
         if (interieurEnv)
         {
             gaoEnv.transform.position = new Vector3(0, gaoEnv.transform.localScale.y * 0.5f, 0);
@@ -578,8 +578,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float xa;
-        bool val1 = float.TryParse(x, out xa);
-        if (val1)
+        if (float.TryParse(x, out xa))
         {
             dimension.x = ConvertisseurManager.Convert(xa);
             changeDimensions();
@@ -603,8 +602,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float ya;
-        bool val2 = float.TryParse(y, out ya);
-        if (val2)
+        if (float.TryParse(y, out ya))
         {
             dimension.y = ConvertisseurManager.Convert(ya);
             changeDimensions();
@@ -627,8 +625,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float za;
-        bool val3 = float.TryParse(z, out za);
-        if (val3)
+        if (float.TryParse(z, out za))
         {
             dimension.z = ConvertisseurManager.Convert(za);
             changeDimensions();
@@ -908,119 +905,103 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVSolX(string value)
     {
         float v =0;
-        bool val = float.TryParse(value,out v);
-        if (!val)
+        if (!float.TryParse(value,out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, sol.mainTextureScale, sol);
 
-        Vector2 vTmp = new Vector2(v, sol.mainTextureScale.y);
-        sol.mainTextureScale = vTmp;
+        sol.mainTextureScale = new Vector2(v, sol.mainTextureScale.y);
         ConfigManager.modifierScene();
     }
     public void modifierUVSolY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, sol.mainTextureScale, sol);
 
-        Vector2 vTmp = new Vector2(sol.mainTextureScale.x, v);
-        sol.mainTextureScale = vTmp;
+        sol.mainTextureScale = new Vector2(sol.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVPlafondX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, plafond.mainTextureScale, plafond);
 
-        Vector2 vTmp = new Vector2(v, plafond.mainTextureScale.y);
-        plafond.mainTextureScale = vTmp;
+        plafond.mainTextureScale = new Vector2(v, plafond.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVPlafondY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, plafond.mainTextureScale, plafond);
 
-        Vector2 vTmp = new Vector2(plafond.mainTextureScale.x, v);
-        plafond.mainTextureScale = vTmp;
+        plafond.mainTextureScale = new Vector2(plafond.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFondX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, fond.mainTextureScale, fond);
 
-        Vector2 vTmp = new Vector2(v, fond.mainTextureScale.y);
-        fond.mainTextureScale = vTmp;
+        fond.mainTextureScale = new Vector2(v, fond.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFondY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, fond.mainTextureScale, fond);
 
-        Vector2 vTmp = new Vector2(fond.mainTextureScale.x, v);
-        fond.mainTextureScale = vTmp;
+        fond.mainTextureScale = new Vector2(fond.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFaceX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, face.mainTextureScale, face);
 
-        Vector2 vTmp = new Vector2(v, face.mainTextureScale.y);
-        face.mainTextureScale = vTmp;
+        face.mainTextureScale = new Vector2(v, face.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFaceY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, face.mainTextureScale, face);
 
-        Vector2 vTmp = new Vector2(face.mainTextureScale.x, v);
-        face.mainTextureScale = vTmp;
+        face.mainTextureScale = new Vector2(face.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
@@ -1028,15 +1009,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurDroitX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murDroit.mainTextureScale, murDroit);
 
-        Vector2 vTmp = new Vector2(v, murDroit.mainTextureScale.y);
-        murDroit.mainTextureScale = vTmp;
+        murDroit.mainTextureScale = new Vector2(v, murDroit.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
@@ -1044,15 +1023,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurDroitY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murDroit.mainTextureScale, murDroit);
 
-        Vector2 vTmp = new Vector2(murDroit.mainTextureScale.x, v);
-        murDroit.mainTextureScale = vTmp;
+        murDroit.mainTextureScale = new Vector2(murDroit.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
@@ -1060,15 +1037,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurGaucheX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murGauche.mainTextureScale, murGauche);
 
-        Vector2 vTmp = new Vector2(v, murGauche.mainTextureScale.y);
-        murGauche.mainTextureScale = vTmp;
+        murGauche.mainTextureScale = new Vector2(v, murGauche.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
@@ -1076,15 +1051,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurGaucheY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murGauche.mainTextureScale, murGauche);
 
-        Vector2 vTmp = new Vector2(murGauche.mainTextureScale.x, v);
-        murGauche.mainTextureScale = vTmp;
+        murGauche.mainTextureScale = new Vector2(murGauche.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
