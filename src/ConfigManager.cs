@@ -203,7 +203,7 @@ public class ConfigManager : MonoBehaviour
 			masterpath="/..";
 		// The INI sits one folder above the data folder; on macOS the extra "/.." climbs out of
 		// the app bundle as well.
-		string path = String.Empty + Application.dataPath + masterpath + "/../3D.ini";
+		string path = Application.dataPath + masterpath + "/../3D.ini";
 		infoGlobal=new Dictionary<string, string>();
 		if (File.Exists(path))
 		{
@@ -213,17 +213,17 @@ public class ConfigManager : MonoBehaviour
 			{
 				// Each line is key:value split on the first colon only; the remaining pieces are
 				// rejoined so values may contain colons. A line without a colon throws on
-				// data2[1], and a repeated key throws on Add.
-				string[] data2=line.Split(':');
-				string data=data2[1];
-				if (data2.Length>2)
+				// morceaux[1], and a repeated key throws on Add.
+				string[] morceaux=line.Split(':');
+				string valeur=morceaux[1];
+				if (morceaux.Length>2)
 				{
-					for (int i = 2; i < data2.Length; i++)
+					for (int i = 2; i < morceaux.Length; i++)
 					{
-						data+=":"+data2[i];
+						valeur+=":"+morceaux[i];
 					}
 				}
-				infoGlobal.Add(data2[0],data);
+				infoGlobal.Add(morceaux[0],valeur);
 			}
 			// si il manque des purametre je les recupere 
 			if(!infoGlobal.ContainsKey("epingle"))
@@ -304,16 +304,16 @@ public class ConfigManager : MonoBehaviour
 
 	void loadFileIni(string path)
 	{
-		StreamReader sr = new StreamReader(String.Empty  + path);
+		StreamReader sr = new StreamReader(path);
 		String line;
 		while ((line = sr.ReadLine()) != null)
 		{
-			string[] data2=line.Split('=');
-			if(data2.Length>1)
+			string[] morceaux=line.Split('=');
+			if(morceaux.Length>1)
 			{
-				if (data2[0]=="Language")
+				if (morceaux[0]=="Language")
 				{
-					langManager.ChangeLangue(langManager.getType(int.Parse(data2[1])));
+					langManager.ChangeLangue(langManager.getType(int.Parse(morceaux[1])));
 				}
 			}
 		}
@@ -328,7 +328,7 @@ public class ConfigManager : MonoBehaviour
 		string masterpath=String.Empty;
 		if(Application.platform==RuntimePlatform.OSXPlayer)
 			masterpath="/..";
-		string path = String.Empty + Application.dataPath + masterpath + "/../3D.ini";
+		string path = Application.dataPath + masterpath + "/../3D.ini";
 		infoGlobal["transparence"]=transparence.isOn.ToString();
 
 		// An unnamed scene falls back to the last saved name so the next launch can still reopen
@@ -581,11 +581,11 @@ public class ConfigManager : MonoBehaviour
 				posY=	int.Parse(infoGlobal["posY"]);
 			}
 
-			int sizeXX= int.Parse(infoGlobal["resolutionX"]);
-			int sizeYY= int.Parse(infoGlobal["resolutionY"]);
+			int sizeX= int.Parse(infoGlobal["resolutionX"]);
+			int sizeY= int.Parse(infoGlobal["resolutionY"]);
 			// window is checked again because it may be cleared during the wait.
 			if(window)
-				window.SetPosition(posX,posY,sizeXX,sizeYY);
+				window.SetPosition(posX,posY,sizeX,sizeY);
 		}
 		yield return null;
 	}

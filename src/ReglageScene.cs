@@ -253,24 +253,24 @@ public class ReglageScene : MonoBehaviour
         
 
 
-        Color tmpc = new Color(1, 1, 1, 1);
+        Color blanc = new Color(1, 1, 1, 1);
 
 
-        solchiffre.SetColor("_Color", tmpc);
-        plafondchiffre.SetColor("_Color", tmpc);
-        murGauchechiffre.SetColor("_Color", tmpc);
-        murDroitchiffre.SetColor("_Color", tmpc);
-        fondchiffre.SetColor("_Color", tmpc);
-        facechiffre.SetColor("_Color", tmpc);
+        solchiffre.SetColor("_Color", blanc);
+        plafondchiffre.SetColor("_Color", blanc);
+        murGauchechiffre.SetColor("_Color", blanc);
+        murDroitchiffre.SetColor("_Color", blanc);
+        fondchiffre.SetColor("_Color", blanc);
+        facechiffre.SetColor("_Color", blanc);
 
-        Vector2 tmpv = new Vector2(1, 1);
+        Vector2 echelleUV = new Vector2(1, 1);
 
-        sol.mainTextureScale = tmpv;
-        plafond.mainTextureScale = tmpv;
-        murGauche.mainTextureScale = tmpv;
-        murDroit.mainTextureScale = tmpv;
-        fond.mainTextureScale = tmpv;
-        face.mainTextureScale = tmpv;
+        sol.mainTextureScale = echelleUV;
+        plafond.mainTextureScale = echelleUV;
+        murGauche.mainTextureScale = echelleUV;
+        murDroit.mainTextureScale = echelleUV;
+        fond.mainTextureScale = echelleUV;
+        face.mainTextureScale = echelleUV;
         
 
         sol.shader = shaderDiffuse;
@@ -543,7 +543,7 @@ public class ReglageScene : MonoBehaviour
     {
         ModifierSizeGrille();
         Vector3 ancienneTaille = gaoEnv.transform.localScale;
-        gaoEnv.transform.localScale = dimension * 1 / coef;
+        gaoEnv.transform.localScale = dimension / coef;
         if (interieurEnv)
         {
             gaoEnv.transform.position = new Vector3(0, gaoEnv.transform.localScale.y * 0.5f, 0);
@@ -578,8 +578,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float xa;
-        bool val1 = float.TryParse(x, out xa);
-        if (val1)
+        if (float.TryParse(x, out xa))
         {
             dimension.x = ConvertisseurManager.Convert(xa);
             changeDimensions();
@@ -603,8 +602,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float ya;
-        bool val2 = float.TryParse(y, out ya);
-        if (val2)
+        if (float.TryParse(y, out ya))
         {
             dimension.y = ConvertisseurManager.Convert(ya);
             changeDimensions();
@@ -627,8 +625,7 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         float za;
-        bool val3 = float.TryParse(z, out za);
-        if (val3)
+        if (float.TryParse(z, out za))
         {
             dimension.z = ConvertisseurManager.Convert(za);
             changeDimensions();
@@ -648,22 +645,22 @@ public class ReglageScene : MonoBehaviour
             return;
         }
         Vector3 v = new Vector3();
-        bool val1 = float.TryParse(inputX.text, out v.x);
-        if (!val1)
+        bool xValide = float.TryParse(inputX.text, out v.x);
+        if (!xValide)
         {
             Debug.Log("inputX n'est pas un float : " + inputX.text);
         }
-        bool val2 = float.TryParse(inputY.text, out v.y);
-        if (!val2)
+        bool yValide = float.TryParse(inputY.text, out v.y);
+        if (!yValide)
         {
             Debug.Log("inputY n'est pas un float : " + inputY.text);
         }
-        bool val3 = float.TryParse(inputZ.text, out v.z);
-        if (!val3)
+        bool zValide = float.TryParse(inputZ.text, out v.z);
+        if (!zValide)
         {
             Debug.Log("inputZ n'est pas un float : " + inputZ.text);
         }
-        if (val1 && val2 && val3)
+        if (xValide && yValide && zValide)
         {
             
             dimension = ConvertisseurManager.Convert(v);
@@ -723,26 +720,26 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void retirerTexture(string name)
     {
-        Color cTmp = new Color(1, 1, 1, 1);
+        Color blanc = new Color(1, 1, 1, 1);
         switch (name)
         {
             case "Sol":
-                solchiffre.SetColor("_Color", cTmp);
+                solchiffre.SetColor("_Color", blanc);
                 break;
             case "Plafond":
-                plafondchiffre.SetColor("_Color", cTmp);
+                plafondchiffre.SetColor("_Color", blanc);
                 break;
             case "Gauche":
-                murGauchechiffre.SetColor("_Color", cTmp);
+                murGauchechiffre.SetColor("_Color", blanc);
                 break;
             case "Droit":
-                murDroitchiffre.SetColor("_Color", cTmp);
+                murDroitchiffre.SetColor("_Color", blanc);
                 break;
             case "Fond":
-                fondchiffre.SetColor("_Color", cTmp);
+                fondchiffre.SetColor("_Color", blanc);
                 break;
             case "Face":
-                facechiffre.SetColor("_Color", cTmp);
+                facechiffre.SetColor("_Color", blanc);
                 break;
             default:
                 break;
@@ -756,18 +753,18 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void cacherChiffre(string name)
     {
-        Color cTmp = new Color(0, 0, 0, 0);
-        Color cTmp2 = new Color(1, 1, 1, 0);
-        Color cTmp3 = new Color(1,1,1,1);
+        Color invisible = new Color(0, 0, 0, 0);
+        Color blancSansTeinte = new Color(1, 1, 1, 0);
+        Color blanc = new Color(1,1,1,1);
 
         switch (name)
         {
             case "Sol":
                 if (firstSol)
                 {
-                    solchiffre.SetColor("_Color", cTmp);
-                    sol.SetColor("_Color", cTmp2);
-                    infosSol.couleur.GetComponent<Image>().color = cTmp3;
+                    solchiffre.SetColor("_Color", invisible);
+                    sol.SetColor("_Color", blancSansTeinte);
+                    infosSol.couleur.GetComponent<Image>().color = blanc;
 
                     firstSol = false;
                 }
@@ -775,9 +772,9 @@ public class ReglageScene : MonoBehaviour
             case "Plafond":
                 if (firstPlafond)
                 {
-                    plafondchiffre.SetColor("_Color", cTmp);
-                    plafond.SetColor("_Color", cTmp2);
-                    infosPlafond.couleur.GetComponent<Image>().color = cTmp3;
+                    plafondchiffre.SetColor("_Color", invisible);
+                    plafond.SetColor("_Color", blancSansTeinte);
+                    infosPlafond.couleur.GetComponent<Image>().color = blanc;
 
                     firstPlafond = false;
 
@@ -786,9 +783,9 @@ public class ReglageScene : MonoBehaviour
             case "Gauche":
                 if (firstGauche)
                 { 
-                    murGauchechiffre.SetColor("_Color", cTmp); 
-                    murGauche.SetColor("_Color", cTmp2);
-                    infosGauche.couleur.GetComponent<Image>().color = cTmp3;
+                    murGauchechiffre.SetColor("_Color", invisible); 
+                    murGauche.SetColor("_Color", blancSansTeinte);
+                    infosGauche.couleur.GetComponent<Image>().color = blanc;
 
                     firstGauche = false;
                 }
@@ -796,9 +793,9 @@ public class ReglageScene : MonoBehaviour
             case "Droit":
                 if (firstDroite)
                 {
-                    murDroitchiffre.SetColor("_Color", cTmp); 
-                    murDroit.SetColor("_Color", cTmp2);
-                    infosDroit.couleur.GetComponent<Image>().color = cTmp3;
+                    murDroitchiffre.SetColor("_Color", invisible); 
+                    murDroit.SetColor("_Color", blancSansTeinte);
+                    infosDroit.couleur.GetComponent<Image>().color = blanc;
 
                     firstDroite = false;
                 }
@@ -806,9 +803,9 @@ public class ReglageScene : MonoBehaviour
             case "Fond":
                 if (firstFond)
                 { 
-                    fondchiffre.SetColor("_Color", cTmp);
-                    fond.SetColor("_Color", cTmp2);
-                    infosFond.couleur.GetComponent<Image>().color = cTmp3;
+                    fondchiffre.SetColor("_Color", invisible);
+                    fond.SetColor("_Color", blancSansTeinte);
+                    infosFond.couleur.GetComponent<Image>().color = blanc;
 
                     firstFond = false;
                 }
@@ -816,9 +813,9 @@ public class ReglageScene : MonoBehaviour
             case "Face":
                 if (firstFace)
                 {
-                    facechiffre.SetColor("_Color", cTmp);
-                    face.SetColor("_Color", cTmp2);
-                    infosFace.couleur.GetComponent<Image>().color = cTmp3;
+                    facechiffre.SetColor("_Color", invisible);
+                    face.SetColor("_Color", blancSansTeinte);
+                    infosFace.couleur.GetComponent<Image>().color = blanc;
 
                     firstFace = false;
                 }
@@ -908,119 +905,103 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVSolX(string value)
     {
         float v =0;
-        bool val = float.TryParse(value,out v);
-        if (!val)
+        if (!float.TryParse(value,out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, sol.mainTextureScale, sol);
 
-        Vector2 vTmp = new Vector2(v, sol.mainTextureScale.y);
-        sol.mainTextureScale = vTmp;
+        sol.mainTextureScale = new Vector2(v, sol.mainTextureScale.y);
         ConfigManager.modifierScene();
     }
     public void modifierUVSolY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, sol.mainTextureScale, sol);
 
-        Vector2 vTmp = new Vector2(sol.mainTextureScale.x, v);
-        sol.mainTextureScale = vTmp;
+        sol.mainTextureScale = new Vector2(sol.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVPlafondX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, plafond.mainTextureScale, plafond);
 
-        Vector2 vTmp = new Vector2(v, plafond.mainTextureScale.y);
-        plafond.mainTextureScale = vTmp;
+        plafond.mainTextureScale = new Vector2(v, plafond.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVPlafondY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, plafond.mainTextureScale, plafond);
 
-        Vector2 vTmp = new Vector2(plafond.mainTextureScale.x, v);
-        plafond.mainTextureScale = vTmp;
+        plafond.mainTextureScale = new Vector2(plafond.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFondX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, fond.mainTextureScale, fond);
 
-        Vector2 vTmp = new Vector2(v, fond.mainTextureScale.y);
-        fond.mainTextureScale = vTmp;
+        fond.mainTextureScale = new Vector2(v, fond.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFondY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, fond.mainTextureScale, fond);
 
-        Vector2 vTmp = new Vector2(fond.mainTextureScale.x, v);
-        fond.mainTextureScale = vTmp;
+        fond.mainTextureScale = new Vector2(fond.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFaceX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, face.mainTextureScale, face);
 
-        Vector2 vTmp = new Vector2(v, face.mainTextureScale.y);
-        face.mainTextureScale = vTmp;
+        face.mainTextureScale = new Vector2(v, face.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
     public void modifierUVFaceY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, face.mainTextureScale, face);
 
-        Vector2 vTmp = new Vector2(face.mainTextureScale.x, v);
-        face.mainTextureScale = vTmp;
+        face.mainTextureScale = new Vector2(face.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
@@ -1028,15 +1009,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurDroitX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murDroit.mainTextureScale, murDroit);
 
-        Vector2 vTmp = new Vector2(v, murDroit.mainTextureScale.y);
-        murDroit.mainTextureScale = vTmp;
+        murDroit.mainTextureScale = new Vector2(v, murDroit.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
@@ -1044,15 +1023,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurDroitY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murDroit.mainTextureScale, murDroit);
 
-        Vector2 vTmp = new Vector2(murDroit.mainTextureScale.x, v);
-        murDroit.mainTextureScale = vTmp;
+        murDroit.mainTextureScale = new Vector2(murDroit.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
@@ -1060,15 +1037,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurGaucheX(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murGauche.mainTextureScale, murGauche);
 
-        Vector2 vTmp = new Vector2(v, murGauche.mainTextureScale.y);
-        murGauche.mainTextureScale = vTmp;
+        murGauche.mainTextureScale = new Vector2(v, murGauche.mainTextureScale.y);
 
         ConfigManager.modifierScene();
     }
@@ -1076,15 +1051,13 @@ public class ReglageScene : MonoBehaviour
     public void modifierUVMurGaucheY(string value)
     {
         float v = 0;
-        bool val = float.TryParse(value, out v);
-        if (!val)
+        if (!float.TryParse(value, out v))
         {
             return;
         }
         AjouterAction(Actions.TypeAction._Mapper, murGauche.mainTextureScale, murGauche);
 
-        Vector2 vTmp = new Vector2(murGauche.mainTextureScale.x, v);
-        murGauche.mainTextureScale = vTmp;
+        murGauche.mainTextureScale = new Vector2(murGauche.mainTextureScale.x, v);
 
         ConfigManager.modifierScene();
     }
@@ -1338,9 +1311,9 @@ public class ReglageScene : MonoBehaviour
     {
     }
 
-    public void ModifierPrecisionGrille(float val)
+    public void ModifierPrecisionGrille(float precision)
     {
-        grille.modifierPrecision(val);
+        grille.modifierPrecision(precision);
         grille.modifierSizeUV(dimension);
     }
 
