@@ -32,7 +32,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 	public Vector3 angleRotation;
 	private		Vector3 positionDepart3d;
 	private 	bool isActif=false;
-	private 	Cotation c;
+	private 	Cotation cotationEnCours;
 
 	public GameObject fondComment;
 	public GameObject fondCot;
@@ -112,10 +112,10 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 				break;
 				case TypeOutil._Cotation:
 					positionDepart3d=(Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x,eventData.position.y,Camera.main.nearClipPlane +1)));
-					// ajouterCotations must run first because it assigns c, which positionner
+					// ajouterCotations must run first because it assigns cotationEnCours, which positionner
 					// uses.
 					ajouterCotations();
-					c.positionner(positionDepart3d);
+					cotationEnCours.positionner(positionDepart3d);
 					isActif=true;
 
 				break;
@@ -138,12 +138,12 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 		// Dessiner et redimentionner
 		if(data.button==PointerEventData.InputButton.Left && isActif)
 		{
-			Vector3 V=(Camera.main.ScreenToWorldPoint(new Vector3(data.position.x,data.position.y,Camera.main.nearClipPlane +1)));
+			Vector3 positionCourante3d=(Camera.main.ScreenToWorldPoint(new Vector3(data.position.x,data.position.y,Camera.main.nearClipPlane +1)));
  
 
             // getSize must run before ModifierAngleRotation: it resets angleRotation and typeVue,
             // which that method then adjusts.
-            Vector3 V3 = V -positionDepart3d;
+            Vector3 V3 = positionCourante3d -positionDepart3d;
             
            Vector2 vectORes = getSize(V3);
           
@@ -156,13 +156,13 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
                     int mod = ModifierAngleRotation(true,true);
                     // The length is in hundredths of a world unit and truncated, so 0.257 gives
                     // 25.
-                    c.resize(positionDepart3d, (int)(vectORes.x*100f) ,1*mod,vectORes.x, angleRotation );
+                    cotationEnCours.resize(positionDepart3d, (int)(vectORes.x*100f) ,1*mod,vectORes.x, angleRotation );
                 }else
                 {
                     int mod = ModifierAngleRotation(true,false);
                     // When dragging toward negative x, the line is anchored at the current point
                     // and its length is made positive.
-                    c.resize(V, -(int)(vectORes.x*100f) , -1*mod,-vectORes.x, angleRotation );
+                    cotationEnCours.resize(positionCourante3d, -(int)(vectORes.x*100f) , -1*mod,-vectORes.x, angleRotation );
                 }
             }else
             {
@@ -170,11 +170,11 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
                 {
                     // The return value is ignored here because only horizontal cases return -1.
                     ModifierAngleRotation(false,true);
-                    c.resizeY(positionDepart3d, (int)(vectORes.y*100f) , 1  ,vectORes.y, angleRotation );
+                    cotationEnCours.resizeY(positionDepart3d, (int)(vectORes.y*100f) , 1  ,vectORes.y, angleRotation );
                 }else
                 {
                     ModifierAngleRotation(false,false);
-                    c.resizeY(positionDepart3d, -(int)(vectORes.y*100f) , -1,-vectORes.y, angleRotation );
+                    cotationEnCours.resizeY(positionDepart3d, -(int)(vectORes.y*100f) , -1,-vectORes.y, angleRotation );
 
                 }
              
@@ -388,27 +388,27 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 	// Pour charger
 	public void ajouterCotation(Vector3 pos , Vector3 orientation , int indexColor , float size)
 	{
-		// This assigns the field c, so after loading, c refers to the last dimension loaded.
-		c = gameObject.AddComponent<Cotation>();
-		c.init(parentCanvas,prefabCotations);
-		c.indexColor=indexColor;
-		c.ModifierColor();
+		// This assigns the field cotationEnCours, so after loading, cotationEnCours refers to the last dimension loaded.
+		cotationEnCours = gameObject.AddComponent<Cotation>();
+		cotationEnCours.init(parentCanvas,prefabCotations);
+		cotationEnCours.indexColor=indexColor;
+		cotationEnCours.ModifierColor();
 		// The saved size is the width in hundredths of a world unit, so the length shown is a hundredth of it;
 		// half a hundredth more keeps resize's truncation from losing a centimetre.
-		c.resize(pos,(int)size,1,(size+0.5f)*0.01f,orientation);
+		cotationEnCours.resize(pos,(int)size,1,(size+0.5f)*0.01f,orientation);
 		// The width follows the saved size and the height is fixed at 9.
-		c.panelCot.sizeDelta = new Vector2(size,9);
-		listeCotation.Add(c);
-		AjouterActions(c,Actions.TypeAction._Coter);
+		cotationEnCours.panelCot.sizeDelta = new Vector2(size,9);
+		listeCotation.Add(cotationEnCours);
+		AjouterActions(cotationEnCours,Actions.TypeAction._Coter);
 	}
 
 
 	private void ajouterCotations()
 	{
-		c = gameObject.AddComponent<Cotation>();
-		c.init(parentCanvas,prefabCotations);
-		listeCotation.Add(c);
-		AjouterActions(c,Actions.TypeAction._Coter);
+		cotationEnCours = gameObject.AddComponent<Cotation>();
+		cotationEnCours.init(parentCanvas,prefabCotations);
+		listeCotation.Add(cotationEnCours);
+		AjouterActions(cotationEnCours,Actions.TypeAction._Coter);
 	}
 
 
