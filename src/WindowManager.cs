@@ -76,8 +76,8 @@ public class WindowManager : MonoBehaviour
             Projecteur p = g.GetComponent<Projecteur>();
             // A light must carry a Projecteur component. Without a profile its type is passed as
             // an empty string.
-            string bm = (p.profile != null) ? p.profile.typeObjet3D : string.Empty;
-            return treeViewLight.AddLight(g.name, bm, g);
+            string typeObjet3D = (p.profile != null) ? p.profile.typeObjet3D : string.Empty;
+            return treeViewLight.AddLight(g.name, typeObjet3D, g);
         }
     }
 
@@ -204,9 +204,9 @@ public class WindowManager : MonoBehaviour
                 sel.Unselect();
         } else {
             GameObject tmp2 = treeViewLight.Tree.Nodes[item].Item.Target;
-            GizmoSelect sel2 = tmp2.GetComponent<GizmoSelect>();
-            if (sel2)
-                sel2.Unselect();
+            GizmoSelect sel = tmp2.GetComponent<GizmoSelect>();
+            if (sel)
+                sel.Unselect();
         }
     }
 
