@@ -371,9 +371,9 @@ public class MultibeamLyre : MonoBehaviour
 
         for (int i = 0; i < listeSpot.Count; i++)
         {
-            Material mat = listeSpot[i].GetComponent<Renderer>().materials[1];
-            mat.mainTextureOffset = new Vector2(x, 0.0f);
-            mat.mainTextureScale = new Vector2(dim, 1.0f);
+            Material matLampe = listeSpot[i].GetComponent<Renderer>().materials[1];
+            matLampe.mainTextureOffset = new Vector2(x, 0.0f);
+            matLampe.mainTextureScale = new Vector2(dim, 1.0f);
             x += dim;
         }
 
@@ -437,11 +437,11 @@ public class MultibeamLyre : MonoBehaviour
             Destroy(filters[i].gameObject);
         }
 
-        MeshFilter temp = objet.AddComponent<MeshFilter>();
-        temp.mesh = new Mesh();
-        temp.mesh.CombineMeshes(combine);
-        temp.mesh.Optimize();
-        temp.mesh.RecalculateNormals();
+        MeshFilter filtre = objet.AddComponent<MeshFilter>();
+        filtre.mesh = new Mesh();
+        filtre.mesh.CombineMeshes(combine);
+        filtre.mesh.Optimize();
+        filtre.mesh.RecalculateNormals();
         objet.SetActive(true);
     }
 
