@@ -222,7 +222,7 @@ public class MultibeamLyre : MonoBehaviour
 
         for (int i = 1; i < nbSpot; i++)
         {
-            GameObject newSpot = GameObject.Instantiate(spot) as GameObject;
+            GameObject newSpot = GameObject.Instantiate(spot);
             newSpot.name = "spot_" + i;
             newSpot.transform.SetParent(gaoTete.transform);
             listeSpot.Add(newSpot);
@@ -328,7 +328,7 @@ public class MultibeamLyre : MonoBehaviour
             spot.GetComponent<Renderer>().materials[1].SetTexture("_MainTex", texForLight);
             for (int i = 1; i < nbColonne; i++)
             {
-                GameObject newSpot = GameObject.Instantiate(spot) as GameObject;
+                GameObject newSpot = GameObject.Instantiate(spot);
                 newSpot.name = "spot_" + i;
                 newSpot.transform.SetParent(gaoTete.transform);
                 listeSpot.Add(newSpot);

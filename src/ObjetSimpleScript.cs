@@ -80,14 +80,14 @@ public class ObjetSimpleScript : MonoBehaviour
 		
 		if(name.Equals("Cube"))
 		{
-			theGameObject = Instantiate(listePrefab[0]) as GameObject;
+			theGameObject = Instantiate(listePrefab[0]);
 			theGameObject.transform.position = new Vector3(0f, -200f, 0);
 			theGameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			theGameObject.transform.rotation = Quaternion.identity;
 		}
 		if(name.Equals("Sphere"))
 		{
-			theGameObject = Instantiate(listePrefab[1]) as GameObject;
+			theGameObject = Instantiate(listePrefab[1]);
 			theGameObject.transform.position = new Vector3(0f, -200f, 0);
 			theGameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			theGameObject.transform.rotation = Quaternion.identity;
@@ -96,7 +96,7 @@ public class ObjetSimpleScript : MonoBehaviour
 		if(name.Equals("Cylinder"))
 		{
 			
-			theGameObject = Instantiate(listePrefab[2]) as GameObject;
+			theGameObject = Instantiate(listePrefab[2]);
 			theGameObject.transform.position = new Vector3(0f, -200f, 0);
 			theGameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			theGameObject.transform.rotation = Quaternion.identity;
@@ -104,7 +104,7 @@ public class ObjetSimpleScript : MonoBehaviour
 		}
 		if(name.Equals("Cone"))
 		{
-			theGameObject = Instantiate(listePrefab[3]) as GameObject;
+			theGameObject = Instantiate(listePrefab[3]);
 			theGameObject.transform.position = new Vector3(0f, -200f, 0);
 			theGameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			theGameObject.transform.rotation = Quaternion.identity;
@@ -123,7 +123,7 @@ public class ObjetSimpleScript : MonoBehaviour
 
 		if(name.Equals("Plan"))
 		{
-			theGameObject = Instantiate(listePrefab[5]) as GameObject;
+			theGameObject = Instantiate(listePrefab[5]);
 			theGameObject.transform.position = new Vector3(0f, -200f, 0);
 			theGameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 			theGameObject.transform.rotation = Quaternion.identity;
@@ -191,7 +191,7 @@ public class ObjetSimpleScript : MonoBehaviour
 			if (theGameObject == null)
 				return;
 			GameObject newObjet;
-			newObjet = Instantiate(theGameObject) as GameObject;
+			newObjet = Instantiate(theGameObject);
 			BoxCollider col = newObjet.GetComponent<BoxCollider>();
 			if (col == null)
 				col = newObjet.AddComponent<BoxCollider>();
@@ -263,7 +263,7 @@ public class ObjetSimpleScript : MonoBehaviour
 		vertices[vert++] = new Vector3(0, height, 0);
 		while (vert <= heightSegments * 2 + 1)
 		{
-			var rad = (float)(vert - heightSegments - 1) / (float)heightSegments * _2pi;
+			var rad = (float)(vert - heightSegments - 1) / heightSegments * _2pi;
 			vertices[vert] = new Vector3(Mathf.Cos(rad) * topCapRadius, height, Mathf.Sin(rad) * topCapRadius);
 			vert++;
 		}
@@ -333,8 +333,8 @@ public class ObjetSimpleScript : MonoBehaviour
 		{
 			var t = (float)vertIndex / heightSegments;
 			// Side u runs from 0 to 1 around the shape; v is 1 at the top and 0 at the bottom.
-			uvs[vert] = (Vector3)new Vector3(t, 1);
-			uvs[vert + 1] = (Vector3)new Vector3(t, 0);
+			uvs[vert] = new Vector2(t, 1);
+			uvs[vert + 1] = new Vector2(t, 0);
 			vert += 2;
 			vertIndex += 1;
 		}
