@@ -86,8 +86,7 @@ public class MultibeamLyre : MonoBehaviour
     /// </summary>
     void calculerDiametre()
     {
-        float val = Mathf.Max(nbColonne * sizeSpotX,nbLigne*sizeSpotY);
-        proj.diametreSortie = val;
+        proj.diametreSortie = Mathf.Max(nbColonne * sizeSpotX,nbLigne*sizeSpotY);
         proj.DeplacerSource();
     }
     

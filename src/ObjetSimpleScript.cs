@@ -141,8 +141,7 @@ public class ObjetSimpleScript : MonoBehaviour
 	{
 		if (theGameObject)
 		{
-			MeshRenderer[] allAlpha = theGameObject.GetComponentsInChildren<MeshRenderer>();
-			foreach (MeshRenderer mr in allAlpha)
+			foreach (MeshRenderer mr in theGameObject.GetComponentsInChildren<MeshRenderer>())
 			{
 				foreach (Material m in mr.materials)
 				{

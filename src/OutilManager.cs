@@ -143,9 +143,8 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 
             // getSize must run before ModifierAngleRotation: it resets angleRotation and typeVue,
             // which that method then adjusts.
-            Vector3 V3 = positionCourante3d -positionDepart3d;
             
-           Vector2 vectORes = getSize(V3);
+           Vector2 vectORes = getSize(positionCourante3d -positionDepart3d);
           
             // The larger axis decides between a horizontal and a vertical line. Dragging 0.3
             // across and 0.1 up gives a horizontal length of 30.
@@ -363,8 +362,7 @@ public class outilManager : MonoBehaviour , IPointerDownHandler,IDragHandler,IBe
 		c.init(parentCanvas,prefabCommentaire);
 		// getSize is called only to set angleRotation for the current view. The zero offset it
 		// returns is discarded.
-		Vector2 V =Vector3.zero;
-		getSize((Vector3)V);
+		getSize(Vector3.zero);
 		c.positionner(pos,angleRotation);
 		listeCommentaire.Add(c);
 		AjouterActions(c,Actions.TypeAction._Commenter);

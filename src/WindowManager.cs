@@ -198,13 +198,11 @@ public class WindowManager : MonoBehaviour
         if (ObjectsVisible) {
             // item indexes the top-level nodes of the tree shown. Only that item's gizmo is
             // unselected, and it stays in listSelCurrent.
-            GameObject tmp = treeViewObject.Tree.Nodes[item].Item.Target;
-            GizmoSelect sel = tmp.GetComponent<GizmoSelect>();
+            GizmoSelect sel = treeViewObject.Tree.Nodes[item].Item.Target.GetComponent<GizmoSelect>();
             if (sel)
                 sel.Unselect();
         } else {
-            GameObject tmp2 = treeViewLight.Tree.Nodes[item].Item.Target;
-            GizmoSelect sel = tmp2.GetComponent<GizmoSelect>();
+            GizmoSelect sel = treeViewLight.Tree.Nodes[item].Item.Target.GetComponent<GizmoSelect>();
             if (sel)
                 sel.Unselect();
         }
