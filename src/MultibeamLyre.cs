@@ -86,8 +86,7 @@ public class MultibeamLyre : MonoBehaviour
     /// </summary>
     void calculerDiametre()
     {
-        float val = Mathf.Max(nbColonne * sizeSpotX,nbLigne*sizeSpotY);
-        proj.diametreSortie = val;
+        proj.diametreSortie = Mathf.Max(nbColonne * sizeSpotX,nbLigne*sizeSpotY);
         proj.DeplacerSource();
     }
     
@@ -222,7 +221,7 @@ public class MultibeamLyre : MonoBehaviour
 
         for (int i = 1; i < nbSpot; i++)
         {
-            GameObject newSpot = GameObject.Instantiate(spot) as GameObject;
+            GameObject newSpot = GameObject.Instantiate(spot);
             newSpot.name = "spot_" + i;
             newSpot.transform.SetParent(gaoTete.transform);
             listeSpot.Add(newSpot);
@@ -328,7 +327,7 @@ public class MultibeamLyre : MonoBehaviour
             spot.GetComponent<Renderer>().materials[1].SetTexture("_MainTex", texForLight);
             for (int i = 1; i < nbColonne; i++)
             {
-                GameObject newSpot = GameObject.Instantiate(spot) as GameObject;
+                GameObject newSpot = GameObject.Instantiate(spot);
                 newSpot.name = "spot_" + i;
                 newSpot.transform.SetParent(gaoTete.transform);
                 listeSpot.Add(newSpot);
@@ -371,9 +370,9 @@ public class MultibeamLyre : MonoBehaviour
 
         for (int i = 0; i < listeSpot.Count; i++)
         {
-            Material mat = listeSpot[i].GetComponent<Renderer>().materials[1];
-            mat.mainTextureOffset = new Vector2(x, 0.0f);
-            mat.mainTextureScale = new Vector2(dim, 1.0f);
+            Material matLampe = listeSpot[i].GetComponent<Renderer>().materials[1];
+            matLampe.mainTextureOffset = new Vector2(x, 0.0f);
+            matLampe.mainTextureScale = new Vector2(dim, 1.0f);
             x += dim;
         }
 
@@ -437,11 +436,11 @@ public class MultibeamLyre : MonoBehaviour
             Destroy(filters[i].gameObject);
         }
 
-        MeshFilter temp = objet.AddComponent<MeshFilter>();
-        temp.mesh = new Mesh();
-        temp.mesh.CombineMeshes(combine);
-        temp.mesh.Optimize();
-        temp.mesh.RecalculateNormals();
+        MeshFilter filtre = objet.AddComponent<MeshFilter>();
+        filtre.mesh = new Mesh();
+        filtre.mesh.CombineMeshes(combine);
+        filtre.mesh.Optimize();
+        filtre.mesh.RecalculateNormals();
         objet.SetActive(true);
     }
 

@@ -76,8 +76,8 @@ public class WindowManager : MonoBehaviour
             Projecteur p = g.GetComponent<Projecteur>();
             // A light must carry a Projecteur component. Without a profile its type is passed as
             // an empty string.
-            string bm = (p.profile != null) ? p.profile.typeObjet3D : string.Empty;
-            return treeViewLight.AddLight(g.name, bm, g);
+            string typeObjet3D = (p.profile != null) ? p.profile.typeObjet3D : string.Empty;
+            return treeViewLight.AddLight(g.name, typeObjet3D, g);
         }
     }
 
@@ -198,15 +198,13 @@ public class WindowManager : MonoBehaviour
         if (ObjectsVisible) {
             // item indexes the top-level nodes of the tree shown. Only that item's gizmo is
             // unselected, and it stays in listSelCurrent.
-            GameObject tmp = treeViewObject.Tree.Nodes[item].Item.Target;
-            GizmoSelect sel = tmp.GetComponent<GizmoSelect>();
+            GizmoSelect sel = treeViewObject.Tree.Nodes[item].Item.Target.GetComponent<GizmoSelect>();
             if (sel)
                 sel.Unselect();
         } else {
-            GameObject tmp2 = treeViewLight.Tree.Nodes[item].Item.Target;
-            GizmoSelect sel2 = tmp2.GetComponent<GizmoSelect>();
-            if (sel2)
-                sel2.Unselect();
+            GizmoSelect sel = treeViewLight.Tree.Nodes[item].Item.Target.GetComponent<GizmoSelect>();
+            if (sel)
+                sel.Unselect();
         }
     }
 
