@@ -272,9 +272,9 @@ public class Dimmer : Effets
     {
         // Params are scaled by 0.1, so a ParamMax of 10 gives a ramp speed of 1 (one 0-to-1 sweep
         // per second).
-        float tmpMin = mPreset.ParamMin * 0.1f;
-        float tmpMax = mPreset.ParamMax * 0.1f;
-        float speedPulse = (((valeurCourante - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (tmpMax - tmpMin)) + tmpMin;
+        float speedMin = mPreset.ParamMin * 0.1f;
+        float speedMax = mPreset.ParamMax * 0.1f;
+        float speedPulse = (((valeurCourante - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (speedMax - speedMin)) + speedMin;
         temps += Time.deltaTime * sens * speedPulse;
         // nType 0 reverses at the top, 1 restarts at 0 (sawtooth), 2 reverses at double speed.
         if (temps > 1)

@@ -72,12 +72,12 @@ public class PatternManager : MonoBehaviour
             // needed.
             applicationPath = "/..";
         }
-        string pathFichierCommande = Application.dataPath + applicationPath + "/../System//Patterns//" + fichierPattern + ".xml";
+        string pathFichierPattern = Application.dataPath + applicationPath + "/../System//Patterns//" + fichierPattern + ".xml";
         
         XmlDocument doc = new XmlDocument();
         // A null resolver stops the document from loading external entities or DTDs.
         doc.XmlResolver = null;
-        doc.Load(pathFichierCommande);
+        doc.Load(pathFichierPattern);
         
         foreach (XmlNode nodes in doc.ChildNodes)
         {

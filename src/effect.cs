@@ -194,17 +194,17 @@ public class effect : MonoBehaviour {
     public void RotationRoue1(float val)
     {
         // Read, modify, write, so wheel 2's speed in y survives.
-        Vector4 vDmxOut = mat.GetVector("_RotationGoboSpeed");
-        vDmxOut.x = val;
-        mat.SetVector("_RotationGoboSpeed", vDmxOut);
+        Vector4 vitesseRoues = mat.GetVector("_RotationGoboSpeed");
+        vitesseRoues.x = val;
+        mat.SetVector("_RotationGoboSpeed", vitesseRoues);
         necessiteRefresh = true;
     }
 
     public void RotationRoue2(float val)
     {
-        Vector4 vDmxOut = mat.GetVector("_RotationGoboSpeed");
-        vDmxOut.y = val;
-        mat.SetVector("_RotationGoboSpeed", vDmxOut);
+        Vector4 vitesseRoues = mat.GetVector("_RotationGoboSpeed");
+        vitesseRoues.y = val;
+        mat.SetVector("_RotationGoboSpeed", vitesseRoues);
         necessiteRefresh = true;
     }
 
@@ -261,10 +261,10 @@ public class effect : MonoBehaviour {
                 mat.EnableKeyword("PRISME_ON");
             }
         }
-        Vector4 vDmxOut = Vector4.zero;
-        vDmxOut.x = nbL;
-        vDmxOut.y = coefUV;
-        mat.SetVector("_PrismeInfos", vDmxOut);
+        Vector4 prismeInfos = Vector4.zero;
+        prismeInfos.x = nbL;
+        prismeInfos.y = coefUV;
+        mat.SetVector("_PrismeInfos", prismeInfos);
         mat.SetVector("_Prisme", param1);
         mat.SetVector("_Prisme2", param2);
         mat.SetVector("_Prisme3", param3);
