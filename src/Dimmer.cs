@@ -255,7 +255,7 @@ public class Dimmer : Effets
         else
         {
 
-            return ((float)valeurDmx / limiteMax);
+            return (valeurDmx / limiteMax);
         }
             
     }

@@ -133,7 +133,7 @@ public class GoboShake : Effets
         }
         else
         {
-            return ((float)valeurDmx / 255.0f);
+            return (valeurDmx / 255.0f);
         }
     }
 

@@ -39,7 +39,7 @@ public class MouvementPan : Effets
         if ( vitesseEffets <= 0)
         {
             // Rate in degrees per millisecond: amplitude 540 over 1000 ms gives 0.54.
-            degParMs = (float)projecteur.prof3D.GetAmpliPan() / (float)projecteur.prof3D.TimePan;
+            degParMs = (float)projecteur.prof3D.GetAmpliPan() / projecteur.prof3D.TimePan;
         }
         else
         {
@@ -97,7 +97,7 @@ public class MouvementPan : Effets
 
             // Maps the value to -amp/2..+amp/2 around centre, times the rotation sign; e.g. amp
             // 540, value 0 gives -270. The divisor is the channel span minus 1.
-            angleAAtteindre = projecteur.prof3D.GetSensRotation() * (2 * ((valeurDmx - mPreset.valeurMin) / ((float)(valMax - valMin - 1))) - 1) * (projecteur.prof3D.GetAmpliPan() * 0.5f);
+            angleAAtteindre = projecteur.prof3D.GetSensRotation() * (2 * ((valeurDmx - mPreset.valeurMin) / (valMax - valMin - 1)) - 1) * (projecteur.prof3D.GetAmpliPan() * 0.5f);
         }
         
         
@@ -106,7 +106,7 @@ public class MouvementPan : Effets
         {
             if (projecteur.prof3D.TimePan != 0)
             {
-                degParMs = (float)projecteur.prof3D.GetAmpliPan() / (float)projecteur.prof3D.TimePan;
+                degParMs = (float)projecteur.prof3D.GetAmpliPan() / projecteur.prof3D.TimePan;
             }
         }
         else

@@ -38,7 +38,7 @@ public class MouvementTilt : Effets
         }
         if (vitesseEffets <= 0)
         {
-            degParMs = (float)projecteur.prof3D.GetAmpliTilt() / (float)projecteur.prof3D.TimeTilt;
+            degParMs = (float)projecteur.prof3D.GetAmpliTilt() / projecteur.prof3D.TimeTilt;
         }
         else
         {
@@ -95,7 +95,7 @@ public class MouvementTilt : Effets
             float valMin = projecteur.listeChannel[indexChannel].getValeurMin(mPreset);
             // Same mapping as pan using the tilt amplitude: the midpoint of the range gives about
             // 0 degrees.
-            angleAAtteindre = projecteur.prof3D.GetSensRotation() * (2 * ((valeurDmx - mPreset.valeurMin) / ((float)(valMax - valMin-1))) - 1) * (projecteur.prof3D.GetAmpliTilt() * 0.5f);
+            angleAAtteindre = projecteur.prof3D.GetSensRotation() * (2 * ((valeurDmx - mPreset.valeurMin) / (valMax - valMin-1)) - 1) * (projecteur.prof3D.GetAmpliTilt() * 0.5f);
 
 
         }
@@ -103,7 +103,7 @@ public class MouvementTilt : Effets
         {
             if (projecteur.prof3D.TimeTilt != 0)
             {
-                degParMs = (float)projecteur.prof3D.GetAmpliTilt() / (float)projecteur.prof3D.TimeTilt;
+                degParMs = (float)projecteur.prof3D.GetAmpliTilt() / projecteur.prof3D.TimeTilt;
             }
         }
         else
