@@ -357,8 +357,7 @@ public class Dimmer : Effets
         if (projecteur.matForGlow != null)
         {
             
-            float val = getValeur(valeurCourante);
-            projecteur.matForGlow.SetFloat("_MKDimmer", val);
+            projecteur.matForGlow.SetFloat("_MKDimmer", getValeur(valeurCourante));
         }
     }
 

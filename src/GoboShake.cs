@@ -128,8 +128,7 @@ public class GoboShake : Effets
     {
         if (mPreset != null)
         {
-            float intermediaire = ((valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
-            return intermediaire;
+            return ((valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
         }
         else
         {
@@ -139,12 +138,9 @@ public class GoboShake : Effets
 
     public void Shake()
     {
-        float vit = 0;
-        vit = valeurCurrent;
-        
         // decal swings between about -0.25 and 0.25 at a rate set by the preset value; it may
         // overshoot by one frame's step.
-        decal += Time.deltaTime * vit * sens;
+        decal += Time.deltaTime * valeurCurrent * sens;
         if (decal > 0.25f)
         {
             sens = -1;

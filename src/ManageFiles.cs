@@ -118,8 +118,7 @@ public class PatternManager : MonoBehaviour
             case "Forme":
                 // The current colour is kept for all following Points until the next Forme. A
                 // missing attribute or a non-integer value throws.
-                var coul = node.Attributes["couleur"].InnerText;
-                coulCur = colorFromValue(int.Parse(coul));
+                coulCur = colorFromValue(int.Parse(node.Attributes["couleur"].InnerText));
 
                 foreach (XmlNode nodes in node.ChildNodes)
                 {
@@ -128,8 +127,7 @@ public class PatternManager : MonoBehaviour
                 break;
 
             case "Points":
-                string p = node.InnerText;
-                string[] arrayStr = p.Split('|');
+                string[] arrayStr = node.InnerText.Split('|');
                 
                 // Expects "x|y|z" with dot decimals, whatever the machine's culture; fewer than three
                 // parts throws.
