@@ -41,7 +41,7 @@ public class MouseOrbit : MonoBehaviour {
         {
             // Rotates 10 degrees per second about the world origin, not around the target.
             angleY = 10f * Time.deltaTime;
-            transform.RotateAround(new Vector3(0, 0, 0), Vector3.up, angleY);
+            transform.RotateAround(Vector3.zero, Vector3.up, angleY);
             managerOutils.VerifierSiVisible(false);
         }
     }

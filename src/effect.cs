@@ -139,7 +139,7 @@ public class effect : MonoBehaviour {
             {
                 // flouTex must supply exactly 64*64 pixels to fill this block, and dim must stay
                 // 64.
-                texture.SetPixels(posX, posYInit, 64, 64, TextureManager.flouTex.GetPixels());
+                texture.SetPixels(posX, posYInit, dim, dim, TextureManager.flouTex.GetPixels());
                 posX += dim;
             }
             posYInit += dim;
