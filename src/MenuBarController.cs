@@ -591,7 +591,7 @@ public class MenuBarController : MonoBehaviour {
         // The save prompt only appears when the scene is unsaved and holds at least one object. An
         // empty scene goes straight to the new-scene panel.
         if (!ConfigManager.dejaSauvegarderScene && managerObj.listeObjets.Count>0 ) {  // si beosin de sauvegarder la scene en cours
-            sceneManager.initActionSuivante(1);  // Action a faire apres enregistrament 1- new file  
+            sceneManager.initActionSuivante(SceneManager.ActionSuivante._Nouveau);  // Action a faire apres enregistrament 1- new file  
             // The method name is passed as a string callback for after the save choice. Renaming
             // ActiverNouvelleScene breaks this without a compile error.
             sceneManager.afficherChoixSauvegarde(gameObject, "ActiverNouvelleScene");
