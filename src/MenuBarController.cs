@@ -689,7 +689,7 @@ public class MenuBarController : MonoBehaviour {
         string mac = string.Empty;
         string studio = string.Empty;
         string lg = string.Empty;
-        string cn = "en";
+        string dossierLangue = "en";
         string _cn = string.Empty;
         // On macOS, dataPath points inside the app bundle's Contents folder. The extra "/.."
         // climbs one more level to reach the folder beside the application.
@@ -700,7 +700,7 @@ public class MenuBarController : MonoBehaviour {
         // back to the "en" folder.
         if (langueManager.currentLangue == LangueManager.TypeLangue._Chinois) {
             _cn = " cn";
-            cn = "cn";
+            dossierLangue = "cn";
         }
         if (managerOEM.idOem == IdOEM.OEM_PELBETEC_LIGHTING) {
             studio = string.Empty;
@@ -716,7 +716,7 @@ public class MenuBarController : MonoBehaviour {
                 if (managerOEM.idOem == IdOEM.OEM_PELBETEC_LIGHTING) {
                     cheminpdf = Application.dataPath + mac + "/../Manuals/" + "How to create a stage" + _cn + ".pdf";
                 } else {
-                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + cn + "/" + lg + "How to create a stage" + _cn + ".pdf";
+                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + dossierLangue + "/" + lg + "How to create a stage" + _cn + ".pdf";
                 }
                  break;
             case 1:  // Projecteur
@@ -725,7 +725,7 @@ public class MenuBarController : MonoBehaviour {
                     fichier_pdf1 = "How to manage fixtures" + _cn + ".pdf";
                     cheminpdf = Application.dataPath + mac + "/../Manuals/" + fichier_pdf1;
                 } else {
-                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + cn + "/" + lg + fichier_pdf1;
+                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + dossierLangue + "/" + lg + fichier_pdf1;
                 }
                 break;
             case 2:  // Truss
@@ -734,7 +734,7 @@ public class MenuBarController : MonoBehaviour {
                     fichier_pdf2 = "How to assemble trusses" + _cn + ".pdf";
                     cheminpdf = Application.dataPath + mac + "/../Manuals/" + fichier_pdf2;
                 } else {
-                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + cn + "/" + lg + fichier_pdf2;
+                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + dossierLangue + "/" + lg + fichier_pdf2;
                 }
                 break;
             case 3:  // Camera
@@ -743,7 +743,7 @@ public class MenuBarController : MonoBehaviour {
                     fichier_pdf3 = "How to animate a stage" + _cn + ".pdf";
                     cheminpdf = Application.dataPath + mac + "/../Manuals/" + fichier_pdf3;
                 } else {
-                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + cn + "/" + lg + fichier_pdf3;
+                    cheminpdf = Application.dataPath + mac + "/../Manuals/" + studio + dossierLangue + "/" + lg + fichier_pdf3;
                 }
                 break;
             // Indices outside 0 to 3 leave the path as an empty string.
@@ -873,9 +873,9 @@ public class MenuBarController : MonoBehaviour {
                     if (proj != null) proj.ActiverProjector();
                 }
             } else {
-                GroupeManager fils = objetCourant.GetComponent<GroupeManager>();
-                if (fils != null) {
-                    foreach (GizmoSelect gz in fils.listeFils) {
+                GroupeManager groupe = objetCourant.GetComponent<GroupeManager>();
+                if (groupe != null) {
+                    foreach (GizmoSelect gz in groupe.listeFils) {
                         gz.ModifierShader(null);
                         if (gz.gameObject.tag == "LIGHT") {
                             Projecteur proj = gz.gameObject.GetComponent<Projecteur>();
@@ -929,9 +929,9 @@ public class MenuBarController : MonoBehaviour {
                         if (proj != null) proj.DesactiverProjector();
                     }
                 } else {
-                    GroupeManager fils = objetCourant.GetComponent<GroupeManager>();
-                    if (fils != null) {
-                        foreach (GizmoSelect gz in fils.listeFils) {
+                    GroupeManager groupe = objetCourant.GetComponent<GroupeManager>();
+                    if (groupe != null) {
+                        foreach (GizmoSelect gz in groupe.listeFils) {
                             gz.ModifierShader(shaderFor2D);
                             gz.ModifierMyLayer(managerLayer.Find(gz.myLayer), true);
                             if (gz.gameObject.tag == "LIGHT") {
