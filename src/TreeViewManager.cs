@@ -453,32 +453,32 @@ public class TreeViewManager : MonoBehaviour
                 return;
             }
             Tree.SelectedNode.Item.Name = name;
-            GameObject gao = Tree.SelectedNode.Item.Target;
-            if (gao != null)
+            GameObject cible = Tree.SelectedNode.Item.Target;
+            if (cible != null)
             {
                 // The tag decides which component receives the new name; any tag other than
                 // "GROUPE" or "OBJET" is treated as a projector.
-                if (gao.tag.Equals("GROUPE"))
+                if (cible.tag.Equals("GROUPE"))
                 {
 
-                    GroupeManager grp = gao.GetComponent<GroupeManager>();
+                    GroupeManager grp = cible.GetComponent<GroupeManager>();
                     if (grp != null)
                     {
                         grp.name = name;
                     }
                 }
-                else if (gao.tag.Equals("OBJET"))
+                else if (cible.tag.Equals("OBJET"))
                 {
-                    GizmoSelect grp = gao.GetComponent<GizmoSelect>();
-                    if (grp != null)
+                    GizmoSelect gs = cible.GetComponent<GizmoSelect>();
+                    if (gs != null)
                     {
-                        grp.name = name;
+                        gs.name = name;
                     }
                 }
                 else
                 {
 
-                    Projecteur proj = gao.GetComponent<Projecteur>();
+                    Projecteur proj = cible.GetComponent<Projecteur>();
                     if (proj != null)
                     {
                         proj.nomProj = name;
