@@ -557,7 +557,7 @@ public class TreeViewManager : MonoBehaviour
     private float getAngleSpot(Projecteur proj)
     {
         // A projector with no light component reports an angle of 0.
-        if ((bool)proj.mLight)
+        if (proj.mLight)
         {
             return proj.mLight.spotAngle;
         }
@@ -593,8 +593,8 @@ public class TreeViewManager : MonoBehaviour
             spinnerAmpliTilt.Value = proj.prof3D.GetAmpliTilt();
             // Pan and tilt times are stored as whole milliseconds but edited in seconds: 1500
             // displays as 1.5.
-            spinnerTimePan.Value = (float)proj.prof3D.TimePan/1000f;
-            spinnerTimeTilt.Value =(float)proj.prof3D.TimeTilt/1000f;
+            spinnerTimePan.Value = proj.prof3D.TimePan/1000f;
+            spinnerTimeTilt.Value =proj.prof3D.TimeTilt/1000f;
 
         }
         else
