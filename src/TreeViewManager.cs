@@ -376,10 +376,9 @@ public class TreeViewManager : MonoBehaviour
     public void Grouper(GroupeManager grp)
     {
         AddNode(grp.gameObject.name, tabSprite[0], grp.gameObject);
-        int max = nodes.Count - 1;
         // AddNode appends at the end of the root list, so the last root node is the group just
         // created.
-        var group = nodes[max];
+        var group = nodes[nodes.Count - 1];
         // The group keeps a reference to its node so that a later Supprimer or DeGrouper can find
         // it.
         grp.targetUI = group;
@@ -402,8 +401,7 @@ public class TreeViewManager : MonoBehaviour
     public void AjouterGroupe(GroupeManager grp)
     {
         AddNode(grp.gameObject.name, tabSprite[0], grp.gameObject);
-        int max = nodes.Count - 1;
-        var group = nodes[max];
+        var group = nodes[nodes.Count - 1];
         grp.targetUI = group;
         if (group.Nodes == null)
             group.Nodes = new ObservableList<TreeNode<TreeViewItem>>();
@@ -416,8 +414,7 @@ public class TreeViewManager : MonoBehaviour
             {
                 // AddObjet (AddLight for a fixture, named and drawn as its own row) first places the
                 // new node at the root; assigning Parent then moves it under the group.
-                TreeNode<TreeViewItem> newNode= type.Equals("LIGHT") ? AddLight(sel.gameObject.name, sel.GetComponent<Projecteur>().profile.typeObjet3D, sel.gameObject) : AddObjet(sel.nomObjet, sel.gameObject);
-                sel.targetUI = newNode;
+                sel.targetUI = type.Equals("LIGHT") ? AddLight(sel.gameObject.name, sel.GetComponent<Projecteur>().profile.typeObjet3D, sel.gameObject) : AddObjet(sel.nomObjet, sel.gameObject);
                 sel.targetUI.Parent = group;
             }
 
@@ -696,8 +693,7 @@ public class TreeViewManager : MonoBehaviour
     }
     public void modifierAngle(Projecteur p)
     {
-        float power = spinnerAngle.Value;
-        p.ModifierOpenBeam(power);
+        p.ModifierOpenBeam(spinnerAngle.Value);
     }
     public void ModifierAmplitudePan(Projecteur p)
     {
