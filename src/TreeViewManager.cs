@@ -376,10 +376,9 @@ public class TreeViewManager : MonoBehaviour
     public void Grouper(GroupeManager grp)
     {
         AddNode(grp.gameObject.name, tabSprite[0], grp.gameObject);
-        int max = nodes.Count - 1;
         // AddNode appends at the end of the root list, so the last root node is the group just
         // created.
-        var group = nodes[max];
+        var group = nodes[nodes.Count - 1];
         // The group keeps a reference to its node so that a later Supprimer or DeGrouper can find
         // it.
         grp.targetUI = group;
@@ -402,8 +401,7 @@ public class TreeViewManager : MonoBehaviour
     public void AjouterGroupe(GroupeManager grp)
     {
         AddNode(grp.gameObject.name, tabSprite[0], grp.gameObject);
-        int max = nodes.Count - 1;
-        var group = nodes[max];
+        var group = nodes[nodes.Count - 1];
         grp.targetUI = group;
         if (group.Nodes == null)
             group.Nodes = new ObservableList<TreeNode<TreeViewItem>>();
@@ -416,8 +414,7 @@ public class TreeViewManager : MonoBehaviour
             {
                 // AddObjet (AddLight for a fixture, named and drawn as its own row) first places the
                 // new node at the root; assigning Parent then moves it under the group.
-                TreeNode<TreeViewItem> newNode= type.Equals("LIGHT") ? AddLight(sel.gameObject.name, sel.GetComponent<Projecteur>().profile.typeObjet3D, sel.gameObject) : AddObjet(sel.nomObjet, sel.gameObject);
-                sel.targetUI = newNode;
+                sel.targetUI = type.Equals("LIGHT") ? AddLight(sel.gameObject.name, sel.GetComponent<Projecteur>().profile.typeObjet3D, sel.gameObject) : AddObjet(sel.nomObjet, sel.gameObject);
                 sel.targetUI.Parent = group;
             }
 
@@ -453,32 +450,32 @@ public class TreeViewManager : MonoBehaviour
                 return;
             }
             Tree.SelectedNode.Item.Name = name;
-            GameObject gao = Tree.SelectedNode.Item.Target;
-            if (gao != null)
+            GameObject cible = Tree.SelectedNode.Item.Target;
+            if (cible != null)
             {
                 // The tag decides which component receives the new name; any tag other than
                 // "GROUPE" or "OBJET" is treated as a projector.
-                if (gao.tag.Equals("GROUPE"))
+                if (cible.tag.Equals("GROUPE"))
                 {
 
-                    GroupeManager grp = gao.GetComponent<GroupeManager>();
+                    GroupeManager grp = cible.GetComponent<GroupeManager>();
                     if (grp != null)
                     {
                         grp.name = name;
                     }
                 }
-                else if (gao.tag.Equals("OBJET"))
+                else if (cible.tag.Equals("OBJET"))
                 {
-                    GizmoSelect grp = gao.GetComponent<GizmoSelect>();
-                    if (grp != null)
+                    GizmoSelect gs = cible.GetComponent<GizmoSelect>();
+                    if (gs != null)
                     {
-                        grp.name = name;
+                        gs.name = name;
                     }
                 }
                 else
                 {
 
-                    Projecteur proj = gao.GetComponent<Projecteur>();
+                    Projecteur proj = cible.GetComponent<Projecteur>();
                     if (proj != null)
                     {
                         proj.nomProj = name;
@@ -557,7 +554,7 @@ public class TreeViewManager : MonoBehaviour
     private float getAngleSpot(Projecteur proj)
     {
         // A projector with no light component reports an angle of 0.
-        if ((bool)proj.mLight)
+        if (proj.mLight)
         {
             return proj.mLight.spotAngle;
         }
@@ -593,8 +590,8 @@ public class TreeViewManager : MonoBehaviour
             spinnerAmpliTilt.Value = proj.prof3D.GetAmpliTilt();
             // Pan and tilt times are stored as whole milliseconds but edited in seconds: 1500
             // displays as 1.5.
-            spinnerTimePan.Value = (float)proj.prof3D.TimePan/1000f;
-            spinnerTimeTilt.Value =(float)proj.prof3D.TimeTilt/1000f;
+            spinnerTimePan.Value = proj.prof3D.TimePan/1000f;
+            spinnerTimeTilt.Value =proj.prof3D.TimeTilt/1000f;
 
         }
         else
@@ -696,8 +693,7 @@ public class TreeViewManager : MonoBehaviour
     }
     public void modifierAngle(Projecteur p)
     {
-        float power = spinnerAngle.Value;
-        p.ModifierOpenBeam(power);
+        p.ModifierOpenBeam(spinnerAngle.Value);
     }
     public void ModifierAmplitudePan(Projecteur p)
     {
