@@ -3540,14 +3540,14 @@ public class ObjectManager : MonoBehaviour
 
     public void AjouterAction(Actions.TypeAction typ, Vector3 valeur)
     {
-        Actions aaa = new Actions();
+        Actions action = new Actions();
         foreach (GameObject g in listeObjetSelected)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
-        aaa.typeAction = typ;
-        aaa.position = valeur;
-        ActionManager.Actionner(aaa);
+        action.typeAction = typ;
+        action.position = valeur;
+        ActionManager.Actionner(action);
     }
 
     /// <summary>
@@ -3556,51 +3556,51 @@ public class ObjectManager : MonoBehaviour
     /// </summary>
     public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste, List<GameObject> listeGao = null)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GameObject g in listeGao ?? listeObjetSelected)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
 
         for (int a = 0; a < liste.Count; a++)
         {
-            aaa.listeTransformPos.Add(liste[a]);
-            aaa.listeTransformRot.Add(liste[a]);
+            action.listeTransformPos.Add(liste[a]);
+            action.listeTransformRot.Add(liste[a]);
         }
 
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
     public void AjouterAction(Actions.TypeAction typ, List<GizmoSelect> liste)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GizmoSelect g in liste)
         {
-            aaa.listeObjet.Add(g.gameObject);
+            action.listeObjet.Add(g.gameObject);
 
         }
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
 
     public void AjouterAction(Actions.TypeAction typ, GameObject g)
     {
-        Actions aaa = new Actions();
-        aaa.mName = g.name;
-        aaa.typeAction = typ;
-        aaa.listeObjet.Add(g);
-        ActionManager.Actionner(aaa);
+        Actions action = new Actions();
+        action.mName = g.name;
+        action.typeAction = typ;
+        action.listeObjet.Add(g);
+        ActionManager.Actionner(action);
     }
 
     public void AjouterAction(Actions.TypeAction typ,List<GameObject> listeGao)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GameObject g in listeGao)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
 
     public void AllerParent()
