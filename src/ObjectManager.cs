@@ -1966,11 +1966,11 @@ public class ObjectManager : MonoBehaviour
         }
     }
 
-    public void positionnerMatrixSpecific(float val1, float val2, int identifMatrix, float addX = 0.0f, float addY = 0.0f, float addZ = 0.0f, bool centrage = false)
+    public void positionnerMatrixSpecific(float interDistX, float interDistY, int identifMatrix, float addX = 0.0f, float addY = 0.0f, float addZ = 0.0f, bool centrage = false)
     {
         Projecteur[,] matriceProj = MatriceManager[identifMatrix].positionProj;
-        MatriceManager[identifMatrix].interDistX = val1;
-        MatriceManager[identifMatrix].interDistY = val2;
+        MatriceManager[identifMatrix].interDistX = interDistX;
+        MatriceManager[identifMatrix].interDistY = interDistY;
         int xdim = matriceProj.GetLength(0);
         int ydim = matriceProj.GetLength(1);
 
@@ -1979,7 +1979,7 @@ public class ObjectManager : MonoBehaviour
 
         // This default start point is used only when cell [0,0] is empty. Otherwise the grid is
         // anchored on the matrix's current centre.
-        Vector3 centrePos = new Vector3(-1.0f * val1 * (xdim - 1) / 2.0f, val2 * ydim, 0.0f);
+        Vector3 centrePos = new Vector3(-1.0f * interDistX * (xdim - 1) / 2.0f, interDistY * ydim, 0.0f);
         Vector3 centreMatrice = GetCentreSpecific(identifMatrix);
         if (matriceProj[0, 0] != null)
         {
@@ -1988,8 +1988,8 @@ public class ObjectManager : MonoBehaviour
                 // With centrage, the grid shifts left by half its width and up by half its height.
                 // For example, 3 columns at 2 m give cenx -2, so the columns fall at -2, 0, 2
                 // around the centre.
-                cenx = -1.0f * val1 * (xdim - 1.0f) / 2.0f;
-                ceny = val2 * (ydim - 1.0f) / 2.0f;
+                cenx = -1.0f * interDistX * (xdim - 1.0f) / 2.0f;
+                ceny = interDistY * (ydim - 1.0f) / 2.0f;
 
             }
             centrePos = centreMatrice + new Vector3(cenx + addX, ceny + addY, addZ);
@@ -2008,12 +2008,12 @@ public class ObjectManager : MonoBehaviour
             for (int x = 0; x < xdim; x++)
             {
                 // A new row starts each time index reaches another multiple of xdim. x resets and
-                // the row drops by val2. Empty cells still take up a slot.
+                // the row drops by interDistY. Empty cells still take up a slot.
                 if (index - (xdim * cnt) == 0)
                 {
                     cnt += 1;
                     px = 0.0f;
-                    py -= val2;
+                    py -= interDistY;
                 }
                 if (matriceProj[x, y] != null)
                 {
@@ -2025,7 +2025,7 @@ public class ObjectManager : MonoBehaviour
                         matriceProj[x, y].transform.localRotation = Quaternion.identity;
                     }
                 }
-                px += val1;
+                px += interDistX;
                 index++;
             }
 
@@ -2109,7 +2109,7 @@ public class ObjectManager : MonoBehaviour
         return identifMat;
     }
 
-    public void positionnerMatrixClassic(float val1, float val2, int nbx, int nby, bool centrage = false)
+    public void positionnerMatrixClassic(float interDistX, float interDistY, int nbx, int nby, bool centrage = false)
     {
         if (listeObjetSelected.Count == 0)
         {
@@ -2124,13 +2124,13 @@ public class ObjectManager : MonoBehaviour
             nby++;
         }
 
-        Vector3 centrePos = new Vector3(-1.0f * val1 * (nbx - 1) / 2.0f, val2 * nby, 0.0f);
+        Vector3 centrePos = new Vector3(-1.0f * interDistX * (nbx - 1) / 2.0f, interDistY * nby, 0.0f);
 
         Vector3 centrePointCenter = getCentre(nbx);
         if (centrage)
         {
-            cenx = -1.0f * val1 * (nbx - 1.0f) / 2.0f;
-            ceny = val2 * (nby - 1.0f) / 2.0f;
+            cenx = -1.0f * interDistX * (nbx - 1.0f) / 2.0f;
+            ceny = interDistY * (nby - 1.0f) / 2.0f;
             
         }
         centrePos = centrePointCenter + new Vector3(cenx, ceny, 0.0f);
@@ -2154,7 +2154,7 @@ public class ObjectManager : MonoBehaviour
                 {
                     cnt += 1;
                     px = 0.0f;
-                    py -= val2;
+                    py -= interDistY;
                 }
                 list.Add(g.transform.position);
                 listeGao.Add(g);
@@ -2164,7 +2164,7 @@ public class ObjectManager : MonoBehaviour
                     g.transform.localRotation = Quaternion.identity;
                 }
 
-                px += val1;
+                px += interDistX;
                 index++;
             }
             else
@@ -2178,7 +2178,7 @@ public class ObjectManager : MonoBehaviour
                         {
                             cnt += 1;
                             px = 0.0f;
-                            py -= val2;
+                            py -= interDistY;
                         }
                         list.Add(gs.gameObject.transform.position);
                         listeGao.Add(gs.gameObject);
@@ -2188,7 +2188,7 @@ public class ObjectManager : MonoBehaviour
                             gs.gameObject.transform.localRotation = Quaternion.identity;
                         }
 
-                        px += val1;
+                        px += interDistX;
                         index++;
                     }
                 }
@@ -2204,16 +2204,16 @@ public class ObjectManager : MonoBehaviour
     /// Picks that all belong to one stored matrix use that matrix's own shape. Anything else is
     /// laid out as a plain grid of nbx by nby.
     /// </summary>
-    public void positionnerMatrix(float val1,float val2, int nbx,int nby, bool centrage = false)
+    public void positionnerMatrix(float interDistX,float interDistY, int nbx,int nby, bool centrage = false)
     {
         int i = verifierMatrixLight();
         int index = getMatrixInfoIndex(i); 
         if(index >= 0)
         {
-            positionnerMatrixSpecific(val1, val2, index,0.0f,0.0f,0.0f, centrage);
+            positionnerMatrixSpecific(interDistX, interDistY, index,0.0f,0.0f,0.0f, centrage);
             return;
         }
-        positionnerMatrixClassic(val1, val2, nbx, nby, centrage);
+        positionnerMatrixClassic(interDistX, interDistY, nbx, nby, centrage);
     }
 
     public void SupprimerTruss(GameObject gao)
