@@ -270,10 +270,10 @@ public class ObjectManager : MonoBehaviour
             // split item is skipped, so the string is expected to end with '|'.
             for (int b = 0; b < tautres.Length - 1; b++)
             {
-                string[] tresUnAutre = tautres[b].Split(',');
-                int posx = int.Parse(tresUnAutre[0]);
-                int posy = int.Parse(tresUnAutre[1]);
-                ta.ListeAttach[posx].ListeOrientation[posy].path = tresUnAutre[2];
+                string[] champs = tautres[b].Split(',');
+                int posx = int.Parse(champs[0]);
+                int posy = int.Parse(champs[1]);
+                ta.ListeAttach[posx].ListeOrientation[posy].path = champs[2];
             }
             // Only objects that have a TrussAuto are registered in the truss structure. The
             // collider is enabled for any object.
@@ -1019,19 +1019,19 @@ public class ObjectManager : MonoBehaviour
         float pos = 0.0f;
         // Only the first pick's renderers are used. With more than 10 renderers the old swatches
         // are cleared but no new ones are built.
-        Renderer[] rrr = listeObjetSelected[0].GetComponentsInChildren<Renderer>();
-        if (rrr.Length > 10)
+        Renderer[] renderers = listeObjetSelected[0].GetComponentsInChildren<Renderer>();
+        if (renderers.Length > 10)
         {
             return;
         }
 
-        foreach (Renderer r in rrr)
+        foreach (Renderer r in renderers)
         {
-            int indexindex = 0;
+            int indiceMat = 0;
             foreach (Material mat in r.sharedMaterials)
             {
                 // Only materials whose shader name is Specular, Diffuse or Transparent/Diffuse get
-                // a swatch. indexindex still counts only listed slots within each renderer.
+                // a swatch. indiceMat still counts only listed slots within each renderer.
                 if (mat.shader.name.Equals("Specular") || mat.shader.name.Equals("Diffuse") || mat.shader.name.Equals("Transparent/Diffuse"))
                 {
                     GameObject go = Instantiate(prefabMateriaux);
@@ -1055,13 +1055,13 @@ public class ObjectManager : MonoBehaviour
                         mt.gizmoSelect = gm.listeFils[0];
                     }
                     mt.init(mat);
-                    mt.indiceMaterial = indexindex;
+                    mt.indiceMaterial = indiceMat;
                     mt.targetMat = r.name;
 
                     mt.texDrop.mat = mat;
 
                     index++;
-                    indexindex++;
+                    indiceMat++;
                 }
             }
         }
@@ -3173,7 +3173,7 @@ public class ObjectManager : MonoBehaviour
                     g.transform.localScale = new Vector3(scale, g.transform.localScale.y, g.transform.localScale.z);
                     gs2.dimActuel.x = gs2.dimDepart.x * scale;
                  
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     
                     // With proportional scaling, the other two axes get the same factor. The flag
                     // is turned off while they change and then restored.
@@ -3190,7 +3190,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(g.transform.localScale.x, scale3, g.transform.localScale.z);
                         gs2.dimActuel.y = gs2.dimDepart.y * scale3;
                         scaleY.text = ConvertisseurManager.Get(gs2.dimActuel.y, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
@@ -3275,7 +3275,7 @@ public class ObjectManager : MonoBehaviour
 
                     gs2.dimActuel.y = gs2.dimDepart.y * scale;
 
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     if (bScaleProportion == true)
                     {
                         bScaleProportion = false;
@@ -3289,7 +3289,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(scale3, g.transform.localScale.y, g.transform.localScale.z);
                         gs2.dimActuel.x = gs2.dimDepart.x * scale3;
                         scaleX.text = ConvertisseurManager.Get(gs2.dimActuel.x, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
@@ -3373,7 +3373,7 @@ public class ObjectManager : MonoBehaviour
 
                     gs2.dimActuel.z = gs2.dimDepart.z * scale;
 
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     if (bScaleProportion == true)
                     {
                         bScaleProportion = false;
@@ -3387,7 +3387,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(g.transform.localScale.x, scale3, g.transform.localScale.z);
                         gs2.dimActuel.y = gs2.dimDepart.y * scale3;
                         scaleY.text = ConvertisseurManager.Get(gs2.dimActuel.y, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
