@@ -547,8 +547,7 @@ public class ObjectManager : MonoBehaviour
             listeObjetSelected.Add(g);
             // The rotation sub-panels are shifted according to the most sub-objects any selected
             // light has. See verifierSiRotationnable.
-            int ret = verifierSiRotationnable();
-            decalerPanel(ret);
+            decalerPanel(verifierSiRotationnable());
             // Fields and materials are filled only for the first pick. With more than one pick,
             // the panel keeps the first object's values.
             if (listeObjetSelected.Count == 1)
@@ -1361,8 +1360,7 @@ public class ObjectManager : MonoBehaviour
                 plusGrand.z = liste[a].transform.localPosition.z;
             }
         }
-        Vector3 res = (plusGrand + plusPetit) / 2.0f;
-        return res;
+        return (plusGrand + plusPetit) / 2.0f;
     }
 
     public void DeGrouper()
@@ -2206,8 +2204,7 @@ public class ObjectManager : MonoBehaviour
     /// </summary>
     public void positionnerMatrix(float interDistX,float interDistY, int nbx,int nby, bool centrage = false)
     {
-        int i = verifierMatrixLight();
-        int index = getMatrixInfoIndex(i); 
+        int index = getMatrixInfoIndex(verifierMatrixLight()); 
         if(index >= 0)
         {
             positionnerMatrixSpecific(interDistX, interDistY, index,0.0f,0.0f,0.0f, centrage);
@@ -2572,15 +2569,13 @@ public class ObjectManager : MonoBehaviour
     public void isVisibleRotX1()
     {
         panel1x.SetActive(true);
-        Vector3 v = new Vector3(decalageX, 0, 0);
-        panelAdecaler.anchoredPosition3D = v;
+        panelAdecaler.anchoredPosition3D = new Vector3(decalageX, 0, 0);
     }
 
     public void isVisibleRotX2()
     {
         panel2x.SetActive(true);
-        Vector3 v = new Vector3(decalageX * 2, 0, 0);
-        panelAdecaler.anchoredPosition3D = v;
+        panelAdecaler.anchoredPosition3D = new Vector3(decalageX * 2, 0, 0);
     }
 
     public void RotationneXViaSlider(float alpha)
@@ -2770,9 +2765,8 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                Vector3 pos = new Vector3(ret, g.transform.position.y, g.transform.position.z);
                 
-                g.transform.position = pos;
+                g.transform.position = new Vector3(ret, g.transform.position.y, g.transform.position.z);
                 index++;
             }
 
@@ -2828,8 +2822,7 @@ public class ObjectManager : MonoBehaviour
                     ok = true;
                 }
 
-                Vector3 pos = new Vector3(g.transform.position.x, ret, g.transform.position.z);
-                g.transform.position = pos;
+                g.transform.position = new Vector3(g.transform.position.x, ret, g.transform.position.z);
                 
                 index++;
             }
@@ -2884,8 +2877,7 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                Vector3 pos = new Vector3(g.transform.position.x, g.transform.position.y, ret);
-                g.transform.position = pos;
+                g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, ret);
                 index++;
             }
 
@@ -2954,8 +2946,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(ret, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(ret, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -2967,8 +2958,7 @@ public class ObjectManager : MonoBehaviour
         {
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x + 10.0f, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x + 10.0f, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -3011,8 +3001,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x, ret, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x, ret, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -3055,8 +3044,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x, g.transform.rotation.eulerAngles.y, ret);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x, g.transform.rotation.eulerAngles.y, ret);
             }
             UpdatePanel(true);
         }
