@@ -1735,44 +1735,44 @@ public class ObjectManager : MonoBehaviour
         GroupeManager gm = listeObjetSelected[index].GetComponent<GroupeManager>();
         if (gm != null)
         {
-            int ycount = 0;
+            int reste = 0;
             Vector3 temp = Vector3.zero;
             if (nbx > 0)
             {
                 // Same scheme as getCentre(nbx), applied to the children of a single group.
-                ycount = gm.listeFils.Count % nbx;
+                reste = gm.listeFils.Count % nbx;
             }
-            for (int a = 0; a < (gm.listeFils.Count - ycount); a++)
+            for (int a = 0; a < (gm.listeFils.Count - reste); a++)
             {
                 temp += gm.listeFils[a].transform.position;
             }
 
-            centre.x = temp.x / Mathf.Max(1, (gm.listeFils.Count - ycount));
-            int z = nbx - ycount;
-            int z1 = 0;
-            if (z < nbx)
+            centre.x = temp.x / Mathf.Max(1, (gm.listeFils.Count - reste));
+            int manque = nbx - reste;
+            int ajoutY = 0;
+            if (manque < nbx)
             {
-                z1 = nbx;
+                ajoutY = nbx;
                 for (int x = 0; x < nbx; x++)
                 {
                     temp.y += gm.listeFils[gm.listeFils.Count - 1].transform.position.y;
                 }
             }
 
-            centre.y = temp.y / Mathf.Max(1, ((gm.listeFils.Count - ycount) + z1));
-            centre.z = temp.z / Mathf.Max(1, (gm.listeFils.Count - ycount));
+            centre.y = temp.y / Mathf.Max(1, ((gm.listeFils.Count - reste) + ajoutY));
+            centre.z = temp.z / Mathf.Max(1, (gm.listeFils.Count - reste));
         }
         return centre;
     }
 
     /// <summary>
     /// Centre for a grid of nbx columns. Items in the unfinished last row are left out of the x and
-    /// z average. For example, with 7 picks and nbx 3, ycount is 1 and x, z average the first 6.
+    /// z average. For example, with 7 picks and nbx 3, reste is 1 and x, z average the first 6.
     /// </summary>
     public Vector3 getCentre(int nbx = 0)
     {
         Vector3 centre = Vector3.zero;
-        int ycount = 0;
+        int reste = 0;
 
         if (listeObjetSelected.Count == 1 && listeObjetSelected[0].gameObject.tag == "GROUPE")
         {
@@ -1781,30 +1781,30 @@ public class ObjectManager : MonoBehaviour
 
         if (nbx > 0)
         {
-            ycount = (listeObjetSelected.Count % nbx);
+            reste = (listeObjetSelected.Count % nbx);
         }
         Vector3 temp = Vector3.zero;
-        for (int a = 0; a < (listeObjetSelected.Count - ycount); a++)
+        for (int a = 0; a < (listeObjetSelected.Count - reste); a++)
         {
             temp += listeObjetSelected[a].transform.position;
         }
 
-        centre.x = temp.x / Mathf.Max(1, (listeObjetSelected.Count - ycount));
-        int z = nbx - ycount;
-        int z1 = 0;
+        centre.x = temp.x / Mathf.Max(1, (listeObjetSelected.Count - reste));
+        int manque = nbx - reste;
+        int ajoutY = 0;
         // When a row is unfinished, the last pick's y is added nbx more times and the divisor
         // grows by nbx. For example, with 7 picks and nbx 3, y is divided by 9.
-        if (z < nbx)
+        if (manque < nbx)
         {
-            z1 = nbx;
+            ajoutY = nbx;
             for (int x = 0; x < nbx; x++)
             {
                 temp.y += listeObjetSelected[listeObjetSelected.Count-1].transform.position.y;
             }
         }
 
-        centre.y = temp.y / Mathf.Max(1, ((listeObjetSelected.Count - ycount) + z1));
-        centre.z = temp.z / Mathf.Max(1, (listeObjetSelected.Count - ycount));
+        centre.y = temp.y / Mathf.Max(1, ((listeObjetSelected.Count - reste) + ajoutY));
+        centre.z = temp.z / Mathf.Max(1, (listeObjetSelected.Count - reste));
 
         return centre;
     }
