@@ -270,10 +270,10 @@ public class ObjectManager : MonoBehaviour
             // split item is skipped, so the string is expected to end with '|'.
             for (int b = 0; b < tautres.Length - 1; b++)
             {
-                string[] tresUnAutre = tautres[b].Split(',');
-                int posx = int.Parse(tresUnAutre[0]);
-                int posy = int.Parse(tresUnAutre[1]);
-                ta.ListeAttach[posx].ListeOrientation[posy].path = tresUnAutre[2];
+                string[] champs = tautres[b].Split(',');
+                int posx = int.Parse(champs[0]);
+                int posy = int.Parse(champs[1]);
+                ta.ListeAttach[posx].ListeOrientation[posy].path = champs[2];
             }
             // Only objects that have a TrussAuto are registered in the truss structure. The
             // collider is enabled for any object.
@@ -547,8 +547,7 @@ public class ObjectManager : MonoBehaviour
             listeObjetSelected.Add(g);
             // The rotation sub-panels are shifted according to the most sub-objects any selected
             // light has. See verifierSiRotationnable.
-            int ret = verifierSiRotationnable();
-            decalerPanel(ret);
+            decalerPanel(verifierSiRotationnable());
             // Fields and materials are filled only for the first pick. With more than one pick,
             // the panel keeps the first object's values.
             if (listeObjetSelected.Count == 1)
@@ -1019,19 +1018,19 @@ public class ObjectManager : MonoBehaviour
         float pos = 0.0f;
         // Only the first pick's renderers are used. With more than 10 renderers the old swatches
         // are cleared but no new ones are built.
-        Renderer[] rrr = listeObjetSelected[0].GetComponentsInChildren<Renderer>();
-        if (rrr.Length > 10)
+        Renderer[] renderers = listeObjetSelected[0].GetComponentsInChildren<Renderer>();
+        if (renderers.Length > 10)
         {
             return;
         }
 
-        foreach (Renderer r in rrr)
+        foreach (Renderer r in renderers)
         {
-            int indexindex = 0;
+            int indiceMat = 0;
             foreach (Material mat in r.sharedMaterials)
             {
                 // Only materials whose shader name is Specular, Diffuse or Transparent/Diffuse get
-                // a swatch. indexindex still counts only listed slots within each renderer.
+                // a swatch. indiceMat still counts only listed slots within each renderer.
                 if (mat.shader.name.Equals("Specular") || mat.shader.name.Equals("Diffuse") || mat.shader.name.Equals("Transparent/Diffuse"))
                 {
                     GameObject go = Instantiate(prefabMateriaux);
@@ -1055,13 +1054,13 @@ public class ObjectManager : MonoBehaviour
                         mt.gizmoSelect = gm.listeFils[0];
                     }
                     mt.init(mat);
-                    mt.indiceMaterial = indexindex;
+                    mt.indiceMaterial = indiceMat;
                     mt.targetMat = r.name;
 
                     mt.texDrop.mat = mat;
 
                     index++;
-                    indexindex++;
+                    indiceMat++;
                 }
             }
         }
@@ -1361,8 +1360,7 @@ public class ObjectManager : MonoBehaviour
                 plusGrand.z = liste[a].transform.localPosition.z;
             }
         }
-        Vector3 res = (plusGrand + plusPetit) / 2.0f;
-        return res;
+        return (plusGrand + plusPetit) / 2.0f;
     }
 
     public void DeGrouper()
@@ -1737,44 +1735,44 @@ public class ObjectManager : MonoBehaviour
         GroupeManager gm = listeObjetSelected[index].GetComponent<GroupeManager>();
         if (gm != null)
         {
-            int ycount = 0;
+            int reste = 0;
             Vector3 temp = Vector3.zero;
             if (nbx > 0)
             {
                 // Same scheme as getCentre(nbx), applied to the children of a single group.
-                ycount = gm.listeFils.Count % nbx;
+                reste = gm.listeFils.Count % nbx;
             }
-            for (int a = 0; a < (gm.listeFils.Count - ycount); a++)
+            for (int a = 0; a < (gm.listeFils.Count - reste); a++)
             {
                 temp += gm.listeFils[a].transform.position;
             }
 
-            centre.x = temp.x / Mathf.Max(1, (gm.listeFils.Count - ycount));
-            int z = nbx - ycount;
-            int z1 = 0;
-            if (z < nbx)
+            centre.x = temp.x / Mathf.Max(1, (gm.listeFils.Count - reste));
+            int manque = nbx - reste;
+            int ajoutY = 0;
+            if (manque < nbx)
             {
-                z1 = nbx;
+                ajoutY = nbx;
                 for (int x = 0; x < nbx; x++)
                 {
                     temp.y += gm.listeFils[gm.listeFils.Count - 1].transform.position.y;
                 }
             }
 
-            centre.y = temp.y / Mathf.Max(1, ((gm.listeFils.Count - ycount) + z1));
-            centre.z = temp.z / Mathf.Max(1, (gm.listeFils.Count - ycount));
+            centre.y = temp.y / Mathf.Max(1, ((gm.listeFils.Count - reste) + ajoutY));
+            centre.z = temp.z / Mathf.Max(1, (gm.listeFils.Count - reste));
         }
         return centre;
     }
 
     /// <summary>
     /// Centre for a grid of nbx columns. Items in the unfinished last row are left out of the x and
-    /// z average. For example, with 7 picks and nbx 3, ycount is 1 and x, z average the first 6.
+    /// z average. For example, with 7 picks and nbx 3, reste is 1 and x, z average the first 6.
     /// </summary>
     public Vector3 getCentre(int nbx = 0)
     {
         Vector3 centre = Vector3.zero;
-        int ycount = 0;
+        int reste = 0;
 
         if (listeObjetSelected.Count == 1 && listeObjetSelected[0].gameObject.tag == "GROUPE")
         {
@@ -1783,30 +1781,30 @@ public class ObjectManager : MonoBehaviour
 
         if (nbx > 0)
         {
-            ycount = (listeObjetSelected.Count % nbx);
+            reste = (listeObjetSelected.Count % nbx);
         }
         Vector3 temp = Vector3.zero;
-        for (int a = 0; a < (listeObjetSelected.Count - ycount); a++)
+        for (int a = 0; a < (listeObjetSelected.Count - reste); a++)
         {
             temp += listeObjetSelected[a].transform.position;
         }
 
-        centre.x = temp.x / Mathf.Max(1, (listeObjetSelected.Count - ycount));
-        int z = nbx - ycount;
-        int z1 = 0;
+        centre.x = temp.x / Mathf.Max(1, (listeObjetSelected.Count - reste));
+        int manque = nbx - reste;
+        int ajoutY = 0;
         // When a row is unfinished, the last pick's y is added nbx more times and the divisor
         // grows by nbx. For example, with 7 picks and nbx 3, y is divided by 9.
-        if (z < nbx)
+        if (manque < nbx)
         {
-            z1 = nbx;
+            ajoutY = nbx;
             for (int x = 0; x < nbx; x++)
             {
                 temp.y += listeObjetSelected[listeObjetSelected.Count-1].transform.position.y;
             }
         }
 
-        centre.y = temp.y / Mathf.Max(1, ((listeObjetSelected.Count - ycount) + z1));
-        centre.z = temp.z / Mathf.Max(1, (listeObjetSelected.Count - ycount));
+        centre.y = temp.y / Mathf.Max(1, ((listeObjetSelected.Count - reste) + ajoutY));
+        centre.z = temp.z / Mathf.Max(1, (listeObjetSelected.Count - reste));
 
         return centre;
     }
@@ -1966,11 +1964,11 @@ public class ObjectManager : MonoBehaviour
         }
     }
 
-    public void positionnerMatrixSpecific(float val1, float val2, int identifMatrix, float addX = 0.0f, float addY = 0.0f, float addZ = 0.0f, bool centrage = false)
+    public void positionnerMatrixSpecific(float interDistX, float interDistY, int identifMatrix, float addX = 0.0f, float addY = 0.0f, float addZ = 0.0f, bool centrage = false)
     {
         Projecteur[,] matriceProj = MatriceManager[identifMatrix].positionProj;
-        MatriceManager[identifMatrix].interDistX = val1;
-        MatriceManager[identifMatrix].interDistY = val2;
+        MatriceManager[identifMatrix].interDistX = interDistX;
+        MatriceManager[identifMatrix].interDistY = interDistY;
         int xdim = matriceProj.GetLength(0);
         int ydim = matriceProj.GetLength(1);
 
@@ -1979,7 +1977,7 @@ public class ObjectManager : MonoBehaviour
 
         // This default start point is used only when cell [0,0] is empty. Otherwise the grid is
         // anchored on the matrix's current centre.
-        Vector3 centrePos = new Vector3(-1.0f * val1 * (xdim - 1) / 2.0f, val2 * ydim, 0.0f);
+        Vector3 centrePos = new Vector3(-1.0f * interDistX * (xdim - 1) / 2.0f, interDistY * ydim, 0.0f);
         Vector3 centreMatrice = GetCentreSpecific(identifMatrix);
         if (matriceProj[0, 0] != null)
         {
@@ -1988,8 +1986,8 @@ public class ObjectManager : MonoBehaviour
                 // With centrage, the grid shifts left by half its width and up by half its height.
                 // For example, 3 columns at 2 m give cenx -2, so the columns fall at -2, 0, 2
                 // around the centre.
-                cenx = -1.0f * val1 * (xdim - 1.0f) / 2.0f;
-                ceny = val2 * (ydim - 1.0f) / 2.0f;
+                cenx = -1.0f * interDistX * (xdim - 1.0f) / 2.0f;
+                ceny = interDistY * (ydim - 1.0f) / 2.0f;
 
             }
             centrePos = centreMatrice + new Vector3(cenx + addX, ceny + addY, addZ);
@@ -2008,12 +2006,12 @@ public class ObjectManager : MonoBehaviour
             for (int x = 0; x < xdim; x++)
             {
                 // A new row starts each time index reaches another multiple of xdim. x resets and
-                // the row drops by val2. Empty cells still take up a slot.
+                // the row drops by interDistY. Empty cells still take up a slot.
                 if (index - (xdim * cnt) == 0)
                 {
                     cnt += 1;
                     px = 0.0f;
-                    py -= val2;
+                    py -= interDistY;
                 }
                 if (matriceProj[x, y] != null)
                 {
@@ -2025,7 +2023,7 @@ public class ObjectManager : MonoBehaviour
                         matriceProj[x, y].transform.localRotation = Quaternion.identity;
                     }
                 }
-                px += val1;
+                px += interDistX;
                 index++;
             }
 
@@ -2109,7 +2107,7 @@ public class ObjectManager : MonoBehaviour
         return identifMat;
     }
 
-    public void positionnerMatrixClassic(float val1, float val2, int nbx, int nby, bool centrage = false)
+    public void positionnerMatrixClassic(float interDistX, float interDistY, int nbx, int nby, bool centrage = false)
     {
         if (listeObjetSelected.Count == 0)
         {
@@ -2124,13 +2122,13 @@ public class ObjectManager : MonoBehaviour
             nby++;
         }
 
-        Vector3 centrePos = new Vector3(-1.0f * val1 * (nbx - 1) / 2.0f, val2 * nby, 0.0f);
+        Vector3 centrePos = new Vector3(-1.0f * interDistX * (nbx - 1) / 2.0f, interDistY * nby, 0.0f);
 
         Vector3 centrePointCenter = getCentre(nbx);
         if (centrage)
         {
-            cenx = -1.0f * val1 * (nbx - 1.0f) / 2.0f;
-            ceny = val2 * (nby - 1.0f) / 2.0f;
+            cenx = -1.0f * interDistX * (nbx - 1.0f) / 2.0f;
+            ceny = interDistY * (nby - 1.0f) / 2.0f;
             
         }
         centrePos = centrePointCenter + new Vector3(cenx, ceny, 0.0f);
@@ -2154,7 +2152,7 @@ public class ObjectManager : MonoBehaviour
                 {
                     cnt += 1;
                     px = 0.0f;
-                    py -= val2;
+                    py -= interDistY;
                 }
                 list.Add(g.transform.position);
                 listeGao.Add(g);
@@ -2164,7 +2162,7 @@ public class ObjectManager : MonoBehaviour
                     g.transform.localRotation = Quaternion.identity;
                 }
 
-                px += val1;
+                px += interDistX;
                 index++;
             }
             else
@@ -2178,7 +2176,7 @@ public class ObjectManager : MonoBehaviour
                         {
                             cnt += 1;
                             px = 0.0f;
-                            py -= val2;
+                            py -= interDistY;
                         }
                         list.Add(gs.gameObject.transform.position);
                         listeGao.Add(gs.gameObject);
@@ -2188,7 +2186,7 @@ public class ObjectManager : MonoBehaviour
                             gs.gameObject.transform.localRotation = Quaternion.identity;
                         }
 
-                        px += val1;
+                        px += interDistX;
                         index++;
                     }
                 }
@@ -2204,16 +2202,15 @@ public class ObjectManager : MonoBehaviour
     /// Picks that all belong to one stored matrix use that matrix's own shape. Anything else is
     /// laid out as a plain grid of nbx by nby.
     /// </summary>
-    public void positionnerMatrix(float val1,float val2, int nbx,int nby, bool centrage = false)
+    public void positionnerMatrix(float interDistX,float interDistY, int nbx,int nby, bool centrage = false)
     {
-        int i = verifierMatrixLight();
-        int index = getMatrixInfoIndex(i); 
+        int index = getMatrixInfoIndex(verifierMatrixLight()); 
         if(index >= 0)
         {
-            positionnerMatrixSpecific(val1, val2, index,0.0f,0.0f,0.0f, centrage);
+            positionnerMatrixSpecific(interDistX, interDistY, index,0.0f,0.0f,0.0f, centrage);
             return;
         }
-        positionnerMatrixClassic(val1, val2, nbx, nby, centrage);
+        positionnerMatrixClassic(interDistX, interDistY, nbx, nby, centrage);
     }
 
     public void SupprimerTruss(GameObject gao)
@@ -2572,15 +2569,13 @@ public class ObjectManager : MonoBehaviour
     public void isVisibleRotX1()
     {
         panel1x.SetActive(true);
-        Vector3 v = new Vector3(decalageX, 0, 0);
-        panelAdecaler.anchoredPosition3D = v;
+        panelAdecaler.anchoredPosition3D = new Vector3(decalageX, 0, 0);
     }
 
     public void isVisibleRotX2()
     {
         panel2x.SetActive(true);
-        Vector3 v = new Vector3(decalageX * 2, 0, 0);
-        panelAdecaler.anchoredPosition3D = v;
+        panelAdecaler.anchoredPosition3D = new Vector3(decalageX * 2, 0, 0);
     }
 
     public void RotationneXViaSlider(float alpha)
@@ -2770,9 +2765,8 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                Vector3 pos = new Vector3(ret, g.transform.position.y, g.transform.position.z);
                 
-                g.transform.position = pos;
+                g.transform.position = new Vector3(ret, g.transform.position.y, g.transform.position.z);
                 index++;
             }
 
@@ -2828,8 +2822,7 @@ public class ObjectManager : MonoBehaviour
                     ok = true;
                 }
 
-                Vector3 pos = new Vector3(g.transform.position.x, ret, g.transform.position.z);
-                g.transform.position = pos;
+                g.transform.position = new Vector3(g.transform.position.x, ret, g.transform.position.z);
                 
                 index++;
             }
@@ -2884,8 +2877,7 @@ public class ObjectManager : MonoBehaviour
                 {
                     ok = true;
                 }
-                Vector3 pos = new Vector3(g.transform.position.x, g.transform.position.y, ret);
-                g.transform.position = pos;
+                g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, ret);
                 index++;
             }
 
@@ -2954,8 +2946,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(ret, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(ret, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -2967,8 +2958,7 @@ public class ObjectManager : MonoBehaviour
         {
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x + 10.0f, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x + 10.0f, g.transform.rotation.eulerAngles.y, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -3011,8 +3001,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x, ret, g.transform.rotation.eulerAngles.z);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x, ret, g.transform.rotation.eulerAngles.z);
             }
             UpdatePanel(true);
         }
@@ -3055,8 +3044,7 @@ public class ObjectManager : MonoBehaviour
             AjouterAction(Actions.TypeAction._Rotation, listeRot);
             foreach (GameObject g in listeObjetSelected)
             {
-                Quaternion qq = Quaternion.Euler(g.transform.rotation.eulerAngles.x, g.transform.rotation.eulerAngles.y, ret);
-                g.transform.rotation = qq;
+                g.transform.rotation = Quaternion.Euler(g.transform.rotation.eulerAngles.x, g.transform.rotation.eulerAngles.y, ret);
             }
             UpdatePanel(true);
         }
@@ -3173,7 +3161,7 @@ public class ObjectManager : MonoBehaviour
                     g.transform.localScale = new Vector3(scale, g.transform.localScale.y, g.transform.localScale.z);
                     gs2.dimActuel.x = gs2.dimDepart.x * scale;
                  
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     
                     // With proportional scaling, the other two axes get the same factor. The flag
                     // is turned off while they change and then restored.
@@ -3190,7 +3178,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(g.transform.localScale.x, scale3, g.transform.localScale.z);
                         gs2.dimActuel.y = gs2.dimDepart.y * scale3;
                         scaleY.text = ConvertisseurManager.Get(gs2.dimActuel.y, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
@@ -3275,7 +3263,7 @@ public class ObjectManager : MonoBehaviour
 
                     gs2.dimActuel.y = gs2.dimDepart.y * scale;
 
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     if (bScaleProportion == true)
                     {
                         bScaleProportion = false;
@@ -3289,7 +3277,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(scale3, g.transform.localScale.y, g.transform.localScale.z);
                         gs2.dimActuel.x = gs2.dimDepart.x * scale3;
                         scaleX.text = ConvertisseurManager.Get(gs2.dimActuel.x, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
@@ -3373,7 +3361,7 @@ public class ObjectManager : MonoBehaviour
 
                     gs2.dimActuel.z = gs2.dimDepart.z * scale;
 
-                    bool pere = bScaleProportion;
+                    bool proportionAvant = bScaleProportion;
                     if (bScaleProportion == true)
                     {
                         bScaleProportion = false;
@@ -3387,7 +3375,7 @@ public class ObjectManager : MonoBehaviour
                         g.transform.localScale = new Vector3(g.transform.localScale.x, scale3, g.transform.localScale.z);
                         gs2.dimActuel.y = gs2.dimDepart.y * scale3;
                         scaleY.text = ConvertisseurManager.Get(gs2.dimActuel.y, 2);
-                        bScaleProportion = pere;
+                        bScaleProportion = proportionAvant;
                     }
                 }
             }
@@ -3540,14 +3528,14 @@ public class ObjectManager : MonoBehaviour
 
     public void AjouterAction(Actions.TypeAction typ, Vector3 valeur)
     {
-        Actions aaa = new Actions();
+        Actions action = new Actions();
         foreach (GameObject g in listeObjetSelected)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
-        aaa.typeAction = typ;
-        aaa.position = valeur;
-        ActionManager.Actionner(aaa);
+        action.typeAction = typ;
+        action.position = valeur;
+        ActionManager.Actionner(action);
     }
 
     /// <summary>
@@ -3556,51 +3544,51 @@ public class ObjectManager : MonoBehaviour
     /// </summary>
     public void AjouterAction(Actions.TypeAction typ, List<Vector3> liste, List<GameObject> listeGao = null)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GameObject g in listeGao ?? listeObjetSelected)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
 
         for (int a = 0; a < liste.Count; a++)
         {
-            aaa.listeTransformPos.Add(liste[a]);
-            aaa.listeTransformRot.Add(liste[a]);
+            action.listeTransformPos.Add(liste[a]);
+            action.listeTransformRot.Add(liste[a]);
         }
 
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
     public void AjouterAction(Actions.TypeAction typ, List<GizmoSelect> liste)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GizmoSelect g in liste)
         {
-            aaa.listeObjet.Add(g.gameObject);
+            action.listeObjet.Add(g.gameObject);
 
         }
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
 
     public void AjouterAction(Actions.TypeAction typ, GameObject g)
     {
-        Actions aaa = new Actions();
-        aaa.mName = g.name;
-        aaa.typeAction = typ;
-        aaa.listeObjet.Add(g);
-        ActionManager.Actionner(aaa);
+        Actions action = new Actions();
+        action.mName = g.name;
+        action.typeAction = typ;
+        action.listeObjet.Add(g);
+        ActionManager.Actionner(action);
     }
 
     public void AjouterAction(Actions.TypeAction typ,List<GameObject> listeGao)
     {
-        Actions aaa = new Actions();
-        aaa.typeAction = typ;
+        Actions action = new Actions();
+        action.typeAction = typ;
         foreach (GameObject g in listeGao)
         {
-            aaa.listeObjet.Add(g);
+            action.listeObjet.Add(g);
         }
-        ActionManager.Actionner(aaa);
+        ActionManager.Actionner(action);
     }
 
     public void AllerParent()
