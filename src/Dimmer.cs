@@ -106,14 +106,14 @@ public class Dimmer : Effets
     /// Each beam index is processed in turn, so after the loop indexCurrent holds the last beam in
     /// the list.
     /// </summary>
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
+    public override void Modifier(PresetData preset, int valeur, List<int> listeBeam)
     {
         if (projecteur.typeproj != Projecteur.TypeProjecteur._Glow)
         {
             foreach (int beam in listeBeam)
             {
                 indexCurrent = beam;
-                ModifierPreset(preset, adresse);
+                ModifierPreset(preset, valeur);
             }
         }
         else
@@ -121,7 +121,7 @@ public class Dimmer : Effets
             foreach (int beam in listeBeam)
             {
                 indexCurrent = beam;
-                valeurCourante = adresse;
+                valeurCourante = valeur;
                 mPreset = preset;
                 dimmerForGlow();
             }
@@ -131,19 +131,19 @@ public class Dimmer : Effets
     }
 
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         if (projecteur.typeproj != Projecteur.TypeProjecteur._Glow)
         {
-            ModifierPreset(preset, adresse);
+            ModifierPreset(preset, valeur);
         }
         else
         {
-            valeurCourante = adresse;
+            valeurCourante = valeur;
             mPreset = preset;
             indexCurrent = 0;
-            // An address of -1 resets to full level and stops any pulse.
-            if (adresse == -1)
+            // A value of -1 resets to full level and stops any pulse.
+            if (valeur == -1)
             {
                 dimmer = 1f;
                 temps = 0f;
@@ -161,7 +161,7 @@ public class Dimmer : Effets
                     dimmerForGlow();
 
                 }
-                // Pulse mode keeps the stored address; Update turns it into a speed on each frame.
+                // Pulse mode keeps the stored value; Update turns it into a speed on each frame.
                 if (mPreset.type == lpPresetType.LP_PR_DIMMER_PULSE)
                 {
                     ModePulse = true;
@@ -171,12 +171,12 @@ public class Dimmer : Effets
         }
     }
 
-    public void ModifierPreset(PresetData preset, int adresse)
+    public void ModifierPreset(PresetData preset, int valeur)
     {
-        valeurCourante = adresse;
+        valeurCourante = valeur;
         mPreset = preset;
         // -1 resets the dimmer to full (1 times intensityMax) rather than to dark.
-        if (adresse == -1)
+        if (valeur == -1)
         {
             dimmer = 1f;
             temps = 0f;
@@ -241,7 +241,7 @@ public class Dimmer : Effets
     }
 
     /// <summary>
-    /// Maps the address linearly from [valeurMin, valeurMax] to [ParamMin, ParamMax] and divides by
+    /// Maps the value linearly from [valeurMin, valeurMax] to [ParamMin, ParamMax] and divides by
     /// 100, e.g. 128 in 0..255 onto 0..100 gives about 0.50. Equal valeurMin and valeurMax divide
     /// by zero.
     /// </summary>

@@ -29,12 +29,12 @@ public class Effets :MonoBehaviour
         }
     }
 
-    public virtual void Modifier(PresetData preset, int adresse)
+    public virtual void Modifier(PresetData preset, int valeur)
     {
         
     }
 
-    public virtual void Modifier(PresetData preset, int adresse, List<int> listeBeam)
+    public virtual void Modifier(PresetData preset, int valeur, List<int> listeBeam)
     {
 
     }

@@ -14,9 +14,9 @@ public class Focus : Effets
     {
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
-        valeurDmx = adresse;
+        valeurDmx = valeur;
         if (projecteur.listeMatVolumetric.Count > 0)
         {
             // The raw value is used over 0..255, ignoring the preset range; -1 gives a slightly

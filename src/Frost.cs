@@ -19,11 +19,11 @@ public class Frost : Effets
         
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
-        valeurDmx = adresse;
-        if (adresse == -1)
+        valeurDmx = valeur;
+        if (valeur == -1)
         {
 
             float val = 0;

@@ -75,14 +75,14 @@ public class GoboShake : Effets
         
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
         if (mPreset.Target != -1)
         {
             ModifierTarget();
         }
-        if (adresse == -1)
+        if (valeur == -1)
         {
             bShake = false;
             decal = 0;
@@ -100,7 +100,7 @@ public class GoboShake : Effets
         }
         else
         {
-            valeurCurrent = getValeur(adresse);
+            valeurCurrent = getValeur(valeur);
             // Zero or a negative mapped speed stops the shake and clears it on all materials.
             if ( valeurCurrent > 0)
             {

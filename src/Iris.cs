@@ -33,11 +33,11 @@ public class Iris: Effets
         
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
-        valeurCourante = adresse;
-        if (adresse == -1)
+        valeurCourante = valeur;
+        if (valeur == -1)
         {
             ModePulse = false;
             // -1 opens the iris fully.
@@ -52,7 +52,7 @@ public class Iris: Effets
                 {
                     ModePulse = false;
                     // ParamMin/ParamMax are treated as percent, so 50 gives an iris of 0.5.
-                    iris = (getValeur(adresse) * 0.01f);
+                    iris = (getValeur(valeur) * 0.01f);
                     effetForLight.iris = iris;
                     effetForLight.ModifierIris();
                 }

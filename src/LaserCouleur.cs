@@ -31,11 +31,11 @@ public class LaserCouleur : Effets
 
     }
       
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
 
-        valeurDmx = adresse;
+        valeurDmx = valeur;
         if (mPreset.type == lpPresetType.LP_PR_COLOR)
         {
             ChangeCouleur();

@@ -36,14 +36,14 @@ public class LaserZoom : Effets
 	{
 	}
 
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
 
-		valeurDmx = adresse;
+		valeurDmx = valeur;
 
-		// An address of -1 releases the channel. It stops pulsing and keeps the last angle.
-		if (adresse == -1)
+		// A value of -1 releases the channel. It stops pulsing and keeps the last angle.
+		if (valeur == -1)
 		{
 			ModePulse = false;
 			return;

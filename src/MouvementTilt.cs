@@ -48,15 +48,15 @@ public class MouvementTilt : Effets
         lastAngle = 0;
     }
 
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
+    public override void Modifier(PresetData preset, int valeur, List<int> listeBeam)
     {
-        Modifier(preset, adresse);
+        Modifier(preset, valeur);
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
-        valeurDmx = adresse;
+        valeurDmx = valeur;
         if (mPreset.type == lpPresetType.LP_PR_TILT_INF)
         {
             angle = GetValeur();

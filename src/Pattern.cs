@@ -36,7 +36,7 @@ public class Pattern : Effets
     void Update()
     {
     }
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
 		

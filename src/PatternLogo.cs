@@ -15,10 +15,10 @@ public class PatternLogo : Effets
 		base.Awake();
 	}
 	
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
-		adresseDmx = adresse;
+		adresseDmx = valeur;
 		
 		if (mPreset.type == lpPresetType.LP_PR_PATTERN)
 		{

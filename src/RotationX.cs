@@ -32,14 +32,14 @@ public class RotationX : Effets
 	{
 	}
 	
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
-		valeurDmx = adresse;
+		valeurDmx = valeur;
 		
-		// An address of -1, or any preset type other than rolling or index, stops rolling and
+		// A value of -1, or any preset type other than rolling or index, stops rolling and
 		// resets the X transform.
-		if (adresse == -1)
+		if (valeur == -1)
 		{
 			//reinit
 			if (projecteur.laserRenderer)

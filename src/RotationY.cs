@@ -32,13 +32,13 @@ public class RotationY : Effets
 	{
 	}
 	
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
-		valeurDmx = adresse;
+		valeurDmx = valeur;
 		
-		// An address of -1, or an unhandled preset type, stops rolling and resets Y.
-		if (adresse == -1)
+		// A value of -1, or an unhandled preset type, stops rolling and resets Y.
+		if (valeur == -1)
 		{
 			//reinit
 			if (projecteur.laserRenderer)

@@ -39,9 +39,9 @@ public class RoueGobos : Effets
         }
     }
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
-        if (adresse == -1)
+        if (valeur == -1)
         {
             effetForLight.RotationRoue(numRoue, 0);
             return;
@@ -52,7 +52,7 @@ public class RoueGobos : Effets
             return;
         }
         // The rotation speed in tenths: ParamMin..ParamMax x 0.1, reversed when nType is 1.
-        float vitesse = ((adresse - preset.valeurMin) / (float)(preset.valeurMax - preset.valeurMin)) * (preset.ParamMax - preset.ParamMin) + preset.ParamMin;
+        float vitesse = ((valeur - preset.valeurMin) / (float)(preset.valeurMax - preset.valeurMin)) * (preset.ParamMax - preset.ParamMin) + preset.ParamMin;
         vitesse *= 0.1f;
         if (preset.nType == 1)
         {

@@ -24,7 +24,7 @@ public class TypeRendu : Effets
 		
 	}
 	
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
 		mPreset = preset;
 		// Both updates depend on a volumetric material existing. laserRenderer is used here

@@ -26,9 +26,9 @@ public class Vitesse : Effets
 	{
 	}
 	
-	public override void Modifier(PresetData preset, int adresse)
+	public override void Modifier(PresetData preset, int valeur)
 	{
-		valeurDmx = adresse;
+		valeurDmx = valeur;
 		mPreset = preset;
 
 		// A Target of -1 means no target channel; an out-of-range index is ignored too. In both

@@ -34,14 +34,14 @@ public class Zoom : Effets
     {
 	}
 
-    public override void Modifier(PresetData preset, int adresse)
+    public override void Modifier(PresetData preset, int valeur)
     {
         mPreset = preset;
-        valeurDmx = adresse;
+        valeurDmx = valeur;
 
-        // An address of -1 means the channel was released. It stops any pulse and leaves the
+        // A value of -1 means the channel was released. It stops any pulse and leaves the
         // current angle where it is.
-        if (adresse == -1)
+        if (valeur == -1)
         {
             ModePulse = false;
             return;
