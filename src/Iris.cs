@@ -88,9 +88,9 @@ public class Iris: Effets
 
     private void Pulse()
     {
-        float vitesseMin = mPreset.ParamMin * 0.1f;
-        float vitesseMax = mPreset.ParamMax * 0.1f;
-        float speedPulse = (((valeurCourante - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (vitesseMax - vitesseMin)) + vitesseMin;
+        float speedMin = mPreset.ParamMin * 0.1f;
+        float speedMax = mPreset.ParamMax * 0.1f;
+        float speedPulse = (((valeurCourante - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin)) * (speedMax - speedMin)) + speedMin;
         temps += Time.deltaTime * sens * speedPulse;
         float valeurDimmer = temps;
         if (temps > 1)
