@@ -73,7 +73,7 @@ public class Iris: Effets
         else
         {
 
-            return ((float)valeurDmx / 255.0f);
+            return (valeurDmx / 255.0f);
         }
 
     }

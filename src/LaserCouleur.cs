@@ -54,7 +54,7 @@ public class LaserCouleur : Effets
             // value/255, so 255 gives 1.
             return (((float)(valeurDmx - mPreset.valeurMin)) / ((float)(mPreset.valeurMax - mPreset.valeurMin))) * (mPreset.LevelMax - mPreset.LevelMin) + mPreset.LevelMin;
         }
-        return (((float)valeurDmx) / 255f);
+        return (valeurDmx / 255f);
     }
     public void ChangeCouleur()
     {

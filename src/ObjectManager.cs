@@ -193,7 +193,7 @@ public class ObjectManager : MonoBehaviour
             gao.transform.rotation = Quaternion.identity;
             // Every import starts at the origin with no rotation under LesObjets. Callers that
             // need another place use the Vector3 overload.
-            gao.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+            gao.transform.position = Vector3.zero;
 
             GizmoSelect gs = gao.GetComponent<GizmoSelect>();
             if (gs == null)
@@ -388,7 +388,7 @@ public class ObjectManager : MonoBehaviour
             gao.transform.parent = racineObjets.transform;
             // Position is reset but rotation is not, so a light keeps the orientation it was given
             // before this call.
-            gao.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+            gao.transform.position = Vector3.zero;
 
             GizmoSelect gs = gao.GetComponent<GizmoSelect>();
             if (gs == null)
@@ -1736,7 +1736,7 @@ public class ObjectManager : MonoBehaviour
         if (gm != null)
         {
             int reste = 0;
-            Vector3 temp = Vector3.zero;
+            Vector3 somme = Vector3.zero;
             if (nbx > 0)
             {
                 // Same scheme as getCentre(nbx), applied to the children of a single group.
@@ -1744,10 +1744,10 @@ public class ObjectManager : MonoBehaviour
             }
             for (int a = 0; a < (gm.listeFils.Count - reste); a++)
             {
-                temp += gm.listeFils[a].transform.position;
+                somme += gm.listeFils[a].transform.position;
             }
 
-            centre.x = temp.x / Mathf.Max(1, (gm.listeFils.Count - reste));
+            centre.x = somme.x / Mathf.Max(1, (gm.listeFils.Count - reste));
             int manque = nbx - reste;
             int ajoutY = 0;
             if (manque < nbx)
@@ -1755,12 +1755,12 @@ public class ObjectManager : MonoBehaviour
                 ajoutY = nbx;
                 for (int x = 0; x < nbx; x++)
                 {
-                    temp.y += gm.listeFils[gm.listeFils.Count - 1].transform.position.y;
+                    somme.y += gm.listeFils[gm.listeFils.Count - 1].transform.position.y;
                 }
             }
 
-            centre.y = temp.y / Mathf.Max(1, ((gm.listeFils.Count - reste) + ajoutY));
-            centre.z = temp.z / Mathf.Max(1, (gm.listeFils.Count - reste));
+            centre.y = somme.y / Mathf.Max(1, ((gm.listeFils.Count - reste) + ajoutY));
+            centre.z = somme.z / Mathf.Max(1, (gm.listeFils.Count - reste));
         }
         return centre;
     }
@@ -1783,13 +1783,13 @@ public class ObjectManager : MonoBehaviour
         {
             reste = (listeObjetSelected.Count % nbx);
         }
-        Vector3 temp = Vector3.zero;
+        Vector3 somme = Vector3.zero;
         for (int a = 0; a < (listeObjetSelected.Count - reste); a++)
         {
-            temp += listeObjetSelected[a].transform.position;
+            somme += listeObjetSelected[a].transform.position;
         }
 
-        centre.x = temp.x / Mathf.Max(1, (listeObjetSelected.Count - reste));
+        centre.x = somme.x / Mathf.Max(1, (listeObjetSelected.Count - reste));
         int manque = nbx - reste;
         int ajoutY = 0;
         // When a row is unfinished, the last pick's y is added nbx more times and the divisor
@@ -1799,12 +1799,12 @@ public class ObjectManager : MonoBehaviour
             ajoutY = nbx;
             for (int x = 0; x < nbx; x++)
             {
-                temp.y += listeObjetSelected[listeObjetSelected.Count-1].transform.position.y;
+                somme.y += listeObjetSelected[listeObjetSelected.Count-1].transform.position.y;
             }
         }
 
-        centre.y = temp.y / Mathf.Max(1, ((listeObjetSelected.Count - reste) + ajoutY));
-        centre.z = temp.z / Mathf.Max(1, (listeObjetSelected.Count - reste));
+        centre.y = somme.y / Mathf.Max(1, ((listeObjetSelected.Count - reste) + ajoutY));
+        centre.z = somme.z / Mathf.Max(1, (listeObjetSelected.Count - reste));
 
         return centre;
     }

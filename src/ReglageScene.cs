@@ -84,7 +84,7 @@ public class ReglageScene : MonoBehaviour
             shaderDiffuse = Shader.Find("Diffuse");
         }
         
-        Vector2 v = new Vector2(1, 1);
+        Vector2 v = Vector2.one;
         sol.mainTextureScale = v;
         plafond.mainTextureScale = v;
         murGauche.mainTextureScale = v;
@@ -253,7 +253,7 @@ public class ReglageScene : MonoBehaviour
         
 
 
-        Color blanc = new Color(1, 1, 1, 1);
+        Color blanc = Color.white;
 
 
         solchiffre.SetColor("_Color", blanc);
@@ -263,7 +263,7 @@ public class ReglageScene : MonoBehaviour
         fondchiffre.SetColor("_Color", blanc);
         facechiffre.SetColor("_Color", blanc);
 
-        Vector2 echelleUV = new Vector2(1, 1);
+        Vector2 echelleUV = Vector2.one;
 
         sol.mainTextureScale = echelleUV;
         plafond.mainTextureScale = echelleUV;
@@ -528,7 +528,7 @@ public class ReglageScene : MonoBehaviour
         }
         else
         {
-            gaoEnv.transform.position = new Vector3(0, 0, 0);
+            gaoEnv.transform.position = Vector3.zero;
         }
 
 
@@ -720,7 +720,7 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void retirerTexture(string name)
     {
-        Color blanc = new Color(1, 1, 1, 1);
+        Color blanc = Color.white;
         switch (name)
         {
             case "Sol":
@@ -753,9 +753,9 @@ public class ReglageScene : MonoBehaviour
     /// </summary>
     public void cacherChiffre(string name)
     {
-        Color invisible = new Color(0, 0, 0, 0);
-        Color blancSansTeinte = new Color(1, 1, 1, 0);
-        Color blanc = new Color(1,1,1,1);
+        Color invisible = Color.clear;
+        Color blancTransparent = new Color(1, 1, 1, 0);
+        Color blanc = Color.white;
 
         switch (name)
         {
@@ -763,7 +763,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstSol)
                 {
                     solchiffre.SetColor("_Color", invisible);
-                    sol.SetColor("_Color", blancSansTeinte);
+                    sol.SetColor("_Color", blancTransparent);
                     infosSol.couleur.GetComponent<Image>().color = blanc;
 
                     firstSol = false;
@@ -773,7 +773,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstPlafond)
                 {
                     plafondchiffre.SetColor("_Color", invisible);
-                    plafond.SetColor("_Color", blancSansTeinte);
+                    plafond.SetColor("_Color", blancTransparent);
                     infosPlafond.couleur.GetComponent<Image>().color = blanc;
 
                     firstPlafond = false;
@@ -784,7 +784,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstGauche)
                 { 
                     murGauchechiffre.SetColor("_Color", invisible); 
-                    murGauche.SetColor("_Color", blancSansTeinte);
+                    murGauche.SetColor("_Color", blancTransparent);
                     infosGauche.couleur.GetComponent<Image>().color = blanc;
 
                     firstGauche = false;
@@ -794,7 +794,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstDroite)
                 {
                     murDroitchiffre.SetColor("_Color", invisible); 
-                    murDroit.SetColor("_Color", blancSansTeinte);
+                    murDroit.SetColor("_Color", blancTransparent);
                     infosDroit.couleur.GetComponent<Image>().color = blanc;
 
                     firstDroite = false;
@@ -804,7 +804,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstFond)
                 { 
                     fondchiffre.SetColor("_Color", invisible);
-                    fond.SetColor("_Color", blancSansTeinte);
+                    fond.SetColor("_Color", blancTransparent);
                     infosFond.couleur.GetComponent<Image>().color = blanc;
 
                     firstFond = false;
@@ -814,7 +814,7 @@ public class ReglageScene : MonoBehaviour
                 if (firstFace)
                 {
                     facechiffre.SetColor("_Color", invisible);
-                    face.SetColor("_Color", blancSansTeinte);
+                    face.SetColor("_Color", blancTransparent);
                     infosFace.couleur.GetComponent<Image>().color = blanc;
 
                     firstFace = false;
