@@ -887,7 +887,7 @@ public static class SceneBuilder
     }
 
     static readonly HashSet<string> champsRuntime = new HashSet<string> { "theGameObject", "m_DraggingIcon", "canvas", "separator", "mRectTransform",
-        "selCurrent", "projCurrent", "tool", "c", "cible" };
+        "selCurrent", "projCurrent", "tool", "cible" };
 
     static IEnumerable<FieldInfo> ChampsInspecteur(Type t)
     {
