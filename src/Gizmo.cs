@@ -36,18 +36,14 @@ public class Gizmo : MonoBehaviour
     /// </summary>
     public void refreshPositionGizmo()
     {
-        SelectedObjects = new List<GameObject>(GameObject.Find("Managers").GetComponent<ObjectManager>().listeObjetSelected);
+        ObjectManager manager = GameObject.Find("Managers").GetComponent<ObjectManager>();
+        SelectedObjects = new List<GameObject>(manager.listeObjetSelected);
         if (SelectedObjects.Count == 0)
         {
             Hide();
             return;
         }
-        Vector3 centre = Vector3.zero;
-        foreach (GameObject g in SelectedObjects)
-        {
-            centre += g.transform.position;
-        }
-        transform.position = centre / SelectedObjects.Count;
+        transform.position = manager.getCentre2();
         afficherPoignees(true);
     }
 
