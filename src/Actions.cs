@@ -64,8 +64,8 @@ public class Actions
                 // The room's record comes from ReglageScene, which also puts back its place, the camera height, the fields and the grid.
                 if (comp is ReglageScene reglage)
                 {
-                    reglage.changeDim(listeTransformPos[0]);
-                    reglage.dimension = reglage.coef * listeTransformPos[0];
+                    reglage.changeDim(position);
+                    reglage.dimension = reglage.coef * position;
                     reglage.ModifierSizeGrille();
                     break;
                 }

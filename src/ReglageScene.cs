@@ -1228,8 +1228,6 @@ public class ReglageScene : MonoBehaviour
         a.listeObjet.Add(gaoEnv);
         a.typeAction = typ;
         a.position = valeur;
-        // Undo of a size step reads the scale from listeTransformPos.
-        a.listeTransformPos.Add(valeur);
         a.comp = this;
 
         ActionManager.Actionner(a);
