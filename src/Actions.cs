@@ -64,9 +64,7 @@ public class Actions
                 // The room's record comes from ReglageScene, which also puts back its place, the camera height, the fields and the grid.
                 if (comp is ReglageScene reglage)
                 {
-                    reglage.changeDim(position);
-                    reglage.dimension = reglage.coef * position;
-                    reglage.ModifierSizeGrille();
+                    reglage.changeTaille(position);
                     break;
                 }
                 for (int i = 0; i < listeObjet.Count && i < listeTransformPos.Count; i++)

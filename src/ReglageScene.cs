@@ -510,6 +510,17 @@ public class ReglageScene : MonoBehaviour
     }
 
     /// <summary>
+    /// Puts the room at the scale taille, as a scene file or an undo step gives it: changeDim, then
+    /// dimension and the grid follow.
+    /// </summary>
+    public void changeTaille(Vector3 taille)
+    {
+        changeDim(taille);
+        dimension = coef * taille;
+        ModifierSizeGrille();
+    }
+
+    /// <summary>
     /// Takes dim in the user's units: the text shows it unchanged and dimension stores the
     /// converted value. The scale is not changed here.
     /// </summary>

@@ -413,9 +413,7 @@ public class SceneManager : MonoBehaviour
         SceneUnitee(f.metrique);
         ConvertisseurManager.unitee = f.metrique ? ConvertisseurManager.TypeUnitee._Metrique : ConvertisseurManager.TypeUnitee._Pieds;
         sceneReg.ModifierUnitee();
-        sceneReg.changeDim(f.taille);
-        sceneReg.dimension = sceneReg.coef * f.taille;
-        sceneReg.ModifierSizeGrille();
+        sceneReg.changeTaille(f.taille);
         chargerSurfaces(f.surfaces);
 
         foreach (ObjetScene o in f.objets)
