@@ -404,10 +404,6 @@ public class MultibeamLyre : MonoBehaviour
         fusionner(gaoTete, meshFilters);
 
         render = gaoTete.AddComponent<MeshRenderer>();
-        render.materials = new Material[] { new Material(mat) };
-        render.materials[0].shader = mat.shader;
-        render.materials[0].CopyPropertiesFromMaterial(mat);
-
         render.material = mat;
         render.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         render.receiveShadows = false;
