@@ -1,5 +1,4 @@
-// Stand-in of Unity's Mesh: vertex arrays, submesh triangles, bounds, normals recalculation and CombineMeshes.
-using System;
+// Stand-in of Unity's Mesh: vertex arrays, triangles, bounds, normals recalculation and CombineMeshes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,9 +8,7 @@ namespace UnityEngine
         Vector3[] m_Vertices = new Vector3[0];
         Vector3[] m_Normals = new Vector3[0];
         Vector2[] m_Uv = new Vector2[0];
-        Vector2[] m_Uv2 = new Vector2[0];
-        Color[] m_Colors = new Color[0];
-        List<int[]> m_SubMeshes = new List<int[]> { new int[0] };
+        int[] m_Triangles = new int[0];
         Bounds m_Bounds;
         internal object m_Owner;
 
@@ -24,9 +21,7 @@ namespace UnityEngine
             m_Vertices = (Vector3[])source.m_Vertices.Clone();
             m_Normals = (Vector3[])source.m_Normals.Clone();
             m_Uv = (Vector2[])source.m_Uv.Clone();
-            m_Uv2 = (Vector2[])source.m_Uv2.Clone();
-            m_Colors = (Color[])source.m_Colors.Clone();
-            m_SubMeshes = source.m_SubMeshes.ConvertAll(t => (int[])t.Clone());
+            m_Triangles = (int[])source.m_Triangles.Clone();
             m_Bounds = source.m_Bounds;
         }
 
@@ -40,18 +35,13 @@ namespace UnityEngine
 
         static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
 
-        /// <summary>All submeshes' triangles; setting makes a single submesh and recalculates the bounds.</summary>
+        /// <summary>Setting recalculates the bounds.</summary>
         public int[] triangles
         {
-            get
-            {
-                var all = new List<int>();
-                foreach (int[] t in m_SubMeshes) all.AddRange(t);
-                return all.ToArray();
-            }
+            get => (int[])m_Triangles.Clone();
             set
             {
-                m_SubMeshes = new List<int[]> { Copy(value) };
+                m_Triangles = Copy(value);
                 RecalculateBounds();
             }
         }
@@ -63,9 +53,7 @@ namespace UnityEngine
             m_Vertices = new Vector3[0];
             m_Normals = new Vector3[0];
             m_Uv = new Vector2[0];
-            m_Uv2 = new Vector2[0];
-            m_Colors = new Color[0];
-            m_SubMeshes = new List<int[]> { new int[0] };
+            m_Triangles = new int[0];
             m_Bounds = new Bounds();
         }
 
@@ -90,16 +78,14 @@ namespace UnityEngine
         public void RecalculateNormals()
         {
             var n = new Vector3[m_Vertices.Length];
-            foreach (int[] tris in m_SubMeshes)
+            int[] tris = m_Triangles;
+            for (int i = 0; i + 2 < tris.Length; i += 3)
             {
-                for (int i = 0; i + 2 < tris.Length; i += 3)
-                {
-                    int a = tris[i], b = tris[i + 1], c = tris[i + 2];
-                    Vector3 face = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
-                    n[a] += face;
-                    n[b] += face;
-                    n[c] += face;
-                }
+                int a = tris[i], b = tris[i + 1], c = tris[i + 2];
+                Vector3 face = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
+                n[a] += face;
+                n[b] += face;
+                n[c] += face;
             }
             for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
             m_Normals = n;
@@ -108,38 +94,30 @@ namespace UnityEngine
         /// <summary>Unity reorders data for the GPU's caches; the geometry is unchanged, and there is no GPU here, so nothing to reorder.</summary>
         public void Optimize() { }
 
-        /// <summary>Replaces this mesh by the meshes of combine (each transformed by its matrix when useMatrices).</summary>
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true, bool hasLightmapData = false)
+        /// <summary>Replaces this mesh by the meshes of combine, each transformed by its matrix.</summary>
+        public void CombineMeshes(CombineInstance[] combine)
         {
             var verts = new List<Vector3>();
             var norms = new List<Vector3>();
             var uvs = new List<Vector2>();
-            var uv2s = new List<Vector2>();
-            var cols = new List<Color>();
-            bool anyNormals = false, anyUv = false, anyUv2 = false, anyColors = false;
-            var subs = new List<int[]>();
+            bool anyNormals = false, anyUv = false;
             var merged = new List<int>();
             foreach (CombineInstance ci in combine)
             {
                 Mesh m = ci.mesh;
                 if (m == null) continue;
                 int count = m.m_Vertices.Length, offset = verts.Count;
-                Matrix4x4 mat = useMatrices ? ci.transform : Matrix4x4.identity;
+                Matrix4x4 mat = ci.transform;
                 Matrix4x4 normalMat = mat.inverse.transpose;
                 for (int i = 0; i < count; i++)
                 {
                     verts.Add(mat.MultiplyPoint3x4(m.m_Vertices[i]));
                     norms.Add(i < m.m_Normals.Length ? normalMat.MultiplyVector(m.m_Normals[i]).normalized : Vector3.zero);
                     uvs.Add(i < m.m_Uv.Length ? m.m_Uv[i] : Vector2.zero);
-                    uv2s.Add(i < m.m_Uv2.Length ? m.m_Uv2[i] : Vector2.zero);
-                    cols.Add(i < m.m_Colors.Length ? m.m_Colors[i] : Color.white);
                 }
                 anyNormals |= m.m_Normals.Length > 0;
                 anyUv |= m.m_Uv.Length > 0;
-                anyUv2 |= m.m_Uv2.Length > 0;
-                anyColors |= m.m_Colors.Length > 0;
-                int sub = Math.Min(Math.Max(ci.subMeshIndex, 0), m.m_SubMeshes.Count - 1);
-                int[] src = m.m_SubMeshes[sub];
+                int[] src = m.m_Triangles;
                 bool flip = mat.determinant < 0f;
                 var tris = new int[src.Length];
                 for (int i = 0; i + 2 < src.Length; i += 3)
@@ -148,16 +126,13 @@ namespace UnityEngine
                     tris[i + 1] = src[flip ? i + 2 : i + 1] + offset;
                     tris[i + 2] = src[flip ? i + 1 : i + 2] + offset;
                 }
-                if (mergeSubMeshes) merged.AddRange(tris);
-                else subs.Add(tris);
+                merged.AddRange(tris);
             }
             Clear();
             m_Vertices = verts.ToArray();
             if (anyNormals) m_Normals = norms.ToArray();
             if (anyUv) m_Uv = uvs.ToArray();
-            if (anyUv2) m_Uv2 = uv2s.ToArray();
-            if (anyColors) m_Colors = cols.ToArray();
-            m_SubMeshes = mergeSubMeshes || subs.Count == 0 ? new List<int[]> { merged.ToArray() } : subs;
+            m_Triangles = merged.ToArray();
             RecalculateBounds();
         }
     }
