@@ -5,7 +5,7 @@ namespace UnityEngine
 
     public enum LightShadows { None = 0, Soft = 2 }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, BGRA32 = 14 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public enum FilterMode { Point = 0, Bilinear = 1 }
 

@@ -8,48 +8,42 @@ namespace UnityEngine
         Color[] m_Pixels;
 
         public TextureFormat format { get; private set; }
-        public int mipmapCount { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            Init(width, height, textureFormat, mipChain);
+            Init(width, height, textureFormat);
         }
 
         /// <summary>Copy (Object.Instantiate).</summary>
         Texture2D(Texture2D source)
         {
-            Init(source.width, source.height, source.format, source.mipmapCount > 1);
+            Init(source.width, source.height, source.format);
             m_Pixels = (Color[])source.m_Pixels.Clone();
             filterMode = source.filterMode;
             wrapMode = source.wrapMode;
             anisoLevel = source.anisoLevel;
         }
 
-        void Init(int w, int h, TextureFormat f, bool mipChain)
+        void Init(int w, int h, TextureFormat f)
         {
             m_Width = Math.Max(0, w);
             m_Height = Math.Max(0, h);
             format = f;
-            int levels = 1;
-            for (int s = Math.Max(m_Width, m_Height); mipChain && s > 1; s /= 2) levels++;
-            mipmapCount = levels;
             m_Pixels = new Color[m_Width * m_Height];
         }
 
         internal override Color[] PixelData => m_Pixels;
 
-        // What the format can hold: 8 bits per channel, no alpha for RGB24 (reads 1), alpha only for Alpha8.
+        // What the format can hold: 8 bits per channel, no alpha for RGB24 (reads 1).
         Color Store(Color c)
         {
             switch (format)
             {
-                case TextureFormat.Alpha8: return new Color(1f, 1f, 1f, Q(c.a));
                 case TextureFormat.RGB24: return new Color(Q(c.r), Q(c.g), Q(c.b), 1f);
                 case TextureFormat.ARGB32:
-                case TextureFormat.RGBA32:
-                case TextureFormat.BGRA32: return new Color(Q(c.r), Q(c.g), Q(c.b), Q(c.a));
+                case TextureFormat.RGBA32: return new Color(Q(c.r), Q(c.g), Q(c.b), Q(c.a));
                 default: return c;
             }
         }
@@ -79,16 +73,14 @@ namespace UnityEngine
         /// <summary>All pixels, row by row from the bottom.</summary>
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
 
-        public void SetPixels(Color[] colors) => SetPixels(0, 0, m_Width, m_Height, colors, 0);
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) => SetPixels(x, y, blockWidth, blockHeight, colors, 0);
+        public void SetPixels(Color[] colors) => SetPixels(0, 0, m_Width, m_Height, colors);
 
-        /// <summary>Writes a block (colors row by row from the block's bottom); mip levels other than 0 are not kept.</summary>
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel)
+        /// <summary>Writes a block (colors row by row from the block's bottom).</summary>
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
             if (colors == null) throw new ArgumentNullException(nameof(colors));
             CheckBlock(x, y, blockWidth, blockHeight);
             if (colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
-            if (miplevel != 0) return;
             for (int j = 0; j < blockHeight; j++)
                 for (int i = 0; i < blockWidth; i++)
                     m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
@@ -104,9 +96,7 @@ namespace UnityEngine
         public void Apply() { }
 
         /// <summary>Copies the source rect of RenderTexture.active (of the screen when null: the main camera's background) to (destX, destY).</summary>
-        public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        public void ReadPixels(Rect source, int destX, int destY)
         {
             RenderTexture rt = RenderTexture.active;
             Color[] src = rt != null ? rt.Pixels : null;
@@ -135,7 +125,7 @@ namespace UnityEngine
         /// <summary>Replaces size, format and pixels by a decoded image (rows already bottom first).</summary>
         internal void SetDecoded(int width, int height, TextureFormat decodedFormat, Color[] pixels)
         {
-            Init(width, height, decodedFormat, mipmapCount > 1);
+            Init(width, height, decodedFormat);
             m_Pixels = pixels;
         }
     }
