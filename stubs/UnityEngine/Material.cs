@@ -55,7 +55,6 @@ namespace UnityEngine
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out float f) ? f : 0f;
 
         public void SetTexture(string name, Texture value) => m_Textures[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IDToName(nameID), value);
         public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out Texture t) ? t : null;
 
         Vector4 TextureST(string name) => m_TextureST.TryGetValue(name, out Vector4 st) ? st : new Vector4(1f, 1f, 0f, 0f);

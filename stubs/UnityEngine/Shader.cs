@@ -1,4 +1,4 @@
-// Stand-in of Unity's Shader: a named shader (Find returns one per name, cached) and stable property ids.
+// Stand-in of Unity's Shader: a named shader (Find returns one per name, cached).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-        static readonly List<string> s_Names = new List<string>();
 
         Shader(string shaderName) { name = shaderName; }
 
@@ -21,7 +20,5 @@ namespace UnityEngine
             }
             return s;
         }
-
-        internal static string IDToName(int id) => id >= 0 && id < s_Names.Count ? s_Names[id] : "";
     }
 }
