@@ -18,7 +18,6 @@ namespace UnityEngine
         public RenderTexture targetTexture;
         /// <summary>Viewport rectangle, normalized (0..1) over the screen or the target texture.</summary>
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        float m_Aspect = -1f;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active GameObject.</summary>
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera"));
@@ -27,22 +26,16 @@ namespace UnityEngine
         float TargetWidth => targetTexture != null ? targetTexture.width : Screen.width;
         float TargetHeight => targetTexture != null ? targetTexture.height : Screen.height;
 
-        public Rect pixelRect
-        {
-            get => new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight);
-            set => rect = new Rect(value.x / TargetWidth, value.y / TargetHeight, value.width / TargetWidth, value.height / TargetHeight);
-        }
+        public Rect pixelRect => new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight);
 
-        /// <summary>Width / height of the viewport unless set explicitly (ResetAspect goes back to that).</summary>
+        /// <summary>Width / height of the viewport.</summary>
         public float aspect
         {
             get
             {
-                if (m_Aspect > 0f) return m_Aspect;
                 Rect r = pixelRect;
                 return r.height > 0f ? r.width / r.height : 1f;
             }
-            set => m_Aspect = value;
         }
 
         /// <summary>Camera space as Unity's transform: x right, y up, z forward (distance along forward).</summary>

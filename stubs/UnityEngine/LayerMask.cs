@@ -12,8 +12,6 @@ namespace UnityEngine
         /// <summary>Hook: names a layer (the project's settings).</summary>
         public static void SetLayerName(int layer, string name) { s_Names[layer] = string.IsNullOrEmpty(name) ? null : name; }
 
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
-
         public static int NameToLayer(string layerName) { return layerName == null ? -1 : Array.IndexOf(s_Names, layerName); }
     }
 }

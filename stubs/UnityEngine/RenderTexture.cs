@@ -10,13 +10,10 @@ namespace UnityEngine
 
         static RenderTexture() { EngineLoop.OnReset += () => active = null; }
 
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             m_Width = width;
             m_Height = height;
-            this.depth = depth;
         }
 
         public bool Create() { return true; }

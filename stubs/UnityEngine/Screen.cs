@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
     public static class Screen
@@ -16,7 +14,7 @@ namespace UnityEngine
         public static bool fullScreen { get; set; }
 
         /// <summary>The display's mode (settable by the host).</summary>
-        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -25,12 +23,10 @@ namespace UnityEngine
             fullScreen = fullscreen;
         }
 
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
-
         internal static void ResetState()
         {
             SetResolution(1920, 1080, false);
-            currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+            currentResolution = new Resolution { width = 1920, height = 1080 };
         }
     }
 }

@@ -3,11 +3,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_Time, s_UnscaledTime;
+        internal static double s_Time;
 
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -15,16 +14,14 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
-            s_UnscaledTime += dt;
             s_Time += deltaTime;
         }
 
         internal static void ResetState()
         {
-            s_Time = s_UnscaledTime = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            s_Time = 0;
+            deltaTime = 0f;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
             frameCount = 0;

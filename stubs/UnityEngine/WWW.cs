@@ -1,11 +1,10 @@
 // Stand-in of Unity's UnityEngine.WWW: reads a local file (file:// URL or plain path) at once; other hosts are not reached.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private MovieTexture m_Movie;
 
@@ -40,7 +39,5 @@ namespace UnityEngine
         public MovieTexture movie { get { return m_Movie ?? (m_Movie = new MovieTexture { name = Path.GetFileName(url) }); } }
 
         public override bool keepWaiting { get { return false; } }
-
-        public void Dispose() { }
     }
 }
