@@ -66,9 +66,6 @@ namespace UnityEngine.UI
                 var view = (RectTransform)transform;
                 Vector3 local = x ? new Vector3(delta, 0f, 0f) : new Vector3(0f, delta, 0f);
                 content.position = content.position + (view.TransformPoint(local) - view.TransformPoint(Vector3.zero));
-            }
-            if (Mathf.Abs(delta) > 0.001f)
-            {
                 onValueChanged.Invoke(normalizedPosition);
             }
         }
