@@ -7,9 +7,6 @@ using Xunit;
 /// <summary>The main camera: orbit, zoom, pan, buttons, preset views, modes, screenshots, path points.</summary>
 public class CameraTests
 {
-
-    static PointerEventData Pointeur() { return new PointerEventData(EventSystem.current); }
-
     /// <summary>The wheel turned by v for one frame.</summary>
     static void Molette(float v)
     {
@@ -108,15 +105,15 @@ public class CameraTests
         ButtonEventUpDown haut = boutons.Single(b => b.axeRotation == ButtonEventUpDown.DirectionCam._Haut);
         ButtonEventUpDown plus = boutons.Single(b => b.axeRotation == ButtonEventUpDown.DirectionCam._Plus);
         Vector3 p = cam.position;
-        haut.OnPointerDown(Pointeur());
+        haut.OnPointerDown(Banc.Pointeur(0, 0));
         Banc.Frames(10);
-        haut.OnPointerUp(Pointeur());
+        haut.OnPointerUp(Banc.Pointeur(0, 0));
         Banc.Frames(5);
         Banc.Proche(p + cam.up * (10 * 5f / 60), cam.position);
         p = cam.position;
-        plus.OnPointerDown(Pointeur());
+        plus.OnPointerDown(Banc.Pointeur(0, 0));
         Banc.Frames(5);
-        plus.OnPointerUp(Pointeur());
+        plus.OnPointerUp(Banc.Pointeur(0, 0));
         Banc.Frames(5);
         Banc.Proche(p + cam.forward * 1f, cam.position);
 
@@ -125,20 +122,20 @@ public class CameraTests
         Quaternion r0 = apercu.rotation;
         float d0 = Vector3.Distance(apercu.position, new Vector3(0, -200, 0));
         var gauche = s.objetSimple.GetComponentsInChildren<ButtonUpDown2>(true).Single(b => b.axeRotation == ButtonUpDown2.Direction._Gauche);
-        gauche.OnPointerDown(Pointeur());
+        gauche.OnPointerDown(Banc.Pointeur(0, 0));
         Banc.Frames(10);
-        gauche.OnPointerUp(Pointeur());
+        gauche.OnPointerUp(Banc.Pointeur(0, 0));
         Banc.Frames(5);
         Assert.Equal(0.5f, Quaternion.Angle(r0, apercu.rotation), 1);
         Assert.Equal(d0, Vector3.Distance(apercu.position, new Vector3(0, -200, 0)), 3);
 
-        s.reglage.infosSol.transform.Find("BoutonTexture1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Banc.Cliquer(s.reglage.infosSol, "BoutonTexture1");
         Transform import = s.cameraPreviewImport.transform;
         r0 = import.rotation;
         var bas = s.importGeneric.GetComponentsInChildren<ButtonDownUp>(true).Single(b => b.axeRotation == ButtonDownUp.Direction._Bas);
-        bas.OnPointerDown(Pointeur());
+        bas.OnPointerDown(Banc.Pointeur(0, 0));
         Banc.Frames(10);
-        bas.OnPointerUp(Pointeur());
+        bas.OnPointerUp(Banc.Pointeur(0, 0));
         Banc.Frames(5);
         Assert.Equal(0.5f, Quaternion.Angle(r0, import.rotation), 1);
         Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -260,7 +257,7 @@ public class CameraTests
         // the list entry of the second point
         var ligne = new GameObject("Point1").AddComponent<InfosCamera>();
         ligne.tr = anim.listePoints[1];
-        ligne.OnPointerClick(Pointeur());
+        ligne.OnPointerClick(Banc.Pointeur(0, 0));
         Assert.Equal(1, anim.indiceSelected);
         Assert.Equal("3", anim.inputDuree.text);
         Assert.Equal("0.5", anim.inputAttente.text);

@@ -7,9 +7,6 @@ using Xunit;
 /// <summary>The environment (room or ground): surfaces, size, textures, tiling, colours, the grid, undo.</summary>
 public class EnvironnementTests
 {
-    static void Proche(Vector3 attendu, Vector3 v) { Assert.True((attendu - v).magnitude < 1e-3f, attendu + " / " + v); }
-    static void Proche(Vector2 attendu, Vector2 v) { Assert.True((attendu - v).magnitude < 1e-3f, attendu + " / " + v); }
-
     /// <summary>The image file a user would pick: a 4x2 red PNG.</summary>
     static string Png(Scene s)
     {
@@ -18,11 +15,6 @@ public class EnvironnementTests
         string f = Path.Combine(s.dossierApp, "brique.png");
         File.WriteAllBytes(f, t.EncodeToPNG());
         return f;
-    }
-
-    static Button BoutonTexture(materialInfos surface, int indice)
-    {
-        return surface.transform.Find("BoutonTexture" + indice).GetComponent<Button>();
     }
 
     [Fact]
@@ -71,10 +63,10 @@ public class EnvironnementTests
         Banc.Saisir(r.inputX, "12,5");
         Banc.Saisir(r.inputY, "6");
         Assert.Equal("12.5", r.inputX.text);
-        Proche(new Vector3(12.5f, 6, 20), s.cube.transform.localScale);
+        Banc.Proche(new Vector3(12.5f, 6, 20), s.cube.transform.localScale);
         Assert.Equal(3f, s.cube.transform.position.y, 3);
         Assert.Equal(3f, s.cibleCamera.transform.position.y, 3);
-        Proche(new Vector3(12.5f, 6, 20) * 0.99f, s.cubeChiffre.transform.localScale);
+        Banc.Proche(new Vector3(12.5f, 6, 20) * 0.99f, s.cubeChiffre.transform.localScale);
         // a whole size (as a scene file gives it): floor at y = 0, camera at half the new height
         r.changeDim(new Vector3(10, 4, 10));
         Assert.Equal((2f, 2f), (s.cube.transform.position.y, s.cibleCamera.transform.position.y));
@@ -84,13 +76,13 @@ public class EnvironnementTests
         r.inputY.text = "5";
         r.inputZ.text = "15";
         r.changeDimensions2();
-        Proche(new Vector3(10, 5, 15), s.cube.transform.localScale);
+        Banc.Proche(new Vector3(10, 5, 15), s.cube.transform.localScale);
 
         // a new scene in feet: the numbered cube comes back, sizes are typed in feet
         s.menuBar.toggleUniteMetre.isOn = false;
         s.menuBar.newScene();
         Assert.True(s.cubeChiffre.activeSelf);
-        Proche(new Vector3(10, 5, 15) * 0.99f, s.cubeChiffre.transform.localScale);
+        Banc.Proche(new Vector3(10, 5, 15) * 0.99f, s.cubeChiffre.transform.localScale);
         Banc.Saisir(r.inputZ, "10");
         Assert.Equal(3.048f, s.cube.transform.localScale.z, 3);
 
@@ -100,7 +92,7 @@ public class EnvironnementTests
         r.reinitEnv(false);
         Assert.False(s.cubeChiffre.activeSelf);
         Banc.Saisir(r.inputX, "60");
-        Proche(new Vector3(6, 1, 5), s.plan.transform.localScale);
+        Banc.Proche(new Vector3(6, 1, 5), s.plan.transform.localScale);
         Assert.Equal(0, EngineLoop.ExceptionCount);
     }
 
@@ -112,7 +104,7 @@ public class EnvironnementTests
         int n = ActionManager.listeActions.Count;
         foreach (string texte in new[] { "", "7.", "7,", "abc" })
             Banc.Saisir(r.inputZ, texte);
-        Proche(new Vector3(20, 8, 20), s.cube.transform.localScale);
+        Banc.Proche(new Vector3(20, 8, 20), s.cube.transform.localScale);
 
         r.inputX.text = "10";
         r.inputY.text = "x";
@@ -120,7 +112,7 @@ public class EnvironnementTests
         r.changeDimensions2();
         r.inputY.text = "";
         r.changeDimensions2();
-        Proche(new Vector3(20, 8, 20), s.cube.transform.localScale);
+        Banc.Proche(new Vector3(20, 8, 20), s.cube.transform.localScale);
         Assert.Equal(new Vector3(20, 8, 20), r.dimension);
         Assert.Equal(n, ActionManager.listeActions.Count);
         Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -132,7 +124,7 @@ public class EnvironnementTests
         Scene s = Banc.Demarrer();
         ReglageScene r = s.reglage;
         string png = Png(s);
-        BoutonTexture(r.infosSol, 1).onClick.Invoke();
+        Banc.Cliquer(r.infosSol, "BoutonTexture1");
         Assert.True(s.importGeneric.gameObject.activeSelf);
         s.importGeneric.importer(png);
         var t = (Texture2D)r.sol.mainTexture;
@@ -142,7 +134,7 @@ public class EnvironnementTests
         Assert.Null(r.plafond.mainTexture);
         Assert.False(s.importGeneric.gameObject.activeSelf);
 
-        BoutonTexture(r.infosFond, 4).onClick.Invoke();
+        Banc.Cliquer(r.infosFond, "BoutonTexture4");
         s.importGeneric.importer(png);
         Assert.NotNull(r.fond.mainTexture);
 
@@ -161,7 +153,7 @@ public class EnvironnementTests
         ReglageScene r = s.reglage;
         string faux = Path.Combine(s.dossierApp, "faux.png");
         File.WriteAllText(faux, "pas une image");
-        BoutonTexture(r.infosPlafond, 0).onClick.Invoke();
+        Banc.Cliquer(r.infosPlafond, "BoutonTexture0");
         s.importGeneric.importer(Path.Combine(s.dossierApp, "absent.png"));
         s.importGeneric.importer(faux);
         Assert.Null(r.plafond.mainTexture);
@@ -232,7 +224,7 @@ public class EnvironnementTests
         Scene s = Banc.Demarrer();
         ReglageScene r = s.reglage;
         r.AfficherGrille();
-        Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);   // the grid fits the room from the start
+        Banc.Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);   // the grid fits the room from the start
         Assert.True(s.cubeGrille.activeSelf);
         Assert.False(s.planGrille.activeSelf);
         Assert.True(r.imFondBoutonGrille.activeSelf);
@@ -242,19 +234,19 @@ public class EnvironnementTests
         s.sceneManager.sauverScene(csd);
         Banc.Saisir(r.inputX, "15");
         s.sceneManager.chargementScene(csd);   // and the opened room
-        Proche(new Vector3(10, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
+        Banc.Proche(new Vector3(10, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
         Assert.Equal(4f, s.cubeGrille.transform.localPosition.y, 3);
         // tiling = size x unit (10 per metre) x precision
-        Proche(new Vector2(100, 200), s.grille.sol.mainTextureScale);
+        Banc.Proche(new Vector2(100, 200), s.grille.sol.mainTextureScale);
         r.ModifierPrecisionGrille(2);
-        Proche(new Vector2(200, 400), s.grille.sol.mainTextureScale);
-        Proche(new Vector2(200, 160), s.grille.face.mainTextureScale);
+        Banc.Proche(new Vector2(200, 400), s.grille.sol.mainTextureScale);
+        Banc.Proche(new Vector2(200, 160), s.grille.face.mainTextureScale);
 
         s.menuBar.toggleUniteMetre.isOn = false;
         s.menuBar.newScene();
         Assert.Equal(3.048f, s.grille.coefUnite, 3);
         r.ModifierSizeGrille();
-        Proche(new Vector2(10 * 3.048f * 2, 20 * 3.048f * 2), s.grille.sol.mainTextureScale);
+        Banc.Proche(new Vector2(10 * 3.048f * 2, 20 * 3.048f * 2), s.grille.sol.mainTextureScale);
 
         r.reinitEnv(false);
         Assert.True(s.planGrille.activeSelf);
@@ -284,9 +276,9 @@ public class EnvironnementTests
         Assert.Equal(4, s.cube.transform.position.y);
         Assert.Equal(r.coef * 8, r.dimension.y);
         Assert.Equal("8.00", r.inputY.text);
-        Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
+        Banc.Proche(new Vector3(20, 8, 20) * 0.995f, s.cubeGrille.transform.localScale);
 
-        BoutonTexture(r.infosSol, 1).onClick.Invoke();
+        Banc.Cliquer(r.infosSol, "BoutonTexture1");
         s.importGeneric.importer(Png(s));
         r.UVSol.value = 3;
         Banc.Saisir(r.infosSol.inputV, "6");

@@ -101,7 +101,7 @@ public class InterfaceTests
         Assert.Same(s.canvasWorld, monde.canvas);
         monde.OnDrag(new PointerEventData(s.eventSystem) { position = new Vector2(960, 540) });
         Vector3 attendu = s.camera.ScreenToWorldPoint(new Vector3(960, 540, s.camera.nearClipPlane + 5));
-        Assert.True((monde.transform.position - attendu).magnitude < 1e-3f);
+        Banc.Proche(attendu, monde.transform.position);
 
         // the overlay block shows 0.2 s after the popup, below it, and hides with it
         Transform bloc = Rect(s.canvas.transform, "Bloc");

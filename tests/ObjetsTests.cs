@@ -31,7 +31,7 @@ public class ObjetsTests
 
     static void Tirer(Scene s, Vector2 de, Vector2 a)
     {
-        var d = new PointerEventData(s.eventSystem) { button = PointerEventData.InputButton.Left, position = de };
+        var d = Banc.Pointeur(de.x, de.y);
         s.panelSelection.OnBeginDrag(d);
         d.position = a;
         s.panelSelection.OnDrag(d);
