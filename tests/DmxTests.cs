@@ -75,7 +75,7 @@ public class DmxTests
         File.WriteAllText(Path.Combine(s.dossierApp, "System", "Profiles", nom + ".xml"), "<Profile " + racine + ">" + canaux + "</Profile>");
     }
 
-    static string Canal(string nom, string effet, params string[] presets)
+    internal static string Canal(string nom, string effet, params string[] presets)
     {
         return "<Channel nameChannel=\"" + nom + "\" effet=\"" + effet + "\">" + string.Concat(presets.Select(p => "<Preset " + p + " />")) + "</Channel>";
     }

@@ -60,8 +60,8 @@ public class LaserTests
         Scene s = Banc.Demarrer();
         DmxTests.Console c = DmxTests.Relier(s);
         // each rotation: an index range, then a range of no rotation type that puts the axis back to 0
-        string canaux = string.Concat("XYZ".Select(a => "<Channel nameChannel=\"Rotation" + a + "\" effet=\"Rotation" + a + "\">"
-            + "<Preset type=\"LP_PR_" + a + "_INDEX\" valeurMin=\"0\" valeurMax=\"127\" ParamMin=\"0\" ParamMax=\"360\" /><Preset valeurMin=\"128\" valeurMax=\"255\" /></Channel>"));
+        string canaux = string.Concat("XYZ".Select(a => DmxTests.Canal("Rotation" + a, "Rotation" + a,
+            "type=\"LP_PR_" + a + "_INDEX\" valeurMin=\"0\" valeurMax=\"127\" ParamMin=\"0\" ParamMax=\"360\"", "valeurMin=\"128\" valeurMax=\"255\"")));
         DmxTests.Profil(s, "Laser3", "typeObjet3D=\"LASER/LASER1.png\" puissanceLampe=\"100\" BeamOpening=\"30\"", canaux);
         LaserRenderer r = DmxTests.Patcher(s, DmxTests.Fx("Laser3", 0))[0].laserRenderer;
         float index = 64f / 127f * 360f;
@@ -80,8 +80,8 @@ public class LaserTests
         Scene s = Banc.Demarrer();
         DmxTests.Console c = DmxTests.Relier(s);
         DmxTests.Profil(s, "Laser2", "typeObjet3D=\"LASER/LASER1.png\" puissanceLampe=\"100\" BeamOpening=\"30\"",
-            "<Channel nameChannel=\"Pattern\" effet=\"Pattern\"><Preset valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Ilda/absent.png\" /></Channel>"
-            + "<Channel nameChannel=\"Logo\" effet=\"PatternLogo\"><Preset type=\"LP_PR_PATTERN\" valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Patterns/absent.png\" /></Channel>");
+            DmxTests.Canal("Pattern", "Pattern", "valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Ilda/absent.png\"")
+            + DmxTests.Canal("Logo", "PatternLogo", "type=\"LP_PR_PATTERN\" valeurMin=\"0\" valeurMax=\"255\" icone=\"System/Patterns/absent.png\""));
         Projecteur laser = DmxTests.Patcher(s, DmxTests.Fx("Laser2", 0))[0];
         var avant = laser.laserRenderer.listePoints;
         c.Envoyer(0, (0, 10), (1, 10));
@@ -125,7 +125,7 @@ public class LaserTests
         Scene s = Banc.Demarrer();
         foreach (var (nom, prefab, nb) in new[] { ("Barre", "MH8", "nbx=\"6\" nby=\"1\" taille=\"1\""), ("Autre", "MH9", "nbx=\"3\" nby=\"1\" taille=\"0\"") })
             DmxTests.Profil(s, nom, "typeObjet3D=\"MH/" + prefab + ".png\" puissanceLampe=\"400\" BeamOpening=\"8\" " + nb,
-                "<Channel nameChannel=\"Dimmer\" effet=\"Dimmer\"><Preset type=\"LP_PR_DIMMER\" valeurMin=\"0\" valeurMax=\"255\" ParamMax=\"100\" /></Channel>");
+                DmxTests.Canal("Dimmer", "Dimmer", "type=\"LP_PR_DIMMER\" valeurMin=\"0\" valeurMax=\"255\" ParamMax=\"100\""));
         List<Projecteur> l = DmxTests.Patcher(s, DmxTests.Fx("Multibeam", 0), DmxTests.Fx("Barre", 10), DmxTests.Fx("Autre", 20));
         Projecteur matrice = l[0], barre = l[1], autre = l[2];
 
