@@ -52,13 +52,19 @@ public class DmxTests
         return c;
     }
 
+    /// <summary>Writes a .cfx patch file.</summary>
+    public static void EcrirePatch(string chemin, SceneManager.FichierPatch patch)
+    {
+        using (var w = new StreamWriter(chemin)) new XmlSerializer(typeof(SceneManager.FichierPatch)).Serialize(w, patch);
+    }
+
     /// <summary>Writes a .cfx patch in the app copy and loads it as the program does.</summary>
     public static List<Projecteur> Patcher(Scene s, params Fixture[] f)
     {
         var patch = new SceneManager.FichierPatch();
         patch.fixtures.AddRange(f);
         string chemin = Path.Combine(s.dossierApp, "test.cfx");
-        using (var w = new StreamWriter(chemin)) new XmlSerializer(typeof(SceneManager.FichierPatch)).Serialize(w, patch);
+        EcrirePatch(chemin, patch);
         s.sceneManager.chargerPatch(chemin);
         EngineLoop.Step();
         return s.patchManager.listeProjecteur.ToList();

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -245,7 +244,7 @@ public class FichiersTests
         File.WriteAllText(Path.Combine(app, "parti.csd"), "<Scene><objets>");   // a damaged scene, then its patch of two dimmers
         var patch = new SceneManager.FichierPatch();
         patch.fixtures.AddRange(new[] { DmxTests.Fx("Dimmer", 1), DmxTests.Fx("Dimmer", 2) });
-        using (var w = new StreamWriter(Path.Combine(app, "parti.cfx"))) new XmlSerializer(typeof(SceneManager.FichierPatch)).Serialize(w, patch);
+        DmxTests.EcrirePatch(Path.Combine(app, "parti.cfx"), patch);
         var sortie = new StringWriter();
         var avant = System.Console.Out;
         System.Console.SetOut(sortie);

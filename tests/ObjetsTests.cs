@@ -361,8 +361,7 @@ public class ObjetsTests
         for (int i = 0; i < 4; i++)
             patch.fixtures.Add(new Fixture { name = "PAR " + i, nomProfile = "Dimmer", adresse = 1 + i, univers = 1, idMatrice = 0, indiceXmat = i % 2, indiceYmat = i / 2 });
         string cfx = System.IO.Path.Combine(s.dossierApp, "matrice.cfx");
-        using (var w = new System.IO.StreamWriter(cfx))
-            new System.Xml.Serialization.XmlSerializer(typeof(SceneManager.FichierPatch)).Serialize(w, patch);
+        DmxTests.EcrirePatch(cfx, patch);
         s.sceneManager.chargerPatch(cfx);
         List<Projecteur> p = s.patchManager.listeProjecteur;
         Assert.Equal(4, p.Count);
