@@ -256,10 +256,8 @@ public class MenusTests
         s.menuBar.newScene();
         Assert.Equal(ConvertisseurManager.TypeUnitee._Pieds, ConvertisseurManager.unitee);
         Assert.Equal("65.62", s.reglage.inputX.text);    // the 20 m room
-        s.objetSimple.creationObjet3D("Cube");
-        s.objetSimple.Importer();
-        Banc.Frames(2);
-        GameObject cube = s.objectManager.listeObjets[0];
+        GameObject cube = Banc.Importer(s, "Cube");
+        Banc.Frames(1);
         Assert.Equal("3.28", s.objectManager.scaleX.text);
         Banc.Saisir(s.objectManager.positionX, "10");
         Assert.Equal(3.048f, cube.transform.position.x, 3);
