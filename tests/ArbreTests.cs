@@ -7,7 +7,7 @@ using Xunit;
 public class ArbreTests
 {
 
-    static TreeNode<TreeViewItem> Ligne(TreeViewManager t, GameObject g) => t.Tree.Nodes.First(n => n.Item.Target == g);
+    internal static TreeNode<TreeViewItem> Ligne(TreeViewManager t, GameObject g) => t.Tree.Nodes.First(n => n.Item.Target == g);
 
     /// <summary>The objects of the rows, cube first.</summary>
     static GameObject[] Cibles(ObservableList<TreeNode<TreeViewItem>> lignes) => lignes.Select(n => n.Item.Target).OrderBy(g => g.name).ToArray();

@@ -97,7 +97,7 @@ public class FichiersTests
         s.windowManager.afficherFenetre(false);
         foreach (var (q, nom) in new[] { (lyre, "Douche 1"), (p[1], "Douche 2") })   // renamed in the tree
         {
-            tl.Tree.Select(tl.Tree.Nodes.First(n => n.Item.Target == q.gameObject));
+            tl.Tree.Select(ArbreTests.Ligne(tl, q.gameObject));
             tl.renommer(nom);
         }
         s.windowManager.ModifierGelatine(Color.red);   // the dimmer's gel
