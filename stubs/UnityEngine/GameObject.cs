@@ -130,26 +130,23 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var res = new List<Component>();
-            CollectInChildren(type, includeInactive, res, false);
+            CollectInChildren(type, includeInactive, res);
             return res.ToArray();
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
-        private void CollectInChildren(Type type, bool includeInactive, List<Component> res, bool firstOnly)
+        private void CollectInChildren(Type type, bool includeInactive, List<Component> res)
         {
             if (!includeInactive && !activeInHierarchy) return;
             foreach (Component c in m_Components)
             {
-                if (!type.IsInstanceOfType(c)) continue;
-                res.Add(c);
-                if (firstOnly) return;
+                if (type.IsInstanceOfType(c)) res.Add(c);
             }
             foreach (Transform child in transform.m_Children.ToArray())
             {
-                child.m_GameObject.CollectInChildren(type, includeInactive, res, firstOnly);
-                if (firstOnly && res.Count > 0) return;
+                child.m_GameObject.CollectInChildren(type, includeInactive, res);
             }
         }
 
