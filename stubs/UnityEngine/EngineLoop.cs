@@ -181,7 +181,7 @@ namespace UnityEngine
             }
         }
 
-        private static bool IsUnityEvent(Type t)
+        internal static bool IsUnityEvent(Type t)
         {
             for (; t != null; t = t.BaseType) if (t.Name == "UnityEventBase") return true;
             return false;

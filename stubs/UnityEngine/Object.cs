@@ -180,12 +180,6 @@ namespace UnityEngine
             }
         }
 
-        private static bool IsUnityEvent(Type t)
-        {
-            for (; t != null; t = t.BaseType) if (t.Name == "UnityEventBase") return true;
-            return false;
-        }
-
         /// <summary>Value for the clone: objects of the cloned hierarchy map to their copies, collections and [Serializable] classes are copied.</summary>
         private static object MapValue(object v, Dictionary<object, object> map)
         {
@@ -193,7 +187,7 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsValueType || v is string || v is Delegate || v is Type) return v;
             if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
-            if (IsUnityEvent(t)) return Activator.CreateInstance(t, true);
+            if (EngineLoop.IsUnityEvent(t)) return Activator.CreateInstance(t, true);
             if (map.TryGetValue(v, out object done)) return done;
             if (v is Array arr)
             {
