@@ -1,7 +1,4 @@
 // Stand-in of Unity's UnityEngine.Component: a part of a GameObject, with the GameObject's lookups and messages.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Component : Object
