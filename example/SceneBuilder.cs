@@ -262,10 +262,9 @@ public static class SceneBuilder
 
     // ---------- user interface ----------
 
-    /// <summary>An environment / object swatch: colour patch, U and V fields, texture, drop target.</summary>
-    static materialInfos Swatch(GameObject parent, string nom)
+    /// <summary>An environment / object swatch on the UI object g: colour patch, U and V fields, texture, drop target.</summary>
+    static materialInfos Swatch(GameObject g)
     {
-        GameObject g = Go(nom, parent, true);
         var mi = (materialInfos)Add(g, typeof(materialInfos));
         mi.couleur = Go("couleur", g);
         Add(mi.couleur, typeof(Image));
@@ -414,19 +413,7 @@ public static class SceneBuilder
         s.objectManager.PrefabMat = mat;
         GameObject prefabMateriaux = Prefab("prefabMateriaux", false);
         prefabMateriaux.AddComponent<RectTransform>();
-        var sw = prefabMateriaux.AddComponent<materialInfos>();
-        sw.couleur = Go("couleur", prefabMateriaux);
-        sw.couleur.AddComponent<Image>();
-        foreach (string n in new[] { "inputU", "inputV" })
-        {
-            GameObject g = Go(n, prefabMateriaux);
-            var f = g.AddComponent<InputField>();
-            f.textComponent = Go("Text", g).AddComponent<Text>();
-            if (n == "inputU") sw.inputU = f; else sw.inputV = f;
-        }
-        GameObject tex = Go("textur", prefabMateriaux);
-        sw.textur = tex.AddComponent<RawImage>();
-        sw.texDrop = tex.AddComponent<TextureDrop>();
+        Swatch(prefabMateriaux);
         s.objectManager.prefabMateriaux = prefabMateriaux;
 
         var rangee = Prefab("AdresseIp", false);
@@ -602,8 +589,9 @@ public static class SceneBuilder
         r.solchiffre = envChiffres[0]; r.plafondchiffre = envChiffres[1]; r.murDroitchiffre = envChiffres[2];
         r.murGauchechiffre = envChiffres[3]; r.fondchiffre = envChiffres[4]; r.facechiffre = envChiffres[5];
         GameObject swatches = Go("Surfaces", r.gameObject);
-        r.infosSol = Swatch(swatches, "Sol"); r.infosPlafond = Swatch(swatches, "Plafond"); r.infosDroit = Swatch(swatches, "MurDroit");
-        r.infosGauche = Swatch(swatches, "MurGauche"); r.infosFond = Swatch(swatches, "Fond"); r.infosFace = Swatch(swatches, "Face");
+        r.infosSol = Swatch(Go("Sol", swatches, true)); r.infosPlafond = Swatch(Go("Plafond", swatches, true));
+        r.infosDroit = Swatch(Go("MurDroit", swatches, true)); r.infosGauche = Swatch(Go("MurGauche", swatches, true));
+        r.infosFond = Swatch(Go("Fond", swatches, true)); r.infosFace = Swatch(Go("Face", swatches, true));
         r.interieurEnv = true;
         r.shaderDiffuse = Shader.Find("Diffuse");
         r.shaderTransparent = Shader.Find("Transparent/Diffuse");
