@@ -369,6 +369,7 @@ public static class SceneBuilder
 
     static bool estPrefab;
 
+    /// <summary>A block prefab (piece and collider), or else a UI one (RectTransform).</summary>
     static GameObject Prefab(string nom, bool bloc = true)
     {
         GameObject p = EngineLoop.CreatePrefab(nom);
@@ -377,6 +378,8 @@ public static class SceneBuilder
             Piece(p);
             p.AddComponent<BoxCollider>();
         }
+        else
+            p.AddComponent<RectTransform>();
         return p;
     }
 
@@ -397,27 +400,22 @@ public static class SceneBuilder
 
         // prefabs of the 2D tools and of the material swatches
         GameObject com = Prefab("Commentaire", false);
-        com.AddComponent<RectTransform>();
         Relier(com.AddComponent<StructCommentaire>());
         com.GetComponent<StructCommentaire>().taillePolice.options =
             new[] { "10", "12", "14", "18", "24", "36" }.Select(t => new Dropdown.OptionData(t)).ToList();
         s.outils.prefabCommentaire = com;
         GameObject cot = Prefab("Cotation", false);
-        cot.AddComponent<RectTransform>();
         Relier(cot.AddComponent<StructCotation>());
         s.outils.prefabCotations = cot;
 
         GameObject mat = Prefab("PrefabMat", false);
-        mat.AddComponent<RectTransform>();
         Relier(mat.AddComponent<MaterialInfos2>());
         s.objectManager.PrefabMat = mat;
         GameObject prefabMateriaux = Prefab("prefabMateriaux", false);
-        prefabMateriaux.AddComponent<RectTransform>();
         Swatch(prefabMateriaux);
         s.objectManager.prefabMateriaux = prefabMateriaux;
 
         var rangee = Prefab("AdresseIp", false);
-        rangee.AddComponent<RectTransform>();
         Go("Text", rangee).AddComponent<Text>();
         s.options.prefabAdresseIp = rangee;
         estPrefab = false;
