@@ -127,7 +127,7 @@ public static class SceneBuilder
     static Component Add(GameObject g, Type t)
     {
         Component c = g.AddComponent(t);
-        if (s != null && !estPrefab) s.composants.Add(c);
+        if (!estPrefab) s.composants.Add(c);
         return c;
     }
 
@@ -861,8 +861,7 @@ public static class SceneBuilder
         if (c.GetComponent<RectTransform>() != null) return c.gameObject;
         if (!panneaux.TryGetValue(c, out GameObject p) || p == null)
         {
-            GameObject racine = s != null ? s.canvas : c.gameObject;
-            p = panneaux[c] = Go("Panel" + c.GetType().Name, racine, true);
+            p = panneaux[c] = Go("Panel" + c.GetType().Name, s.canvas, true);
         }
         return p;
     }
@@ -895,7 +894,7 @@ public static class SceneBuilder
             object v = f.GetValue(c);
             if ((v != null && !(v is UnityEngine.Object o && o == null)) || champsRuntime.Contains(f.Name)) continue;
             Type t = f.FieldType;
-            GameObject parent = estPrefab || s == null ? c.gameObject : Panneau(c);
+            GameObject parent = estPrefab ? c.gameObject : Panneau(c);
             if (t == typeof(GameObject))
             {
                 GameObject g = Go(f.Name, parent);
