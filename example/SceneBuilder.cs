@@ -116,14 +116,9 @@ public static class SceneBuilder
         return g;
     }
 
-    /// <summary>Adds a scene component and records it.</summary>
-    static T Add<T>(GameObject g) where T : Component
-    {
-        T c = g.AddComponent<T>();
-        s.composants.Add(c);
-        return c;
-    }
+    static T Add<T>(GameObject g) where T : Component { return (T)Add(g, typeof(T)); }
 
+    /// <summary>Adds a component and records it unless it belongs to a prefab.</summary>
     static Component Add(GameObject g, Type t)
     {
         Component c = g.AddComponent(t);
