@@ -66,6 +66,12 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>The method of that name taking value as its one parameter, else taking none (the other way round for a null value).</summary>
+        internal static MethodInfo FindMethod(Type type, string name, object value)
+        {
+            return FindMethod(type, name, value != null ? 1 : 0) ?? FindMethod(type, name, value != null ? 0 : 1);
+        }
+
         internal static object Call(object target, MethodInfo m, object[] args)
         {
             try

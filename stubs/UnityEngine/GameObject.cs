@@ -188,8 +188,7 @@ namespace UnityEngine
             foreach (Component c in m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
-                MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, value != null ? 1 : 0)
-                               ?? EngineLoop.FindMethod(c.GetType(), methodName, value != null ? 0 : 1);
+                MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, value);
                 if (m == null) continue;
                 received = true;
                 object[] args = m.GetParameters().Length == 0 ? null : new[] { value };

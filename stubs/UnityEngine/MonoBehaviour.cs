@@ -13,8 +13,7 @@ namespace UnityEngine
         /// <summary>Starts the coroutine method of that name (private ones too), with value as its argument if it takes one.</summary>
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value != null ? 1 : 0)
-                           ?? EngineLoop.FindMethod(GetType(), methodName, value != null ? 0 : 1);
+            MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
